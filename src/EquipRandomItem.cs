@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[AddComponentMenu("NGUI/Examples/Equip Random Item")]
+public class EquipRandomItem : MonoBehaviour
+{
+	public InvEquipment equipment;
+
+	public EquipRandomItem()
+	{
+	}
+
+	private void OnClick()
+	{
+		InvBaseItem invBaseItem;
+		if (this.equipment == null)
+		{
+			return;
+		}
+		List<InvBaseItem> items = InvDatabase.list[0].items;
+		if (items.Count == 0)
+		{
+			return;
+		}
+		int length = 12;
+		int num = UnityEngine.Random.Range(0, items.Count);
+		invBaseItem = items[num];
+		InvGameItem invGameItem = new InvGameItem(num, invBaseItem)
+		{
+			quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, length),
+			itemLevel = NGUITools.RandomRange(invBaseItem.minItemLevel, invBaseItem.maxItemLevel)
+		};
+		this.equipment.Equip(invGameItem);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MultimediaSceneController : MonoBehaviour
+{
+	public Image SampleImage;
+
+	public Texture2D SampleTexture;
+
+	public MultimediaSceneController()
+	{
+	}
+
+	public void PickImage()
+	{
+	}
+
+	public void SaveScreenshot()
+	{
+	}
+
+	private void Start()
+	{
+		Rect rect = new Rect(0f, 0f, (float)this.SampleTexture.width, (float)this.SampleTexture.height);
+		Vector2 vector2 = new Vector2(0.5f, 0.5f);
+		this.SampleImage.sprite = Sprite.Create(this.SampleTexture, rect, vector2);
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+public class WP8Dialog : WP8PopupBase
+{
+	public WP8Dialog()
+	{
+	}
+
+	public static WP8Dialog Create(string title, string message)
+	{
+		WP8Dialog str = (new GameObject("WP8Dialog")).AddComponent<WP8Dialog>();
+		str.title = title;
+		str.message = message;
+		str.init();
+		return str;
+	}
+
+	public void init()
+	{
+	}
+
+	public void OnCancelDel()
+	{
+		this.OnComplete(WP8DialogResult.NO);
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public void OnOkDel()
+	{
+		this.OnComplete(WP8DialogResult.YES);
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+}

@@ -1,0 +1,14 @@
+public class WP8NativeUtils
+{
+	public WP8NativeUtils()
+	{
+	}
+
+	public static void HidePreloader()
+	{
+	}
+
+	public static void ShowPreloader()
+	{
+	}
+}

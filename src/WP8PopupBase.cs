@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+
+public class WP8PopupBase : MonoBehaviour
+{
+	public string title;
+
+	public string message;
+
+	public Action<WP8DialogResult> OnComplete = delegate { };
+
+	public WP8PopupBase()
+	{
+	}
+}
