@@ -67,7 +67,7 @@ public class MainMenuSystem : MonoBehaviour {
         Application.runInBackground = true;
         bCompleteLoad = false;
         if (Application.platform == RuntimePlatform.Android)
-            StartCoroutine( NorviVel.SBTargetAndroidManager.GetInstance().Initialize("CybeLor","CouponForge"));
+            StartCoroutine( NorviVel.SBTargetAndroidManager.GetInstance().Initialize("CybeLor","CouponForge", string.Empty));
 
 
 

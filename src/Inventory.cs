@@ -1,0 +1,8 @@
+/// <summary>
+/// One kept sword; the first entry is the armed one.
+/// </summary>
+public class Inventory {
+	public long ID;
+	public int nSwordID;
+	public int nSwordDuration;
+}

@@ -1,0 +1,133 @@
+// The start: plays the engine's part for the game's scripts. It builds each scene the scripts load,
+// runs the frames, and takes a player's commands from stdin (see README).
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+	static string szLastBox = "";
+
+	public static int Main(string[] args)
+	{
+		string szServer = null;
+		string szData = Path.Combine(Path.GetTempPath(), "blacksmith-start");
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--server") szServer = args[++i];
+			else if (args[i] == "--data") szData = args[++i];
+		}
+		GameServer.Server server = null;
+		if (szServer == null)
+		{
+			server = GameServer.Server.Start(0);
+			szServer = server.BaseUrl;
+			Console.WriteLine("server stand-in at " + szServer);
+		}
+
+		EngineHost.DataFolder = szData;
+		UserInfoManager.GetInstance.serverIP = szServer;
+		StartSetup.RegisterAll();
+		EngineHost.SceneLoaded += name => Console.WriteLine("scene: " + name);
+		EngineHost.LoadScene("MenuScene");
+		Settle();
+
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0) continue;
+			int nSpace = line.IndexOf(' ');
+			string szCmd = nSpace < 0 ? line : line.Substring(0, nSpace);
+			string szArg = nSpace < 0 ? "" : line.Substring(nSpace + 1).Trim();
+			if (szCmd == "quit") break;
+			Console.WriteLine("> " + line);
+			switch (szCmd)
+			{
+			case "tap":
+				GameObject go = GameObject.Find(szArg);
+				if (go == null) { Console.WriteLine("no active object " + szArg); continue; }
+				go.SendMessage("OnClick");
+				break;
+			case "key":
+				KeyCode key;
+				if (!Enum.TryParse(szArg, true, out key)) { Console.WriteLine("unknown key " + szArg); continue; }
+				EngineHost.HoldKey(key);
+				break;
+			case "gui":
+				EngineHost.PressGui(szArg);
+				break;
+			case "wait":
+				float fSeconds;
+				if (!float.TryParse(szArg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fSeconds)) { Console.WriteLine("wait SECONDS"); continue; }
+				EngineHost.Run(fSeconds);
+				break;
+			case "show":
+				Console.Write(Show(szArg));
+				continue;
+			default:
+				Console.WriteLine("commands: tap NAME, key NAME, gui TEXT, wait SECONDS, show NAME, quit");
+				continue;
+			}
+			Settle();
+		}
+		if (EngineHost.QuitRequested) Console.WriteLine("game quit");
+		if (server != null) server.Stop();
+		return 0;
+	}
+
+	/// <summary>Runs frames until no request is pending and half a second has passed quietly, then reports the message box.</summary>
+	public static void Settle()
+	{
+		int nQuiet = 0;
+		for (int i = 0; i < 30 * 60 && nQuiet < 15 && !EngineHost.QuitRequested; i++)
+		{
+			EngineHost.Step();
+			nQuiet = EngineHost.PendingRequests > 0 ? 0 : nQuiet + 1;
+		}
+		string szBox = MessageBoxText();
+		if (szBox != szLastBox && szBox != "") Console.WriteLine(szBox);
+		szLastBox = szBox;
+	}
+
+	/// <summary>The open message box's text and buttons, or "" when none is open.</summary>
+	public static string MessageBoxText()
+	{
+		GameObject box = GameObject.Find("MessageBoxManager/MessageBox");
+		if (box == null) return "";
+		StringBuilder sb = new StringBuilder("[message] ");
+		Transform label = box.transform.FindChild("MessageLabel");
+		if (label) sb.Append(label.GetComponent<UILabel>().text);
+		foreach (string szButton in new string[] { "OK", "Cancel" })
+		{
+			Transform button = box.transform.FindChild(szButton);
+			if (button && button.gameObject.activeSelf) sb.Append("  [" + szButton + "]");
+		}
+		return sb.ToString();
+	}
+
+	/// <summary>Whether the object is active, then every label's text and sprite's name under it.</summary>
+	public static string Show(string szName)
+	{
+		GameObject go = GameObject.Find(szName);
+		if (go == null) return szName + ": not active or not found\n";
+		StringBuilder sb = new StringBuilder();
+		Describe(go.transform, "", sb);
+		return sb.ToString();
+	}
+
+	static void Describe(Transform tf, string szPath, StringBuilder sb)
+	{
+		szPath = szPath.Length == 0 ? tf.name : szPath + "/" + tf.name;
+		StringBuilder line = new StringBuilder();
+		UILabel label = tf.GetComponent<UILabel>();
+		if (label != null) line.Append(" text=\"" + label.text + "\"");
+		UISprite sprite = tf.GetComponent<UISprite>();
+		if (sprite != null) line.Append(" sprite=" + sprite.spriteName);
+		if (!tf.gameObject.activeSelf) line.Append(" (inactive)");
+		if (line.Length > 0 || szPath.IndexOf('/') < 0) sb.Append(szPath + ":" + line + "\n");
+		if (!tf.gameObject.activeSelf) return;
+		for (int i = 0; i < tf.childCount; i++) Describe(tf.GetChild(i), szPath, sb);
+	}
+}

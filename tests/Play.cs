@@ -1,0 +1,53 @@
+// Test helper: a fresh server stand-in, engine and game state, then the start's own scenes and commands.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+public static class Play
+{
+	static GameServer.Server server;
+
+	/// <summary>Fresh engine, data folder, server and game singletons; then loads the scene the way the start does.</summary>
+	public static GameServer.Server Begin(string scene = "MenuScene")
+	{
+		EngineHost.Reset();
+		EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "blacksmith-test-" + Guid.NewGuid().ToString("N"));
+		foreach (Type t in typeof(UserInfoManager).Assembly.GetTypes())
+		{
+			FieldInfo fi = t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+			if (fi != null && !t.IsGenericTypeDefinition) fi.SetValue(null, null);
+		}
+		if (server != null) server.Stop();
+		server = GameServer.Server.Start(0);
+		UserInfoManager.GetInstance.serverIP = server.BaseUrl;
+		StartSetup.RegisterAll();
+		if (scene != null)
+		{
+			EngineHost.LoadScene(scene);
+			Program.Settle();
+		}
+		return server;
+	}
+
+	/// <summary>A tap on the active object of that name or path, then frames until the game settles.</summary>
+	public static void Tap(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) throw new InvalidOperationException("no active object " + name);
+		go.SendMessage("OnClick");
+		Program.Settle();
+	}
+
+	/// <summary>The open message box's text and buttons ("" when none).</summary>
+	public static string Box()
+	{
+		return Program.MessageBoxText();
+	}
+
+	/// <summary>The label text of the object at that name or path.</summary>
+	public static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+}
