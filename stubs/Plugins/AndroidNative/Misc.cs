@@ -19,9 +19,13 @@ namespace SA.Models
 	{
 		public event Action<Texture2D> OnScreenshotReady = delegate { };
 
+		static ScreenshotMaker instance;
+
+		// The callers subscribe on one Create() and shoot or unsubscribe on another: one maker serves them all.
 		public static ScreenshotMaker Create()
 		{
-			return new GameObject("ScreenshotMaker").AddComponent<ScreenshotMaker>();
+			if (instance == null) instance = new GameObject("ScreenshotMaker").AddComponent<ScreenshotMaker>();
+			return instance;
 		}
 
 		public void GetScreenshot()

@@ -15,7 +15,7 @@ public class UIGrid : MonoBehaviour
 		if (sorted) listChild.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		for (int i = 0; i < listChild.Count; ++i)
 		{
-			listChild[i].localPosition = new Vector3(0f, -cellHeight * i, listChild[i].localPosition.z);
+			listChild[i].localPosition = new Vector3(0f, 0f - cellHeight * i, listChild[i].localPosition.z);
 		}
 	}
 }

@@ -1,5 +1,6 @@
-// Stands in for the UI plug-in's tweens: run over unscaled time from the current factor toward 1 (forward)
-// or 0 (backward); at the end the tween disables itself and sends callWhenFinished (with itself) to eventReceiver.
+// Stands in for the UI plug-in's tweens: run over unscaled time from the current factor toward 1 (forward) or 0
+// (backward); at the end the tween disables itself and sends callWhenFinished (with itself) to eventReceiver.
+// Reset goes back to the start of the last direction (from, after a forward play).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour

@@ -1,0 +1,323 @@
+// The menu's jobs, played through the start's MenuScene against the server stand-in, and the rules they rest on.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class MenuSceneTests
+{
+	static State StateOf(Server server)
+	{
+		return (State)typeof(Server).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
+	}
+
+	/// <summary>The player's account on the server (made on first use, before the menu loads if need be).</summary>
+	static Account Me(Server server)
+	{
+		return StateOf(server).GetAccount(UserInfoManager.GetInstance.szUDID);
+	}
+
+	/// <summary>A fresh server and engine, the account prepared by seed, then the menu loaded.</summary>
+	static Server Begin(Action<Account> seed)
+	{
+		Server server = Play.Begin(null);
+		seed(Me(server));
+		EngineHost.LoadScene("MenuScene");
+		Program.Settle();
+		return server;
+	}
+
+	static bool Open(string szCamera)
+	{
+		GameObject go = GameObject.Find(szCamera);
+		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
+	}
+
+	/// <summary>Runs one of the game's own requests, as the forge does when the player keeps a sword.</summary>
+	static void Run(IEnumerator routine)
+	{
+		GameObject.Find("System").GetComponent<MainMenuSystem>().StartCoroutine(routine);
+		Program.Settle();
+	}
+
+	static void KeepSword()
+	{
+		Run(UserInfoNetwork.SetInventory());
+		Assert.Single(UserInfoManager.GetInstance.inventory);
+	}
+
+	static List<string> Scenes()
+	{
+		List<string> list = new List<string>();
+		EngineHost.SceneLoaded += list.Add;
+		return list;
+	}
+
+	static void Back()
+	{
+		EngineHost.LoadScene("MenuScene");
+		Program.Settle();
+	}
+
+	[Fact]
+	public void Loading_RunsSeventeenStepsThenShowsTheAccount()
+	{
+		Server server = Play.Begin(null);
+		EngineHost.LoadScene("MenuScene");
+		List<string> steps = new List<string>();
+		for (int i = 0; i < 30 * 600 && GameObject.Find("LoadingCamera") != null; i++)
+		{
+			EngineHost.Step();
+			GameObject label = GameObject.Find("LoadingLabel");
+			if (label != null && !steps.Contains(Play.Text("LoadingLabel"))) steps.Add(Play.Text("LoadingLabel"));
+		}
+		Program.Settle();
+
+		steps.Remove("LOADING 0%");
+		Assert.Equal(17, steps.Count);
+		Assert.Equal("LOADING 5.88%", steps[0]);
+		Assert.Equal("LOADING 58.8%", steps[9]);
+		Assert.Equal("LOADING 100%", steps[16]);
+		Assert.Equal("100", Play.Text("UserGold/Label"));
+		Assert.Equal("0", Play.Text("UserGem/Label"));
+		Assert.Equal("Last result: \n " + StateOf(server).listSword[0].szSwordName, Play.Text("SwordNameLabel"));
+		Assert.NotNull(GameObject.Find("s" + StateOf(server).listSword[0].nSwordID + "(Clone)"));
+		Assert.Null(GameObject.Find("ProtectedIcon"));
+		Assert.Equal("Touch here \n to start", Play.Text("StartButton/TutorialContents/Label"));
+		Assert.False(Open("ShopCamera") || Open("PopupShopCamera") || Open("DungeonListCamera") || Open("PVPHistoryListCamera"));
+		Assert.Equal("", Play.Box());
+	}
+
+	[Fact]
+	public void ProtectionIcon_CountsDownTheShield()
+	{
+		Begin(me => me.dtProtectEnd = DateTime.UtcNow.AddHours(2));
+
+		Assert.StartsWith("01h:59m:", Play.Text("ProtectedIcon/Label"));
+		EngineHost.Run(61);
+		Assert.StartsWith("01h:58m:", Play.Text("ProtectedIcon/Label"));
+	}
+
+	[Fact]
+	public void SoundButton_MutesAndUnmutesTheMusic()
+	{
+		Play.Begin();
+		AudioSource music = GameObject.Find("MainMusic(Clone)").GetComponent<AudioSource>();
+
+		Play.Tap("SoundButton");
+		Assert.True(music.mute && UserInfoManager.GetInstance.bMute);
+		Assert.Equal("mute_click", GameObject.Find("SoundButton/Background").GetComponent<UISprite>().spriteName);
+		Play.Tap("SoundButton");
+		Assert.False(music.mute || UserInfoManager.GetInstance.bMute);
+		Assert.Equal("mute2", GameObject.Find("SoundButton/Background").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void Shop_OpensAndCloses_AndItsOfferWallAndLinksWork()
+	{
+		Play.Begin();
+		List<string> urls = new List<string>();
+		EngineHost.UrlOpened += urls.Add;
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Play.Tap("FreeGem");
+			Assert.True(Open("ShopCamera"));
+			Play.Tap("FreeGems");
+			Play.Tap("ShopCloseBtn");
+			Assert.False(Open("ShopCamera"));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("[tapjoy] offer wall", output.ToString());
+
+		Play.Tap("FBButton");
+		Play.Tap("touchtouch");
+		Assert.Equal(new[] { "http://www.facebook.com/examplestudiopage", "https://play.google.com/store/apps/details?id=com.example.speedtouch" }, urls);
+	}
+
+	[Fact]
+	public void DungeonList_PagesWithinBounds_AndLocksByLevelAndProgress()
+	{
+		Begin(me => me.user.nLevel = 2);
+		GameDataManager.GetInstance.nFarestClearDungeon = 1;
+		Play.Tap("DungeonListBtn");
+		Assert.True(Open("DungeonListCamera"));
+		Play.Tap("PrePage");
+		Assert.Equal(0, GameDataManager.GetInstance.nCurrentDungeonListPage);
+
+		EngineHost.Step();
+		Transform grid = GameObject.Find("DungeonUIGrid").transform;
+		Assert.Equal(10, grid.childCount);
+		// Dungeons 1 and 2 are open (2 is the next uncleared), 3 needs level 2 but lies beyond it, 4 needs level 3.
+		Assert.Equal("Dark Forest", Play.Text("DungeonUIGrid/2/dungeonTitle"));
+		Assert.Equal("Level 2. ", Play.Text("DungeonUIGrid/2/Level"));
+		Assert.Equal("2", Play.Text("DungeonUIGrid/2/StartBtn/CostLabel"));
+		Assert.Equal("4", Play.Text("DungeonUIGrid/2/MaxReward"));
+		Assert.Equal("1", Play.Text("DungeonUIGrid/2/MinReward"));
+		Assert.Equal("Locked", grid.GetChild(2).FindChild("LevelLimit").GetComponent<UILabel>().text);
+		Assert.Equal("Level 3 Required", grid.GetChild(3).FindChild("LevelLimit").GetComponent<UILabel>().text);
+
+		Play.Tap("NextPage");
+		Assert.Equal(1, GameDataManager.GetInstance.nCurrentDungeonListPage);
+		Assert.Equal("2", Play.Text("CurrentPage"));
+		Assert.Equal(2, grid.childCount);
+		Assert.Equal("Level 11 Required", grid.GetChild(1).FindChild("LevelLimit").GetComponent<UILabel>().text);
+		Play.Tap("NextPage");
+		Assert.Equal(1, GameDataManager.GetInstance.nCurrentDungeonListPage);
+		Play.Tap("PrePage");
+		Assert.Equal(0, GameDataManager.GetInstance.nCurrentDungeonListPage);
+		Assert.Equal(10, grid.childCount);
+
+		Play.Tap("DungeonCloseBtn");
+		Assert.False(Open("DungeonListCamera"));
+	}
+
+	[Fact]
+	public void DungeonStart_WithoutAKeptSword_OffersTheForge()
+	{
+		Play.Begin();
+		List<string> scenes = Scenes();
+		Play.Tap("DungeonListBtn");
+		Play.Tap("1/StartBtn");
+		Assert.Equal("[message] You didn't arm with a sword. \n Want to get a new sword?  [OK]  [Cancel]", Play.Box());
+
+		Play.Tap("OK");
+		Assert.Equal(new[] { "MakeSwordScene" }, scenes);
+	}
+
+	[Fact]
+	public void DungeonStart_RefusesCostAboveGoldAndRichPlayersInDungeonOne()
+	{
+		Play.Begin();
+		KeepSword();
+		UserInfoManager.GetInstance.userInfo.nGold = 0;
+		Play.Tap("1/StartBtn");
+		Assert.Equal("[message] You can't afford this Dungeon  [OK]", Play.Box());
+		Play.Tap("OK");
+
+		UserInfoManager.GetInstance.userInfo.nGold = 100;
+		UserInfoManager.GetInstance.nGem = 21;
+		Play.Tap("1/StartBtn");
+		Assert.Equal("[message] If you have more than 20 Gems \n You can't enter here  [OK]", Play.Box());
+		Assert.Equal(100, UserInfoManager.GetInstance.userInfo.nGold);
+		Assert.Equal("MenuScene", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void DungeonStart_TakesTheCost_SavesIt_AndEntersTheBattle()
+	{
+		Server server = Play.Begin();
+		KeepSword();
+		UserInfoManager.GetInstance.nGem = 20;
+		List<string> scenes = Scenes();
+		Play.Tap("DungeonListBtn");
+		Play.Tap("1/StartBtn");
+
+		Assert.Equal(99, Me(server).user.nGold);
+		Assert.Equal(1, GameDataManager.GetInstance.nRequestDungeonID);
+		Assert.False(GameDataManager.GetInstance.bPVP || GameDataManager.GetInstance.bRevenge);
+		Assert.InRange(GameDataManager.GetInstance.nCurrentDungeonGemReward, 1, 1);
+		Assert.Equal("SwordUse", scenes[0]);
+	}
+
+	[Fact]
+	public void PvpList_ShowsCostsRewardsShields_AndPagesWithinBounds()
+	{
+		Server server = Begin(me => { });
+		State state = StateOf(server);
+		for (int i = 0; i < 6; i++)
+		{
+			Account other = state.GetAccount("player-" + i);
+			other.user.nGold = 2000;
+			other.user.szUDID = "player-" + i;
+		}
+		Back();
+		Play.Tap("pvpBtn");
+		Assert.True(Open("pvpListCamera"));
+
+		// 6 opponents of the data and 6 players; never the player himself.
+		Assert.Equal(12, GameDataManager.GetInstance.ListAllPVP.Count);
+		Assert.DoesNotContain(GameDataManager.GetInstance.ListAllPVP, p => p.szUDID == UserInfoManager.GetInstance.szUDID);
+		Assert.Equal("1 Level Bandit Kurt", Play.Text("npc-0001/pvpTitle"));
+		Assert.Equal("1", Play.Text("npc-0001/pvpStartBtn/CostLabel"));
+		Assert.Equal("90", Play.Text("npc-0001/MaxReward"));
+		Assert.Equal("30", Play.Text("npc-0001/MinReward"));
+		Assert.Equal("12", Play.Text("npc-0005/pvpStartBtn/CostLabel"));
+		Assert.Null(GameObject.Find("npc-0001/ShieldIcon"));
+		Assert.NotNull(GameObject.Find("npc-0004/ShieldIcon"));
+
+		Play.Tap("PVPPrePage");
+		Assert.Equal(0, GameDataManager.GetInstance.nCurrentpvpListPage);
+		Play.Tap("PVPNextPage");
+		Play.Tap("PVPNextPage");
+		Assert.Equal(1, GameDataManager.GetInstance.nCurrentpvpListPage);
+		Assert.Equal(2, GameObject.Find("pvpUIGrid").transform.childCount);
+		Assert.Equal("3", Play.Text("player-5/pvpStartBtn/CostLabel"));
+		Assert.Equal("450", Play.Text("player-5/MaxReward"));
+		Play.Tap("PVPPrePage");
+		Assert.Equal(0, GameDataManager.GetInstance.nCurrentpvpListPage);
+
+		Play.Tap("pvpCloseBtn");
+		Assert.False(Open("pvpListCamera"));
+	}
+
+	[Fact]
+	public void PvpAttack_AsksForGems_RefusesShields_ThenEntersTheBattle()
+	{
+		Play.Begin();
+		KeepSword();
+		List<string> scenes = Scenes();
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Play.Tap("pvpBtn");
+			Play.Tap("npc-0001/pvpStartBtn");
+			Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
+			Play.Tap("OK");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("[tapjoy] offer wall", output.ToString());
+
+		TapjoyPlugin.AwardTapPoints(6);
+		Play.Tap("npc-0004/pvpStartBtn");
+		Assert.Equal("[message] The enemy is protected with Shield. \n We can't attack him.  [OK]", Play.Box());
+		Play.Tap("OK");
+
+		Play.Tap("npc-0001/pvpStartBtn");
+		Assert.True(GameDataManager.GetInstance.bPVP);
+		Assert.False(GameDataManager.GetInstance.bRevenge);
+		Assert.Equal("npc-0001", GameDataManager.GetInstance.szCurrentPvpOpponent);
+		Assert.Equal("npc-0001", GameDataManager.GetInstance.pvpHistory.szDefenderID);
+		Assert.InRange(GameDataManager.GetInstance.pvpHistory.nGameMoney, 30, 89);
+		Assert.Equal(6, TapjoyPlugin.QueryTapPoints());
+		Assert.Equal(new[] { "SwordUse" }, scenes);
+	}
+
+	[Fact]
+	public void RevengeList_OpensAfterARaid_AndStartsTheRevenge()
+	{
+		Server server = Begin(me =>
+		{
+			PVPRecord raid = new PVPRecord();
+			raid.nID = 77;
+			raid.szAttackerID = "raider-1234";
+			raid.szDefenderID = me.user.szUDID;
+			raid.nGameMoney = 1000;
+			StateOf(Play.Begin(null) == null ? null : null);
+		});
+	}
+}

@@ -1,0 +1,572 @@
+// The shared managers, platform messages, plug-in pieces and small scripts, each reached the way the
+// start, the phone or the engine reaches it (README: "Where each remaining script is").
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class RemainingScriptsTests
+{
+	static void Gui(string szText) { EngineHost.PressGui(szText); EngineHost.Step(); }
+	static GameObject Find(string szName) { return GameObject.Find(szName); }
+	static void Send(string szObject, string szMethod, object arg) { Find(szObject).SendMessage(szMethod, arg); Program.Settle(); }
+
+	/// <summary>What the engine's Debug log (stderr) printed while the action ran.</summary>
+	static string Logged(Action action)
+	{
+		TextWriter old = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try { action(); } finally { Console.SetError(old); }
+		return log.ToString();
+	}
+
+	/// <summary>Runs one of the scripts' coroutines on a live object of the scene until it settles.</summary>
+	static void Run(IEnumerator routine)
+	{
+		Find("HackingCheck").GetComponent<HackingCheck>().StartCoroutine(routine);
+		Program.Settle();
+	}
+
+	/// <summary>The title of the pop-up on screen, or null.</summary>
+	static string PopupTitle()
+	{
+		GameObject go = Find("Label_Title");
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	// ---- shared managers ----
+
+	[Fact]
+	public void PopupManagerTestPanelQueuesUntilPlayAndTheButtonsMessageFollowsTheCloseTween()
+	{
+		Play.Begin();
+		Gui("Add ButtonStyle");
+		Gui("Add Style1");
+		EngineHost.Run(0.5f);
+		Assert.Null(PopupTitle());
+		Gui("Play");
+		EngineHost.Run(0.5f);
+		string szFirst = PopupTitle();
+		if (szFirst == "T")
+		{
+			// The item without buttons closes by itself after its open tween and 1.2 s.
+			Assert.Equal("Title Only 1", Play.Text("Label_Message"));
+			EngineHost.Run(2f);
+		}
+		Assert.Equal("Title 0", PopupTitle());
+		Assert.Equal("OK", Play.Text("Button_First/Label"));
+		Assert.Equal("C", Play.Text("Button_Second/Label"));
+		string szLog = Logged(() =>
+		{
+			Find("Button_First").SendMessage("OnClick");
+			EngineHost.Step();
+		});
+		Assert.DoesNotContain("CALLBACK", szLog);
+		szLog = Logged(() => EngineHost.Run(0.5f));
+		Assert.Contains("PopupManager : CALLBACK!!!!!!", szLog);
+		if (szFirst != "T")
+		{
+			Assert.Equal("Title Only 1", Play.Text("Label_Message"));
+			EngineHost.Run(2f);
+		}
+		// The queue is empty: the manager stops and hides its camera.
+		Assert.Null(PopupTitle());
+		Assert.Null(Find("PopupManager(Clone)/Camera"));
+		Gui("Stop");
+	}
+
+	[Fact]
+	public void PopupManagerShowsWarningThenBeautifulThenNormalAndCallsBackWhenTheQueueIsEmpty()
+	{
+		Play.Begin(null);
+		PopupManager.Add(EPopupManagerSkinType.NORMAL, 0, new CPopupManagerContent("Normal", "n"));
+		PopupManager.Add(EPopupManagerSkinType.WARNING, 1500, new CPopupManagerContent("Warning", "w"));
+		PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, 900, new CPopupManagerContent("Beautiful", "b"));
+		WP8Message message = WP8Message.Create("queue", "done");
+		WP8DialogResult eResult = WP8DialogResult.NO;
+		message.OnComplete = r => eResult = r;
+		PopupManager.Play(message.gameObject, "onPopUpCallBack");
+		List<string> seen = new List<string>();
+		for (int i = 0; i < 300 && message != null; i++)
+		{
+			EngineHost.Step();
+			string szTitle = PopupTitle();
+			if (szTitle != null && (seen.Count == 0 || seen[seen.Count - 1] != szTitle)) seen.Add(szTitle);
+		}
+		Assert.Equal(new[] { "Warning", "Beautiful", "Normal" }, seen);
+		Assert.Equal(WP8DialogResult.YES, eResult);
+		Assert.False(PopupManager.IsShowNow);
+	}
+
+	[Fact]
+	public void PopupManagerSecondButtonSendsItsMessageWithItsParameter()
+	{
+		Play.Begin(null);
+		GameObject hacking = new GameObject("HackingCheck");
+		hacking.AddComponent<HackingCheck>();
+		CPopupManagerButton english = new CPopupManagerButton("English", hacking, "callSetLanguage");
+		english.objSendMessageParam = "English";
+		CPopupManagerButton korean = new CPopupManagerButton("한국어", hacking, "callSetLanguage");
+		korean.objSendMessageParam = "한국어";
+		PopupManager.Add(EPopupManagerSkinType.WARNING, 0, new CPopupManagerContent("Language", "Choose"), english, korean);
+		PopupManager.Play();
+		EngineHost.Run(0.5f);
+		Find("Button_Second").SendMessage("OnClick");
+		EngineHost.Run(0.5f);
+		Assert.Equal("한국어", UserInfoManager.GetInstance.szLanguage);
+		Assert.Null(PopupTitle());
+	}
+
+	[Fact]
+	public void PopupManagerImageGoesOnTheSharedMaterialAndStopPutsTheDefaultBack()
+	{
+		Play.Begin(null);
+		CPopupManagerContent content = new CPopupManagerContent("Picture", "Look");
+		content.texImage = new Texture2D(4, 4);
+		PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, content, new CPopupManagerButton("OK", null, null));
+		PopupManager.Play();
+		EngineHost.Run(0.5f);
+		Material material = Find("Panel_BEAUTIFUL_STYLE5_TITLE_MESSAGE_IMAGE_BUTTON/Texture").GetComponent<UITexture>().material;
+		Assert.Same(content.texImage, material.mainTexture);
+		PopupManager.Stop();
+		EngineHost.Step();
+		Assert.Null(PopupTitle());
+		Assert.Equal("PopupDefault", material.mainTexture.name);
+		// Stopped, not shown: the item waits in the queue for the next Play.
+		PopupManager.Play();
+		EngineHost.Run(0.5f);
+		Assert.Equal("Picture", PopupTitle());
+	}
+
+	[Fact]
+	public void PopupBoxShowsBothStylesAndItsButtonHidesItAndCallsBack()
+	{
+		Play.Begin();
+		PopupBoxManager box = PopupBoxManager.GetInstance;
+		Assert.Equal("PopupBoxManager", box.name);
+		Transform panel = box.transform.Find("Camera/Anchor/PanelPopupBox");
+		box.Show(PopupStyle.Message, "Hello", "unused");
+		EngineHost.Run(0.5f);
+		Assert.Equal(Vector3.one, panel.localScale);
+		Assert.Equal("Hello", panel.Find("SpeechBubble/LabelSpeech").GetComponent<UILabel>().text);
+		Assert.Null(Find("ButtonSpeechBubble"));
+		box.Hide();
+		EngineHost.Run(0.5f);
+		Assert.Equal(Vector3.zero, panel.localScale);
+
+		string szUrl = null;
+		EngineHost.UrlOpened += url => szUrl = url;
+		box.Show(PopupStyle.LabelButton, "Rate us", "Go", Find("RatingManager"), "OpenLink");
+		EngineHost.Run(0.5f);
+		Assert.Equal("Go", Play.Text("ButtonSpeechBubble/Label"));
+		Play.Tap("ButtonSpeechBubble");
+		Assert.Equal(Vector3.zero, panel.localScale);
+		Assert.Equal("https://play.google.com/store/apps/details?id=com.drarora.blacksmith", szUrl);
+	}
+
+	[Fact]
+	public void TutorialHintIsShownBelowLevelSevenAndHideMovesItAway()
+	{
+		Play.Begin(null);
+		GameObject make = new GameObject("MakeButton");
+		UserInfoManager.GetInstance.userInfo.nLevel = 6;
+		TutorialManager.GetInstance.Show(make, "Create your sword");
+		TutorialManager hint = TutorialManager.GetInstance;
+		Assert.Same(make.transform, hint.transform.parent);
+		Assert.Equal("Create your sword", hint.GetComponentInChildren<UILabel>().text);
+		UserInfoManager.GetInstance.userInfo.nLevel = 7;
+		TutorialManager.GetInstance.Show(new GameObject("Enchant"), "Enchant the sword further");
+		Assert.Same(make.transform, hint.transform.parent);
+		Assert.Equal("Create your sword", hint.GetComponentInChildren<UILabel>().text);
+		hint.Hide();
+		Assert.Equal(new Vector3(999999, 999999, 999999), hint.transform.localPosition);
+	}
+
+	[Fact]
+	public void RatingPromptOpensTheStorePageOnOkOnly()
+	{
+		Play.Begin();
+		List<string> urls = new List<string>();
+		EngineHost.UrlOpened += url => urls.Add(url);
+		RatingManager.GetInstance.Show();
+		Program.Settle();
+		Assert.Equal("[message] Are you enjoying the game? \n Please rate us  [OK]  [Cancel]", Play.Box());
+		Play.Tap("MessageBoxManager/MessageBox/Cancel");
+		Assert.Empty(urls);
+		RatingManager.GetInstance.Show();
+		Play.Tap("MessageBoxManager/MessageBox/OK");
+		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.drarora.blacksmith" }, urls);
+	}
+
+	[Fact]
+	public void SystemUIShowsTheFramesPerSecondEveryHalfSecond()
+	{
+		Play.Begin(null);
+		SystemUI ui = SystemUI.GetInstance;
+		Assert.Equal("SystemUI", ui.name);
+		EngineHost.Run(0.6f);
+		Assert.Equal(" -- FPS : 30.00", ui.labelFrame.text);
+		EngineHost.FrameStep = 1f / 60f;
+		EngineHost.Run(0.6f);
+		Assert.Equal(" -- FPS : 60.00", ui.labelFrame.text);
+	}
+
+	[Fact]
+	public void RemainedTimeCountsDownTheThirtyMinutesAfterTheLastRecharge()
+	{
+		Play.Begin();
+		Run(UserInfoNetwork.SetRechargingTime());
+		EngineHost.LoadScene("MenuScene");
+		Program.Settle();
+		UILabel label = Find("RemainedTime").GetComponent<UILabel>();
+		TimeSpan tsBefore = Remained(label.text);
+		Assert.InRange(tsBefore.TotalMinutes, 29, 30);
+		EngineHost.Run(5f);
+		Assert.Equal(5, (int)Math.Round((tsBefore - Remained(label.text)).TotalSeconds));
+	}
+
+	static TimeSpan Remained(string szText)
+	{
+		string[] parts = szText.TrimEnd('s').Split(new[] { "m:" }, StringSplitOptions.None);
+		return new TimeSpan(0, int.Parse(parts[0]), int.Parse(parts[1]));
+	}
+
+	[Fact]
+	public void SoundManagerPlaysPausesAndStopsTheLoopedMusic()
+	{
+		Play.Begin(null);
+		SoundManager.GetInstance.Init();
+		AudioSource music = Find("MainMusic(Clone)").GetComponent<AudioSource>();
+		Assert.True(music.loop);
+		SoundManager.GetInstance.PlayMusic(SoundManager.BGMList.BattleBGM);
+		Assert.True(music.isPlaying);
+		SoundManager.GetInstance.PauseAll();
+		Assert.False(music.isPlaying);
+		SoundManager.GetInstance.PlayAll();
+		music.time = 12f;
+		SoundManager.GetInstance.StopAll();
+		Assert.False(music.isPlaying);
+		Assert.Equal(0f, music.time);
+	}
+
+	[Fact]
+	public void MenuSoundStartsTheMenuMusicAfterTheVoice()
+	{
+		Play.Begin();
+		EngineHost.LoadScene("MenuScene");
+		EngineHost.Step();
+		EngineHost.Run(1.5f);
+		AudioSource source = Find("MenuSound").GetComponent<AudioSource>();
+		Assert.False(source.isPlaying);
+		EngineHost.Run(0.2f);
+		Assert.True(source.isPlaying);
+		Assert.Equal("MenuBGM", source.clip.name);
+	}
+
+	// ---- platform messages ----
+
+	[Fact]
+	public void HackingCheckMessagesSetTheLanguageLogHideAdsAndQuitOnTheWarning()
+	{
+		Play.Begin();
+		Send("HackingCheck", "callSetLanguage", "한국어");
+		RatingManager.GetInstance.Show();
+		Program.Settle();
+		Assert.Equal("[message] 재미있게 즐기고 계신가요?, \n 저희앱을 평가해주세요  [OK]  [Cancel]", Play.Box());
+		Send("HackingCheck", "Log", "java says hi");
+		Assert.Equal("[message] java says hi  [OK]", Play.Box());
+		AndroidGoogleAdsExample ads = Find("AndroidManager").GetComponent<AndroidGoogleAdsExample>();
+		ads.History.Clear();
+		Send("HackingCheck", "HideAds", true);
+		Assert.Equal(new[] { "banner hide", "banner refresh" }, ads.History);
+		Send("HackingCheck", "ProtectHack", "true");
+		Assert.StartsWith("[message] If you hack or manipulate the software", Play.Box());
+		Assert.False(EngineHost.QuitRequested);
+		Play.Tap("MessageBoxManager/MessageBox/OK");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void ShopSystemChargesTheGemsOfTheProductSold()
+	{
+		Play.Begin();
+		int nGems = TapjoyPlugin.QueryTapPoints();
+		Send("ShopSystem", "ChargeGems", "coupon_forge_300_gems_3dollar");
+		Assert.Equal(nGems + 60, TapjoyPlugin.QueryTapPoints());
+		Send("ShopSystem", "ChargeGems", "Coupon_Forge_300_Gems_3Dollar");
+		Assert.Equal(nGems + 60, TapjoyPlugin.QueryTapPoints());
+	}
+
+	[Fact]
+	public void PaidGemPurchaseIsValidatedByTheServerAndAwardsTheGems()
+	{
+		Play.Begin();
+		// The shop button fetches the purchase key; the store answers "not paid".
+		Play.Tap("30Gems");
+		int nGems = TapjoyPlugin.QueryTapPoints();
+		GameBillingManagerExample.SetPaidForTest(true);
+		try
+		{
+			AndroidManager.GetInstance().RequestBuyItem("coupon_forge_300_gems_3dollar");
+			Program.Settle();
+		}
+		finally { GameBillingManagerExample.SetPaidForTest(false); }
+		Assert.Equal(nGems + 120, TapjoyPlugin.QueryTapPoints());
+		Assert.Equal("[message] Thank you for your purchasing \n Thank you  [OK]", Play.Box());
+	}
+
+	[Fact]
+	public void PaidProtectionPurchaseSetsTheProtectionOnTheServer()
+	{
+		Play.Begin();
+		Play.Tap("Protect24");
+		DateTime dtBefore = GameDataManager.GetInstance.dtProtectEndTime;
+		GameBillingManagerExample.SetPaidForTest(true);
+		try
+		{
+			AndroidManager.GetInstance().RequestBuyItem("protect_24hours");
+			Program.Settle();
+		}
+		finally { GameBillingManagerExample.SetPaidForTest(false); }
+		Assert.Equal(24, (int)Math.Round((GameDataManager.GetInstance.dtProtectEndTime - GameDataManager.GetInstance.dtServerTime).TotalHours));
+		Assert.True(GameDataManager.GetInstance.dtProtectEndTime > dtBefore);
+		Assert.True(Find("ProtectedIcon") != null);
+	}
+
+	[Fact]
+	public void CallBuyItemWithAReceiptTheServerDidNotIssueAwardsNothing()
+	{
+		Play.Begin();
+		int nGems = TapjoyPlugin.QueryTapPoints();
+		Send("AndroidManager", "CallBuyItem", "coupon_forge_90_gems_1dollar/forged-payload/GPA.0001/token/local.test/coupon_forge_90_gems_1dollar/1700000000000");
+		Assert.Equal("[message] Fail to validate receipt, please contact to help@game-support.example with the receipt number  [OK]", Play.Box());
+		Assert.Equal(nGems, TapjoyPlugin.QueryTapPoints());
+	}
+
+	[Fact]
+	public void NativeInterfaceAdCallsReachTheAdsComponentOfTheAndroidManager()
+	{
+		Play.Begin();
+		AndroidGoogleAdsExample ads = Find("AndroidManager").GetComponent<AndroidGoogleAdsExample>();
+		ads.History.Clear();
+		for (int i = 0; i <= 5; i++) NativeInterface.ShowAds(i);
+		NativeInterface.MoveAds(1);
+		NativeInterface.MoveAds(2);
+		NativeInterface.MoveAds(3);
+		NativeInterface.LoadInterstitialAd();
+		NativeInterface.ShowInterstitialAd();
+		NativeInterface.DestoryAds();
+		// Android only: nothing happens on this machine.
+		NativeInterface.SetupAds();
+		NativeInterface.ShowGoogleMarket("coupon_forge_90_gems_1dollar");
+		Assert.Equal(new[] { "banner create bottom-left", "banner create bottom-right", "banner create upper-left", "banner create upper-center",
+			"banner move left", "banner move right", "interstitial load", "interstitial show", "banner destroy" }, ads.History);
+	}
+
+	// ---- plug-in pieces ----
+
+	[Fact]
+	public void WindowsPhonePopupsCompleteWithTheirResultAndDestroyThemselves()
+	{
+		Play.Begin(null);
+		List<WP8DialogResult> results = new List<WP8DialogResult>();
+		WP8Dialog dialog = WP8Dialog.Create("Quit", "Quit the game?");
+		dialog.OnComplete = results.Add;
+		dialog.OnOkDel();
+		WP8Dialog dialog2 = WP8Dialog.Create("Quit", "Quit the game?");
+		dialog2.OnComplete = results.Add;
+		dialog2.OnCancelDel();
+		WP8Message message = WP8Message.Create("Hi", "Welcome");
+		message.OnComplete = results.Add;
+		message.onPopUpCallBack();
+		WP8RateUsPopUp rate = WP8RateUsPopUp.Create("Rate", "Rate us");
+		Assert.Equal("Rate us", rate.message);
+		rate.OnComplete = results.Add;
+		rate.OnOkDel();
+		EngineHost.Step();
+		Assert.True(rate != null);
+		rate.OnCancelDel();
+		EngineHost.Step();
+		Assert.Equal(new[] { WP8DialogResult.YES, WP8DialogResult.NO, WP8DialogResult.YES, WP8DialogResult.DECLINED }, results);
+		Assert.True(dialog == null && dialog2 == null && message == null && rate == null);
+		WP8NativeUtils.ShowPreloader();
+		WP8NativeUtils.HidePreloader();
+		Assert.True(new WP8_InAppsInitResult(0).IsSucceeded);
+		Assert.False(new WP8_InAppsInitResult(1).IsSucceeded);
+		Assert.Same(WP8InAppPurchasesManager.Instance.Products, new WP8_InAppsInitResult(0).Products);
+	}
+
+	[Fact]
+	public void WindowsPhoneBackButtonLoadsTheFirstSceneAgain()
+	{
+		Play.Begin(null);
+		bool bLoaded = false;
+		EngineHost.RegisterScene("Preview", () => { });
+		EngineHost.RegisterScene("Feature", () => { });
+		EngineHost.LoadScene("Preview");
+		EngineHost.Step();
+		WP8NativePreviewBackButton.Create();
+		Gui("Back");
+		EngineHost.LoadScene("Feature");
+		EngineHost.Step();
+		EngineHost.SceneLoaded += name => bLoaded = name == "Preview";
+		Gui("Back");
+		Assert.True(bLoaded);
+		Assert.Equal("Preview", EngineHost.CurrentScene);
+		Assert.True(Find("BackButton") != null);
+	}
+
+	[Fact]
+	public void WindowsPhoneSingletonFindsOrCreatesTheOneObject()
+	{
+		Play.Begin(null);
+		WP8Dialog made = WPN_Singletone<WP8Dialog>.instance;
+		Assert.Equal("WP8Dialog", made.name);
+		Assert.True(WPN_Singletone<WP8Dialog>.HasInstance);
+		Assert.Same(made, WPN_Singletone<WP8Dialog>.instance);
+		GameObject placed = new GameObject("Placed");
+		WP8Message found = placed.AddComponent<WP8Message>();
+		Assert.Same(found, WPN_Singletone<WP8Message>.instance);
+	}
+
+	[Fact]
+	public void ScreenshotIsTakenAndTheSampleSpriteMadeFromTheSampleTexture()
+	{
+		Play.Begin(null);
+		string szLog = Logged(() => { WSAMultimediaManager.SaveScreenshot(); EngineHost.Step(); });
+		Assert.Contains("[ScreenshotReady]", szLog);
+		GameObject go = new GameObject("MultimediaScene");
+		MultimediaSceneController controller = go.AddComponent<MultimediaSceneController>();
+		controller.SampleImage = go.AddComponent<UnityEngine.UI.Image>();
+		controller.SampleTexture = new Texture2D(64, 32);
+		EngineHost.Step();
+		Assert.Same(controller.SampleTexture, controller.SampleImage.sprite.texture);
+	}
+
+	[Fact]
+	public void PlusShareResultReachesTheAttachedCallbackInAnyCase()
+	{
+		Play.Begin(null);
+		GameObject go = new GameObject("AN_PlusShareListener");
+		List<bool> results = new List<bool>();
+		go.AddComponent<AN_PlusShareListener>().AttachBuilderCallback(r => results.Add(r.IsSucceeded));
+		go.SendMessage("OnPlusShareCallback", "TRUE");
+		go.SendMessage("OnPlusShareCallback", "false");
+		string szLog = Logged(() => go.SendMessage("OnPlusShareCallback", "yes"));
+		Assert.Equal(new[] { true, false }, results);
+		Assert.Contains("FormatException", szLog);
+	}
+
+	// ---- small scripts ----
+
+	[Fact]
+	public void ExitButtonAsksForTheStartMenuWhenAnEasyButtonIsReleased()
+	{
+		Play.Begin(null);
+		EngineHost.RegisterScene("StartMenu", () => { });
+		GameObject go = new GameObject("ExitButton");
+		go.AddComponent<EasyButton>();
+		go.AddComponent<ExitButton>();
+		go.SendMessage("OnPress", true);
+		EngineHost.Step();
+		Assert.Equal("", EngineHost.CurrentScene);
+		go.SendMessage("OnPress", false);
+		EngineHost.Step();
+		Assert.Equal("StartMenu", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void EquipRandomItemEquipsAnItemOfTheDatabaseOnClick()
+	{
+		Play.Begin(null);
+		InvDatabase db = new GameObject("Database").AddComponent<InvDatabase>();
+		db.items.Add(new InvBaseItem { id = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 3, maxItemLevel = 3 });
+		GameObject player = new GameObject("Player");
+		InvEquipment equipment = player.AddComponent<InvEquipment>();
+		GameObject button = new GameObject("EquipRandom");
+		button.AddComponent<EquipRandomItem>().equipment = equipment;
+		button.SendMessage("OnClick");
+		InvGameItem item = equipment.GetItem(InvBaseItem.Slot.Weapon);
+		Assert.Equal("Sword", item.baseItem.name);
+		Assert.Equal(3, item.itemLevel);
+	}
+
+	[Fact]
+	public void WarStatusLoopsIdleAttackAndDamage()
+	{
+		Play.Begin(null);
+		AnimationStatus player = Fighter("Player");
+		AnimationStatus enemy = Fighter("Enemy");
+		WarStatus war = new GameObject("War").AddComponent<WarStatus>();
+		war.playerStatus = player;
+		war.enemyStatus = enemy;
+		EngineHost.Step();
+		Assert.True(Anim(player).IsPlaying("Idle") && Anim(enemy).IsPlaying("Idle"));
+		EngineHost.Run(2.05f);
+		Assert.True(Anim(player).IsPlaying("Attack01"));
+		EngineHost.Run(0.5f);
+		Assert.True(Anim(enemy).IsPlaying("Damage") || Anim(enemy).IsPlaying("Dead"));
+		EngineHost.Run(2f);
+		Assert.True(Anim(enemy).IsPlaying("Attack01") || Anim(enemy).IsPlaying("Dead"));
+		// Back in the loop: the player attacks again about 4.7 s after the first attack.
+		EngineHost.Run(2.2f);
+		Assert.True(Anim(player).IsPlaying("Attack01") || Anim(player).IsPlaying("Dead"));
+	}
+
+	static AnimationStatus Fighter(string szName)
+	{
+		GameObject go = new GameObject(szName);
+		Animation animation = go.AddComponent<Animation>();
+		foreach (string szClip in new[] { "Idle", "Attack01", "Damage", "Dead", "Waiting" }) animation.AddClip(szClip, 0.4f);
+		go.AddComponent<SBAnimationController>().animation = animation;
+		go.AddComponent<NPCStatus>();
+		return go.AddComponent<AnimationStatus>();
+	}
+
+	static Animation Anim(AnimationStatus status) { return status.GetComponent<Animation>(); }
+
+	[Fact]
+	public void FrameTestButtonsToggleTheirSceneryAndPreserveKeepsItsObject()
+	{
+		Play.Begin(null);
+		EngineHost.RegisterScene("Battle", () => SharedPieces.AddTo("SwordUse"));
+		EngineHost.LoadScene("Battle");
+		EngineHost.Step();
+		GameObject kept = new GameObject("Kept");
+		kept.AddComponent<preserve>();
+		foreach (string szButton in new[] { "BackGround", "Billboard", "Bush", "Fence", "Signboard", "Tree" }) Gui(szButton);
+		Assert.Null(Find("Scenery/Background"));
+		Assert.Null(Find("Scenery/Tree"));
+		Gui("Tree");
+		Assert.True(Find("Scenery/Tree") != null);
+		Assert.Null(Find("Scenery/Bush"));
+		Assert.StartsWith(" -- FPS : ", Play.Text("SystemUI/LabelFrame"));
+		EngineHost.LoadScene("Battle");
+		EngineHost.Step();
+		Assert.True(Find("Scenery/Background") != null);
+		Assert.True(kept != null);
+	}
+
+	[Fact]
+	public void GameUIManagerPlacesTheMenuAnchorsAtTheirScreenPoints()
+	{
+		Play.Begin();
+		Assert.Equal(new Vector3(-480f, 320f, 0f), Find("AnchorTopLeft").transform.localPosition);
+		Assert.Equal(new Vector3(480f, 320f, 0f), Find("AnchorTopRight").transform.localPosition);
+		Assert.Equal(new Vector3(0f, -320f, 0f), Find("AnchorBottom").transform.localPosition);
+	}
+
+	[Fact]
+	public void RecordIsSetAndReadBackFromTheServer()
+	{
+		Play.Begin();
+		Run(RecordManager.GetInstance.SetRecord(12.5f, (SportsEnum)3, "Sprint", "Single"));
+		Run(UserInfoNetwork.ReceiveMyRecord());
+		RecordInfo info = UserInfoManager.GetInstance.recordInfo;
+		Assert.Equal(UserInfoManager.GetInstance.szUDID, info.szUDID);
+		Assert.Contains(info.lRecords, r => r.szName == "Sprint" && r.fRecord == 12.5);
+	}
+}
