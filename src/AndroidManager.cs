@@ -317,7 +317,7 @@ public class AndroidManager : MonoBehaviour
 				TapjoyPlugin.SpendTapPoints(UserInfoManager.GetInstance.nGem);
 			}			
 		}
-		else if(str == "protect_12hours")
+		else if(str == "protect_12hours_recreated_20140526")
 		{
 			if(UserInfoManager.GetInstance.bInappOK)
 			{

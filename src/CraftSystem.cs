@@ -202,7 +202,7 @@ public class CraftSystem : MonoBehaviour {
 		// GetKey is true on every frame the key is held, so the scene change can be requested
 		// repeatedly.
 		if (Input.GetKey (KeyCode.Escape)) {
-			SBSceneManager.GetInstance.ChangePrevScene ();
+			StartCoroutine (SBSceneManager.GetInstance.ChangePrevScene ());
 		}
 	}
     public IEnumerator SetActiveEnchantScreen(  ) {        

@@ -1646,7 +1646,7 @@ public class UserInfoNetwork : MonoBehaviour
 		{
 			szProtectItemHour="1";
 		}
-		else if(GameDataManager.GetInstance.szRecentBuyItem=="protect_12hours")
+		else if(GameDataManager.GetInstance.szRecentBuyItem=="protect_12hours_recreated_20140526")
 		{
 			szProtectItemHour="12";
 		}

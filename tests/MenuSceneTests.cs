@@ -22,10 +22,10 @@ public class MenuSceneTests
 	}
 
 	/// <summary>A fresh server and engine, the account prepared by seed, then the menu loaded.</summary>
-	static Server Begin(Action<Account> seed)
+	static Server Begin(Action<State, Account> seed)
 	{
 		Server server = Play.Begin(null);
-		seed(Me(server));
+		seed(StateOf(server), Me(server));
 		EngineHost.LoadScene("MenuScene");
 		Program.Settle();
 		return server;
@@ -95,7 +95,7 @@ public class MenuSceneTests
 	[Fact]
 	public void ProtectionIcon_CountsDownTheShield()
 	{
-		Begin(me => me.dtProtectEnd = DateTime.UtcNow.AddHours(2));
+		Begin((state, me) => me.dtProtectEnd = DateTime.UtcNow.AddHours(2));
 
 		Assert.StartsWith("01h:59m:", Play.Text("ProtectedIcon/Label"));
 		EngineHost.Run(61);
@@ -147,7 +147,7 @@ public class MenuSceneTests
 	[Fact]
 	public void DungeonList_PagesWithinBounds_AndLocksByLevelAndProgress()
 	{
-		Begin(me => me.user.nLevel = 2);
+		Begin((state, me) => me.user.nLevel = 2);
 		GameDataManager.GetInstance.nFarestClearDungeon = 1;
 		Play.Tap("DungeonListBtn");
 		Assert.True(Open("DungeonListCamera"));
@@ -225,22 +225,17 @@ public class MenuSceneTests
 		Assert.Equal(99, Me(server).user.nGold);
 		Assert.Equal(1, GameDataManager.GetInstance.nRequestDungeonID);
 		Assert.False(GameDataManager.GetInstance.bPVP || GameDataManager.GetInstance.bRevenge);
-		Assert.InRange(GameDataManager.GetInstance.nCurrentDungeonGemReward, 1, 1);
+		Assert.Equal(1, GameDataManager.GetInstance.nCurrentDungeonGemReward);
 		Assert.Equal("SwordUse", scenes[0]);
 	}
 
 	[Fact]
 	public void PvpList_ShowsCostsRewardsShields_AndPagesWithinBounds()
 	{
-		Server server = Begin(me => { });
-		State state = StateOf(server);
-		for (int i = 0; i < 6; i++)
+		Begin((state, me) =>
 		{
-			Account other = state.GetAccount("player-" + i);
-			other.user.nGold = 2000;
-			other.user.szUDID = "player-" + i;
-		}
-		Back();
+			for (int i = 0; i < 6; i++) state.GetAccount("player-" + i).user.nGold = 2000;
+		});
 		Play.Tap("pvpBtn");
 		Assert.True(Open("pvpListCamera"));
 
@@ -310,14 +305,165 @@ public class MenuSceneTests
 	[Fact]
 	public void RevengeList_OpensAfterARaid_AndStartsTheRevenge()
 	{
-		Server server = Begin(me =>
+		Begin((state, me) => state.listRecord.Add(new PVPRecord { nID = 77, szAttackerID = "raider-1234", szDefenderID = me.user.szUDID, nGameMoney = 1000 }));
+		Assert.True(Open("PVPHistoryListCamera"));
+		Assert.Equal("Player name (raide) took 1000 golds from you", Play.Text("raider-1234/pvpTitle"));
+		Assert.Equal("700", Play.Text("raider-1234/MaxReward"));
+		Assert.Equal("77", Play.Text("raider-1234/ID"));
+		Assert.Equal("Free", Play.Text("raider-1234/pvpHistoryStartBtn/CostLabel"));
+		Assert.Null(GameObject.Find("raider-1234/pvpHistoryStartBtn/CostXLabel"));
+		Play.Tap("pvpHistoryCloseBtn");
+		Assert.False(Open("PVPHistoryListCamera"));
+
+		KeepSword();
+		List<string> scenes = Scenes();
+		Play.Tap("raider-1234/pvpHistoryStartBtn");
+		Assert.Equal("[message] Revenge!!", Play.Box());
+		EngineHost.Run(1.5f);
+		Assert.Equal(new[] { "SwordUse" }, scenes);
+		Assert.True(GameDataManager.GetInstance.bRevenge);
+		Assert.Equal("raider-1234", GameDataManager.GetInstance.szCurrentPvpOpponent);
+		Assert.Equal(77, GameDataManager.GetInstance.pvpHistory.nID);
+		Assert.Equal(700, GameDataManager.GetInstance.pvpHistory.nGameMoney);
+	}
+
+	[Fact]
+	public void Coupon_ClaimIsConfirmed_AndRefusedForGoldLevelAndWeek()
+	{
+		Server server = Play.Begin();
+		Play.Tap("100002");
+		Assert.Equal("[message] Not enough gold  [OK]", Play.Box());
+		Play.Tap("OK");
+		Play.Tap("100001");
+		Assert.Equal("[message] Want to get a $0.15 value coupon?  [OK]  [Cancel]", Play.Box());
+		Play.Tap("Cancel");
+		Assert.Equal("100", Play.Text("UserGold/Label"));
+
+		UserInfoManager.GetInstance.userInfo.nLevel = 21;
+		Play.Tap("100001");
+		Play.Tap("OK");
+		Assert.Equal("[message] $0.15 coupon is only for player whose level is below 20  [OK]", Play.Box());
+		Play.Tap("OK");
+		Assert.Empty(Me(server).listCoupon);
+
+		UserInfoManager.GetInstance.userInfo.nLevel = 20;
+		Play.Tap("100001");
+		Play.Tap("OK");
+		Assert.Equal("", Play.Box());
+		Assert.Equal("50", Play.Text("UserGold/Label"));
+		Assert.Equal(50, Me(server).user.nGold);
+		Assert.Equal(100001, Assert.Single(Me(server).listCoupon).CouponID);
+
+		Play.Tap("100001");
+		Play.Tap("OK");
+		Assert.Equal("[message] You can get a coupon per a week. please wait few days  [OK]", Play.Box());
+		Assert.Single(Me(server).listCoupon);
+	}
+
+	[Fact]
+	public void MyCoupons_ListsTheClaimedCoupons()
+	{
+		Begin((state, me) =>
 		{
-			PVPRecord raid = new PVPRecord();
-			raid.nID = 77;
-			raid.szAttackerID = "raider-1234";
-			raid.szDefenderID = me.user.szUDID;
-			raid.nGameMoney = 1000;
-			StateOf(Play.Begin(null) == null ? null : null);
+			me.listCoupon.Add(new MyCoupon { CouponType = "amazon", CouponID = 100001, DollarValue = 0.15, couponNo = "AM-1" });
+			me.listCoupon.Add(new MyCoupon { CouponType = "munhwa", CouponID = 100005, DollarValue = 5, couponNo = "MH-2" });
 		});
+		Play.Tap("MyCoupon");
+		Assert.True(Open("CouponListCamera"));
+		Assert.Equal("$0.15", Play.Text("100001_0/UILabel"));
+		Assert.Equal("AM-1", Play.Text("100001_0/CouponNumber"));
+		Assert.Equal("5000", Play.Text("100005_1/UILabel"));
+		Assert.EndsWith("(GMT)", Play.Text("100005_1/Date"));
+		Play.Tap("CloseBtn");
+		Assert.False(Open("CouponListCamera"));
+	}
+
+	[Fact]
+	public void Purchases_FetchThePayload_AndAreNotPaid()
+	{
+		Server server = Play.Begin();
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Play.Tap("30Gems");
+			Play.Tap("Protect4");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Equal(Me(server).szPayload, UserInfoManager.GetInstance.szPayload);
+		Assert.Contains("purchase coupon_forge_300_gems_3dollar: not paid", output.ToString());
+		Assert.Contains("purchase protect_4hours: not paid", output.ToString());
+		Assert.Equal("", Play.Box());
+		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
+		Assert.True(Me(server).dtProtectEnd <= DateTime.UtcNow);
+	}
+
+	[Fact]
+	public void Bankruptcy_RefillsOnce_ThenOpensThePopupShopWithin30Minutes()
+	{
+		Server server = Begin((state, me) => me.user.nGold = 40);
+		Assert.Equal("100", Play.Text("UserGold/Label"));
+		Assert.Equal(100, Me(server).user.nGold);
+		Assert.NotEqual(DateTime.MinValue, Me(server).dtRecharging);
+		Assert.False(Open("PopupShopCamera"));
+		Assert.Equal("[message] Are you enjoying the game? \n Please rate us  [OK]  [Cancel]", Play.Box());
+		List<string> urls = new List<string>();
+		EngineHost.UrlOpened += urls.Add;
+		Play.Tap("OK");
+		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.drarora.blacksmith" }, urls);
+
+		Me(server).user.nGold = 40;
+		Back();
+		Assert.Equal("40", Play.Text("UserGold/Label"));
+		Assert.True(Open("PopupShopCamera"));
+		Assert.StartsWith("29m:", Play.Text("RemainedTime"));
+		Assert.Equal("", Play.Box());
+		Play.Tap("popShopCloseBtn");
+		Assert.False(Open("PopupShopCamera"));
+	}
+
+	[Fact]
+	public void Escape_AsksBeforeQuitting()
+	{
+		Play.Begin();
+		EngineHost.HoldKey(KeyCode.Escape);
+		Program.Settle();
+		Assert.Equal("[message] Are you sure to quit?  [OK]  [Cancel]", Play.Box());
+		Play.Tap("Cancel");
+		Assert.False(EngineHost.QuitRequested);
+
+		EngineHost.HoldKey(KeyCode.Escape);
+		Program.Settle();
+		Play.Tap("OK");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void ComingBack_RefreshesTheAccountOnly_AndKeepsTheSoundSetting()
+	{
+		Server server = Play.Begin();
+		Play.Tap("SoundButton");
+		Me(server).user.nGold = 300;
+		Back();
+
+		Assert.False(UserInfoManager.GetInstance.bFirst);
+		Assert.Equal("300", Play.Text("UserGold/Label"));
+		Assert.True(GameObject.Find("MainMusic(Clone)").GetComponent<AudioSource>().mute);
+		Assert.Equal("mute_click", GameObject.Find("SoundButton/Background").GetComponent<UISprite>().spriteName);
+		Assert.Null(GameObject.Find("LoadingCamera"));
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TimeManager)));
+	}
+
+	[Fact]
+	public void StartButton_GoesToTheForge()
+	{
+		Play.Begin();
+		List<string> scenes = Scenes();
+		Play.Tap("StartButton");
+		Assert.Equal(new[] { "MakeSwordScene" }, scenes);
 	}
 }

@@ -16,7 +16,7 @@ public static class Play
 		foreach (Type t in typeof(UserInfoManager).Assembly.GetTypes())
 		{
 			FieldInfo fi = t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-			if (fi != null && !t.IsGenericTypeDefinition) fi.SetValue(null, null);
+			if (fi != null && !fi.IsInitOnly && !t.IsGenericTypeDefinition) fi.SetValue(null, null);
 		}
 		if (server != null) server.Stop();
 		server = GameServer.Server.Start(0);

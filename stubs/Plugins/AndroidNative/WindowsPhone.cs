@@ -21,9 +21,9 @@ public class WP8ProductTemplate
 
 public class WP8InAppPurchasesManager
 {
-	private static readonly WP8InAppPurchasesManager instance = new WP8InAppPurchasesManager();
+	private static WP8InAppPurchasesManager instance;
 
-	public static WP8InAppPurchasesManager Instance { get { return instance; } }
+	public static WP8InAppPurchasesManager Instance { get { return instance ?? (instance = new WP8InAppPurchasesManager()); } }
 
 	public List<WP8ProductTemplate> Products = new List<WP8ProductTemplate>();
 }
