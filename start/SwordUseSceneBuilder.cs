@@ -111,6 +111,7 @@ public static class SwordUseSceneBuilder
 		// The body stands on the ground from y = 0.1, so the ray from the feet leaves it without hitting it.
 		Box(goPlayer, new Vector3(0f, 1.1f, 0f), new Vector3(1f, 2f, 1f));
 		goPlayer.AddComponent<AudioSource>().clip = Clip("PlayerDeath");
+		Kit.Label("NameLabel", goPlayer).transform.localPosition = new Vector3(0f, 2.3f, 0f);
 		GameObject goHand = Kit.Obj("Hand", goPlayer);
 		goHand.transform.localPosition = new Vector3(0.5f, 1.2f, 0f);
 		goPlayer.AddComponent<PCWeaponManager>().goWeaponHand = goHand;
@@ -209,6 +210,7 @@ public static class SwordUseSceneBuilder
 		tween.duration = 1f;
 		tween.eventReceiver = goReceiver;
 		tween.callWhenFinished = szCall;
+		tween.Play(true); // TEMP
 		go.SetActive(false);
 		return go;
 	}

@@ -47,7 +47,8 @@ public class GameRulesTests
 		using (FileStream fs = File.OpenRead(szPath)) return (T)new XmlSerializer(typeof(T)).Deserialize(fs);
 	}
 
-	static string DataDir { get { return Path.Combine(EngineHost.DataFolder, "Data"); } }
+	/// <summary>UserInfoManager's folder on this platform: dataPath/../Data.</summary>
+	static string DataDir { get { return Path.GetFullPath(Path.Combine(Application.dataPath, "..", "Data")); } }
 
 	/// <summary>One sword for each level 1..40, then the five failure results f5, f4, f3, f2, f1 (level 0) at the end.</summary>
 	static void SeedSwords()
@@ -55,12 +56,6 @@ public class GameRulesTests
 		List<Sword> list = GameDataManager.GetInstance.ListAllSword;
 		for (int i = 1; i <= 40; i++) list.Add(new Sword { nSwordID = i, szSwordName = "L" + i, nSwordLevel = i, dProbability = 0.5 });
 		for (int i = 5; i >= 1; i--) list.Add(new Sword { nSwordID = 5000 + i, szSwordName = "f" + i });
-	}
-
-	/// <summary>CraftSystem as the scene holds it (its Awake finds no scene objects; only the success bonus is read here).</summary>
-	static CraftSystem MakeCraftSystem()
-	{
-		return new GameObject("CraftSystem").AddComponent<CraftSystem>();
 	}
 
 	[Fact]
@@ -85,7 +80,8 @@ public class GameRulesTests
 		SeedSwords();
 		List<Sword> all = GameDataManager.GetInstance.ListAllSword;
 		UserInfoManager.GetInstance.userInfo.nLevel = 1;
-		MakeCraftSystem().fAddSuccessRate = 0f;
+		// the success bonus is read from the scene's CraftSystem (its Awake finds no other scene objects here)
+		new GameObject("CraftSystem").AddComponent<CraftSystem>().fAddSuccessRate = 0f;
 
 		Sword sure = new Sword { nSwordLevel = 12, dProbability = 2.0 };
 		Assert.Equal("L13", IngredientManager.GetInstance.CreateSwordFromSword(sure).szSwordName);

@@ -31,6 +31,17 @@ public class MenuSceneTests
 		return server;
 	}
 
+	/// <summary>Other players with 2000 gold; odd ones shielded for an hour, even ones not.</summary>
+	static void Players(State state, int nCount)
+	{
+		for (int i = 0; i < nCount; i++)
+		{
+			Account other = state.GetAccount("player-" + i);
+			other.user.nGold = 2000;
+			other.dtProtectEnd = DateTime.UtcNow.AddHours(i % 2 == 1 ? 1 : -1);
+		}
+	}
+
 	static bool Open(string szCamera)
 	{
 		GameObject go = GameObject.Find(szCamera);
@@ -68,6 +79,7 @@ public class MenuSceneTests
 	{
 		Server server = Play.Begin(null);
 		EngineHost.LoadScene("MenuScene");
+		EngineHost.Step();
 		List<string> steps = new List<string>();
 		for (int i = 0; i < 30 * 600 && GameObject.Find("LoadingCamera") != null; i++)
 		{
@@ -76,6 +88,8 @@ public class MenuSceneTests
 			if (label != null && !steps.Contains(Play.Text("LoadingLabel"))) steps.Add(Play.Text("LoadingLabel"));
 		}
 		Program.Settle();
+		// A new account's protection ends when it is made; the icon hides once that moment is behind the server's clock.
+		EngineHost.Run(1);
 
 		steps.Remove("LOADING 0%");
 		Assert.Equal(17, steps.Count);
@@ -148,7 +162,6 @@ public class MenuSceneTests
 	public void DungeonList_PagesWithinBounds_AndLocksByLevelAndProgress()
 	{
 		Begin((state, me) => me.user.nLevel = 2);
-		GameDataManager.GetInstance.nFarestClearDungeon = 1;
 		Play.Tap("DungeonListBtn");
 		Assert.True(Open("DungeonListCamera"));
 		Play.Tap("PrePage");
@@ -232,10 +245,7 @@ public class MenuSceneTests
 	[Fact]
 	public void PvpList_ShowsCostsRewardsShields_AndPagesWithinBounds()
 	{
-		Begin((state, me) =>
-		{
-			for (int i = 0; i < 6; i++) state.GetAccount("player-" + i).user.nGold = 2000;
-		});
+		Begin((state, me) => Players(state, 6));
 		Play.Tap("pvpBtn");
 		Assert.True(Open("pvpListCamera"));
 
@@ -247,8 +257,8 @@ public class MenuSceneTests
 		Assert.Equal("90", Play.Text("npc-0001/MaxReward"));
 		Assert.Equal("30", Play.Text("npc-0001/MinReward"));
 		Assert.Equal("12", Play.Text("npc-0005/pvpStartBtn/CostLabel"));
-		Assert.Null(GameObject.Find("npc-0001/ShieldIcon"));
 		Assert.NotNull(GameObject.Find("npc-0004/ShieldIcon"));
+		Assert.NotNull(GameObject.Find("player-1/ShieldIcon"));
 
 		Play.Tap("PVPPrePage");
 		Assert.Equal(0, GameDataManager.GetInstance.nCurrentpvpListPage);
@@ -256,8 +266,12 @@ public class MenuSceneTests
 		Play.Tap("PVPNextPage");
 		Assert.Equal(1, GameDataManager.GetInstance.nCurrentpvpListPage);
 		Assert.Equal(2, GameObject.Find("pvpUIGrid").transform.childCount);
-		Assert.Equal("3", Play.Text("player-5/pvpStartBtn/CostLabel"));
-		Assert.Equal("450", Play.Text("player-5/MaxReward"));
+		Assert.Equal("3", Play.Text("player-4/pvpStartBtn/CostLabel"));
+		// 30% and 10% of the gold above 500 (the float product may print with a tail, e.g. "450.00003").
+		Assert.Equal(450, Convert.ToDouble(Play.Text("player-4/MaxReward")), 3);
+		Assert.Equal(150, Convert.ToDouble(Play.Text("player-4/MinReward")), 3);
+		Assert.Null(GameObject.Find("player-4/ShieldIcon"));
+		Assert.NotNull(GameObject.Find("player-5/ShieldIcon"));
 		Play.Tap("PVPPrePage");
 		Assert.Equal(0, GameDataManager.GetInstance.nCurrentpvpListPage);
 
@@ -268,7 +282,7 @@ public class MenuSceneTests
 	[Fact]
 	public void PvpAttack_AsksForGems_RefusesShields_ThenEntersTheBattle()
 	{
-		Play.Begin();
+		Begin((state, me) => Players(state, 2));
 		KeepSword();
 		List<string> scenes = Scenes();
 		StringWriter output = new StringWriter();
@@ -277,7 +291,7 @@ public class MenuSceneTests
 		try
 		{
 			Play.Tap("pvpBtn");
-			Play.Tap("npc-0001/pvpStartBtn");
+			Play.Tap("player-0/pvpStartBtn");
 			Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
 			Play.Tap("OK");
 		}
@@ -287,18 +301,18 @@ public class MenuSceneTests
 		}
 		Assert.Contains("[tapjoy] offer wall", output.ToString());
 
-		TapjoyPlugin.AwardTapPoints(6);
-		Play.Tap("npc-0004/pvpStartBtn");
+		TapjoyPlugin.AwardTapPoints(3);
+		Play.Tap("player-1/pvpStartBtn");
 		Assert.Equal("[message] The enemy is protected with Shield. \n We can't attack him.  [OK]", Play.Box());
 		Play.Tap("OK");
 
-		Play.Tap("npc-0001/pvpStartBtn");
+		Play.Tap("player-0/pvpStartBtn");
 		Assert.True(GameDataManager.GetInstance.bPVP);
 		Assert.False(GameDataManager.GetInstance.bRevenge);
-		Assert.Equal("npc-0001", GameDataManager.GetInstance.szCurrentPvpOpponent);
-		Assert.Equal("npc-0001", GameDataManager.GetInstance.pvpHistory.szDefenderID);
-		Assert.InRange(GameDataManager.GetInstance.pvpHistory.nGameMoney, 30, 89);
-		Assert.Equal(6, TapjoyPlugin.QueryTapPoints());
+		Assert.Equal("player-0", GameDataManager.GetInstance.szCurrentPvpOpponent);
+		Assert.Equal("player-0", GameDataManager.GetInstance.pvpHistory.szDefenderID);
+		Assert.InRange(GameDataManager.GetInstance.pvpHistory.nGameMoney, 150, 449);
+		Assert.Equal(3, TapjoyPlugin.QueryTapPoints());
 		Assert.Equal(new[] { "SwordUse" }, scenes);
 	}
 

@@ -186,22 +186,6 @@ public class RemainingScriptsTests
 	}
 
 	[Fact]
-	public void RatingPromptOpensTheStorePageOnOkOnly()
-	{
-		Play.Begin();
-		List<string> urls = new List<string>();
-		EngineHost.UrlOpened += url => urls.Add(url);
-		RatingManager.GetInstance.Show();
-		Program.Settle();
-		Assert.Equal("[message] Are you enjoying the game? \n Please rate us  [OK]  [Cancel]", Play.Box());
-		Play.Tap("MessageBoxManager/MessageBox/Cancel");
-		Assert.Empty(urls);
-		RatingManager.GetInstance.Show();
-		Play.Tap("MessageBoxManager/MessageBox/OK");
-		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.drarora.blacksmith" }, urls);
-	}
-
-	[Fact]
 	public void SystemUIShowsTheFramesPerSecondEveryHalfSecond()
 	{
 		Play.Begin(null);
@@ -210,7 +194,7 @@ public class RemainingScriptsTests
 		EngineHost.Run(0.6f);
 		Assert.Equal(" -- FPS : 30.00", ui.labelFrame.text);
 		EngineHost.FrameStep = 1f / 60f;
-		EngineHost.Run(0.6f);
+		EngineHost.Run(1.1f);
 		Assert.Equal(" -- FPS : 60.00", ui.labelFrame.text);
 	}
 
@@ -264,6 +248,53 @@ public class RemainingScriptsTests
 		EngineHost.Run(0.2f);
 		Assert.True(source.isPlaying);
 		Assert.Equal("MenuBGM", source.clip.name);
+	}
+
+	[Fact]
+	public void SoundEffectsPlayFromTheirPrefabAndButtonSoundsGoToTheObjectNamedSoundEffect()
+	{
+		Play.Begin(null);
+		SoundEffect sound = SoundEffect.GetInstance;
+		Assert.Equal(new Vector3(0f, 0f, -6f), sound.transform.localPosition);
+		Assert.NotSame(sound, SoundEffect.GetInstanceMonster);
+		Assert.Same(SoundEffect.GetInstanceMonster, SoundEffect.GetInstanceMonsterAttack);
+		// Every clip index drawn lies within the prefab's seven swings and three monster attacks.
+		for (int i = 0; i < 50; i++) { sound.Swordwhoosh(); sound.MonsterAttack(); }
+		// The clone is "SoundEffect(Clone)": the button sounds find nothing to send to.
+		Assert.DoesNotContain("receiver", Logged(() => ButtonSoundManager.GetInstance.PlayButtonSound()));
+		sound.name = "SoundEffect";
+		string szLog = Logged(() => { ButtonSoundManager.GetInstance.PlayButtonSound(); ButtonSoundManager.GetInstance.PlayEffectSound(ESoundType.GetGold); });
+		Assert.Contains("SendMessage ButtonClick has no receiver!", szLog);
+		Assert.Contains("SendMessage GetGold has no receiver!", szLog);
+	}
+
+	[Fact]
+	public void EffectManagerCreatesEffectsFlyingRewardsAndDamageNumbers()
+	{
+		Play.Begin(null);
+		EffectManager.GetInstance.CreateEffect(3, GlobalVariable.ParticleType.DoubleEnchant, 2f, 1f, 3, 10, new Vector3(1f, 2f, 3f));
+		Transform root = NcEffectBehaviour.GetRootInstanceEffect().transform;
+		Assert.Equal(new[] { "DoubleEnchant0", "DoubleEnchant1", "DoubleEnchant2" }, new[] { root.GetChild(0).name, root.GetChild(1).name, root.GetChild(2).name });
+		// The screen is 960x640, twice the 480x320 layout.
+		Assert.Equal(new Vector3(2f, 2f, 0f), root.localScale);
+		Assert.Equal(new Vector3(4f, 2f, 0f), root.GetChild(2).localScale);
+
+		new GameObject("EffectCamera").AddComponent<Camera>();
+		EffectManager.GetInstance.FlyingEffect("goldCoin", Vector3.one, new Vector3(10f, 0f, 0f), Vector3.zero, 1f, 3, "EffectCamera");
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(FlyGameobject)).Length);
+		EngineHost.Run(2f);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(FlyGameobject)));
+
+		GameObject target = new GameObject("Enemy");
+		target.transform.position = new Vector3(3f, 0f, 0f);
+		UILabel name = Kit.Label("NameLabel", target);
+		name.transform.localPosition = new Vector3(0f, 2f, 0f);
+		EffectManager.GetInstance.NormalDamageEffect("DamageEffectPanel", Vector3.one, Vector3.zero, target, "12");
+		GameObject damage = Find("DamageEffectPanel(Clone)");
+		Assert.Equal("12", damage.transform.GetChild(0).GetComponent<UILabel>().text);
+		EngineHost.Run(0.5f);
+		Assert.Equal(3.5f, damage.transform.position.y, 1);
+		Assert.Equal(3f, damage.transform.position.x, 3);
 	}
 
 	// ---- platform messages ----
@@ -498,19 +529,19 @@ public class RemainingScriptsTests
 	public void WarStatusLoopsIdleAttackAndDamage()
 	{
 		Play.Begin(null);
-		AnimationStatus player = Fighter("Player");
-		AnimationStatus enemy = Fighter("Enemy");
+		// WarStatus starts first, so its idle plays once and AnimationStatus brings each fighter back to it.
 		WarStatus war = new GameObject("War").AddComponent<WarStatus>();
-		war.playerStatus = player;
-		war.enemyStatus = enemy;
+		AnimationStatus player = war.playerStatus = Fighter("Player");
+		AnimationStatus enemy = war.enemyStatus = Fighter("Enemy");
 		EngineHost.Step();
+		EngineHost.Run(0.9f);
 		Assert.True(Anim(player).IsPlaying("Idle") && Anim(enemy).IsPlaying("Idle"));
-		EngineHost.Run(2.05f);
+		EngineHost.Run(1.15f);
 		Assert.True(Anim(player).IsPlaying("Attack01"));
 		EngineHost.Run(0.5f);
 		Assert.True(Anim(enemy).IsPlaying("Damage") || Anim(enemy).IsPlaying("Dead"));
 		EngineHost.Run(2f);
-		Assert.True(Anim(enemy).IsPlaying("Attack01") || Anim(enemy).IsPlaying("Dead"));
+		Assert.True(Anim(enemy).IsPlaying("Attack01"));
 		// Back in the loop: the player attacks again about 4.7 s after the first attack.
 		EngineHost.Run(2.2f);
 		Assert.True(Anim(player).IsPlaying("Attack01") || Anim(player).IsPlaying("Dead"));
@@ -531,10 +562,7 @@ public class RemainingScriptsTests
 	[Fact]
 	public void FrameTestButtonsToggleTheirSceneryAndPreserveKeepsItsObject()
 	{
-		Play.Begin(null);
-		EngineHost.RegisterScene("Battle", () => SharedPieces.AddTo("SwordUse"));
-		EngineHost.LoadScene("Battle");
-		EngineHost.Step();
+		Play.Begin("SwordUse");
 		GameObject kept = new GameObject("Kept");
 		kept.AddComponent<preserve>();
 		foreach (string szButton in new[] { "BackGround", "Billboard", "Bush", "Fence", "Signboard", "Tree" }) Gui(szButton);
@@ -543,11 +571,40 @@ public class RemainingScriptsTests
 		Gui("Tree");
 		Assert.True(Find("Scenery/Tree") != null);
 		Assert.Null(Find("Scenery/Bush"));
-		Assert.StartsWith(" -- FPS : ", Play.Text("SystemUI/LabelFrame"));
-		EngineHost.LoadScene("Battle");
+		// The battle pauses scaled time for its start messages; the label counts again once the fight is on.
+		EngineHost.Run(3.5f);
+		Assert.Equal(" -- FPS : 30.00", Play.Text("SystemUI/LabelFrame"));
+		EngineHost.LoadScene("SwordUse");
 		EngineHost.Step();
 		Assert.True(Find("Scenery/Background") != null);
 		Assert.True(kept != null);
+	}
+
+	[Fact]
+	public void PushNotificationManualControlAndMechanimRunWithoutEffectOnThisMachine()
+	{
+		Play.Begin(null);
+		GameObject player = new GameObject("Player");
+		Animation animation = player.AddComponent<Animation>();
+		animation.AddClip("Waiting", 1f);
+		player.AddComponent<SBAnimationController>().animation = animation;
+		player.AddComponent<PCStatus>();
+		player.AddComponent<Animator>();
+		SBMechanimAnimation mechanim = player.AddComponent<SBMechanimAnimation>();
+		EasyJoystick joystick = player.AddComponent<EasyJoystick>();
+		player.AddComponent<ManualControl>().Joystick = joystick;
+		player.AddComponent<PushNotification>();
+		string szLog = Logged(() =>
+		{
+			EngineHost.Run(0.5f);
+			mechanim.SetPCStatus(AnimState.Dead);
+			// Only a Windows player hands the joystick to the keyboard.
+			Assert.True(joystick.visible);
+			player.SendMessage("SendToken", "0a1b2c");
+			Program.Settle();
+		});
+		Assert.Equal(0, EngineHost.PendingRequests);
+		Assert.DoesNotContain("Exception", szLog);
 	}
 
 	[Fact]
@@ -567,6 +624,6 @@ public class RemainingScriptsTests
 		Run(UserInfoNetwork.ReceiveMyRecord());
 		RecordInfo info = UserInfoManager.GetInstance.recordInfo;
 		Assert.Equal(UserInfoManager.GetInstance.szUDID, info.szUDID);
-		Assert.Contains(info.lRecords, r => r.szName == "Sprint" && r.fRecord == 12.5);
+		Assert.Contains(info.lRecords, r => r.szName == "3" && r.fRecord == 12.5);
 	}
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		static string s_dataFolder;
 
-		// Application.dataPath = DataFolder/"Data", persistentDataPath = DataFolder/"Persistent" (created on demand)
+		// Application.dataPath = DataFolder/"Game_Data", persistentDataPath = DataFolder/"Persistent" (created on demand)
 		public static string DataFolder
 		{
 			get { return s_dataFolder ?? Path.Combine(Path.GetTempPath(), "engine-standin-data"); }

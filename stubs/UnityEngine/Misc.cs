@@ -30,7 +30,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return Folder("Data"); } }
+		// like the engine's "<game>_Data" install folder: the game keeps its own files in the sibling "../Data"
+		public static string dataPath { get { return Folder("Game_Data"); } }
 		public static string persistentDataPath { get { return Folder("Persistent"); } }
 		static string Folder(string name)
 		{
