@@ -135,6 +135,7 @@ public static class MenuSceneBuilder
 		Kit.Add<UIGrid>("MyCouponUIGrid", couponAnchor);
 		Kit.Button<MainMenuEventReceiver>("CloseBtn", couponAnchor);
 
+		// UserInfoNetwork's refusal boxes call back "ExitGame" on UIManager; the menu's receiver of it is MainMenuEventReceiver.
 		Kit.Button<MainMenuEventReceiver>("UIManager", null);
 		Kit.Add<RatingManager>("RatingManager");
 

@@ -12,7 +12,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string szServer = null;
-		string szData = Path.Combine(Path.GetTempPath(), "blacksmith-start");
+		string szData = Path.Combine(Path.GetTempPath(), "blacksmith-start-" + Environment.ProcessId);
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--server") szServer = args[++i];
@@ -77,12 +77,15 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Runs frames until no request is pending and half a second has passed quietly, then reports the message box.</summary>
+	/// <summary>Runs frames until no request is pending and half a second has passed quietly, then reports the message box.
+	/// While a request is pending the frames wait for it, as the phone's would, up to a minute.</summary>
 	public static void Settle()
 	{
 		int nQuiet = 0;
-		for (int i = 0; i < 30 * 60 && nQuiet < 15 && !EngineHost.QuitRequested; i++)
+		DateTime dtGiveUp = DateTime.UtcNow.AddMinutes(1);
+		while (nQuiet < 15 && !EngineHost.QuitRequested && DateTime.UtcNow < dtGiveUp)
 		{
+			if (EngineHost.PendingRequests > 0) System.Threading.Thread.Sleep(2);
 			EngineHost.Step();
 			nQuiet = EngineHost.PendingRequests > 0 ? 0 : nQuiet + 1;
 		}
@@ -125,6 +128,8 @@ public static class Program
 		if (label != null) line.Append(" text=\"" + label.text + "\"");
 		UISprite sprite = tf.GetComponent<UISprite>();
 		if (sprite != null) line.Append(" sprite=" + sprite.spriteName);
+		UnityEngine.Camera camera = tf.GetComponent<UnityEngine.Camera>();
+		if (camera != null) line.Append(camera.enabled ? " camera on" : " camera off");
 		if (!tf.gameObject.activeSelf) line.Append(" (inactive)");
 		if (line.Length > 0 || szPath.IndexOf('/') < 0) sb.Append(szPath + ":" + line + "\n");
 		if (!tf.gameObject.activeSelf) return;

@@ -17,22 +17,7 @@ public static class SharedPieces
 		// The phone sends its hacking and language messages to this name, whatever scene is open.
 		Kit.Add<HackingCheck>("HackingCheck");
 
-		if (scene == "MenuScene")
-		{
-			// The store's "gems sold" answer goes to this name.
-			Kit.Add<ShopSystem>("ShopSystem");
-			Kit.Add<PopupManager_Test>("PopupManager_Test");
-
-			GameObject goMenuSound = Kit.Obj("MenuSound");
-			AudioSource source = goMenuSound.AddComponent<AudioSource>();
-			source.clip = Clip("MenuBGM");
-			goMenuSound.AddComponent<MenuSound>().g_acVoice = Clip("MenuVoice");
-		}
-		else if (scene == "MakeSwordScene")
-		{
-			Kit.Add<ShopSystem>("ShopSystem");
-		}
-		else if (scene == "SwordUse")
+		if (scene == "SwordUse")
 		{
 			// The frame-rate test panel toggles the battle ground's scenery; the FPS label shows the effect.
 			GameObject goScenery = Kit.Obj("Scenery");
@@ -44,15 +29,26 @@ public static class SharedPieces
 			frameTest.goSignboard = Kit.Obj("Signboard", goScenery);
 			frameTest.goTree = Kit.Obj("Tree", goScenery);
 			BuildSystemUI();
+			return;
 		}
 
-		if (scene == "SwordUse") return;
-		// The anchors are placed on the screen by GameUIManager (run by MainMenuSystem and CraftSystem) from their GameUI.
+		// The menu and the forge sell gems: the store's "gems sold" answer goes to this name.
+		Kit.Add<ShopSystem>("ShopSystem");
+		// Their anchors are placed on the screen by GameUIManager (run by MainMenuSystem and CraftSystem) from their GameUI.
 		Anchor("AnchorTopLeft", EUIAnchorType.TopLeft);
 		Anchor("AnchorTopRight", EUIAnchorType.TopRight);
 		Anchor("AnchorTopright", EUIAnchorType.TopRight);
 		Anchor("AnchorBottom", EUIAnchorType.Bottom);
 		Anchor("AnchorCenter", EUIAnchorType.Center);
+
+		if (scene == "MenuScene")
+		{
+			Kit.Add<PopupManager_Test>("PopupManager_Test");
+			// The menu's voice, then its music from 1.6 s.
+			GameObject goMenuSound = Kit.Obj("MenuSound");
+			goMenuSound.AddComponent<AudioSource>().clip = Clip("MenuBGM");
+			goMenuSound.AddComponent<MenuSound>().g_acVoice = Clip("MenuVoice");
+		}
 	}
 
 	static void Anchor(string szName, EUIAnchorType eType)

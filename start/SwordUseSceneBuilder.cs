@@ -120,7 +120,6 @@ public static class SwordUseSceneBuilder
 
 		// The monsters' weapons, kept out of the way below the ground.
 		WeaponGroup weaponGroup = Kit.Add<WeaponGroup>("WeaponGroup");
-		weaponGroup.transform.position = new Vector3(0f, -100f, 0f);
 		weaponGroup.weapons = new Transform[aszWeapons.Length];
 		for (int i = 0; i < aszWeapons.Length; i++)
 		{
@@ -129,6 +128,7 @@ public static class SwordUseSceneBuilder
 			Box(goWeapon, Vector3.zero, new Vector3(2f, 0.4f, 0.4f));
 			weaponGroup.weapons[i] = goWeapon.transform;
 		}
+		weaponGroup.transform.position = new Vector3(0f, -100f, 0f);
 	}
 
 	/// <summary>A monster facing left (NPCGenerator turns it 270 degrees): body, name and health bar, a hand holding its weapon.</summary>
@@ -210,7 +210,6 @@ public static class SwordUseSceneBuilder
 		tween.duration = 1f;
 		tween.eventReceiver = goReceiver;
 		tween.callWhenFinished = szCall;
-		tween.Play(true); // TEMP
 		go.SetActive(false);
 		return go;
 	}

@@ -35,6 +35,8 @@ public class MakeSwordSceneTests
 		Server server = Play.Begin(null);
 		if (seed != null) seed(Me(server));
 		EngineHost.LoadScene("MenuScene");
+		// The menu's loading ends by hiding LoadingCamera; its replies take real time, the frames do not.
+		for (int i = 0; i < 30 * 600 && (i < 2 || GameObject.Find("LoadingCamera") != null); i++) EngineHost.Step();
 		Program.Settle();
 		Play.Tap("StartButton");
 		Assert.Equal("MakeSwordScene", EngineHost.CurrentScene);

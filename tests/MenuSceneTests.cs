@@ -1,6 +1,5 @@
 // The menu's jobs, played through the start's MenuScene against the server stand-in, and the rules they rest on.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -22,13 +21,21 @@ public class MenuSceneTests
 	}
 
 	/// <summary>A fresh server and engine, the account prepared by seed, then the menu loaded.</summary>
-	static Server Begin(Action<State, Account> seed)
+	static Server Begin(Action<State, Account> seed = null)
 	{
 		Server server = Play.Begin(null);
-		seed(StateOf(server), Me(server));
-		EngineHost.LoadScene("MenuScene");
-		Program.Settle();
+		if (seed != null) seed(StateOf(server), Me(server));
+		Load();
 		return server;
+	}
+
+	/// <summary>Loads the menu and runs frames until its loading screen is gone (a busy machine may need many frames).</summary>
+	static void Load()
+	{
+		EngineHost.LoadScene("MenuScene");
+		EngineHost.Step();
+		for (int i = 0; i < 30 * 3600 && GameObject.Find("LoadingCamera") != null; i++) EngineHost.Step();
+		Program.Settle();
 	}
 
 	/// <summary>Other players with 2000 gold; odd ones shielded for an hour, even ones not.</summary>
@@ -48,16 +55,11 @@ public class MenuSceneTests
 		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
 	}
 
-	/// <summary>Runs one of the game's own requests, as the forge does when the player keeps a sword.</summary>
-	static void Run(IEnumerator routine)
-	{
-		GameObject.Find("System").GetComponent<MainMenuSystem>().StartCoroutine(routine);
-		Program.Settle();
-	}
-
+	/// <summary>Keeps the player's sword with the game's own request, as the forge does.</summary>
 	static void KeepSword()
 	{
-		Run(UserInfoNetwork.SetInventory());
+		GameObject.Find("System").GetComponent<MainMenuSystem>().StartCoroutine(UserInfoNetwork.SetInventory());
+		Program.Settle();
 		Assert.Single(UserInfoManager.GetInstance.inventory);
 	}
 
@@ -66,12 +68,6 @@ public class MenuSceneTests
 		List<string> list = new List<string>();
 		EngineHost.SceneLoaded += list.Add;
 		return list;
-	}
-
-	static void Back()
-	{
-		EngineHost.LoadScene("MenuScene");
-		Program.Settle();
 	}
 
 	[Fact]
@@ -119,7 +115,7 @@ public class MenuSceneTests
 	[Fact]
 	public void SoundButton_MutesAndUnmutesTheMusic()
 	{
-		Play.Begin();
+		Begin();
 		AudioSource music = GameObject.Find("MainMusic(Clone)").GetComponent<AudioSource>();
 
 		Play.Tap("SoundButton");
@@ -133,7 +129,7 @@ public class MenuSceneTests
 	[Fact]
 	public void Shop_OpensAndCloses_AndItsOfferWallAndLinksWork()
 	{
-		Play.Begin();
+		Begin();
 		List<string> urls = new List<string>();
 		EngineHost.UrlOpened += urls.Add;
 		StringWriter output = new StringWriter();
@@ -197,7 +193,7 @@ public class MenuSceneTests
 	[Fact]
 	public void DungeonStart_WithoutAKeptSword_OffersTheForge()
 	{
-		Play.Begin();
+		Begin();
 		List<string> scenes = Scenes();
 		Play.Tap("DungeonListBtn");
 		Play.Tap("1/StartBtn");
@@ -210,7 +206,7 @@ public class MenuSceneTests
 	[Fact]
 	public void DungeonStart_RefusesCostAboveGoldAndRichPlayersInDungeonOne()
 	{
-		Play.Begin();
+		Begin();
 		KeepSword();
 		UserInfoManager.GetInstance.userInfo.nGold = 0;
 		Play.Tap("1/StartBtn");
@@ -228,7 +224,7 @@ public class MenuSceneTests
 	[Fact]
 	public void DungeonStart_TakesTheCost_SavesIt_AndEntersTheBattle()
 	{
-		Server server = Play.Begin();
+		Server server = Begin();
 		KeepSword();
 		UserInfoManager.GetInstance.nGem = 20;
 		List<string> scenes = Scenes();
@@ -344,7 +340,7 @@ public class MenuSceneTests
 	[Fact]
 	public void Coupon_ClaimIsConfirmed_AndRefusedForGoldLevelAndWeek()
 	{
-		Server server = Play.Begin();
+		Server server = Begin();
 		Play.Tap("100002");
 		Assert.Equal("[message] Not enough gold  [OK]", Play.Box());
 		Play.Tap("OK");
@@ -395,7 +391,7 @@ public class MenuSceneTests
 	[Fact]
 	public void Purchases_FetchThePayload_AndAreNotPaid()
 	{
-		Server server = Play.Begin();
+		Server server = Begin();
 		StringWriter output = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(output);
@@ -431,7 +427,7 @@ public class MenuSceneTests
 		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.drarora.blacksmith" }, urls);
 
 		Me(server).user.nGold = 40;
-		Back();
+		Load();
 		Assert.Equal("40", Play.Text("UserGold/Label"));
 		Assert.True(Open("PopupShopCamera"));
 		Assert.StartsWith("29m:", Play.Text("RemainedTime"));
@@ -443,7 +439,7 @@ public class MenuSceneTests
 	[Fact]
 	public void Escape_AsksBeforeQuitting()
 	{
-		Play.Begin();
+		Begin();
 		EngineHost.HoldKey(KeyCode.Escape);
 		Program.Settle();
 		Assert.Equal("[message] Are you sure to quit?  [OK]  [Cancel]", Play.Box());
@@ -459,10 +455,10 @@ public class MenuSceneTests
 	[Fact]
 	public void ComingBack_RefreshesTheAccountOnly_AndKeepsTheSoundSetting()
 	{
-		Server server = Play.Begin();
+		Server server = Begin();
 		Play.Tap("SoundButton");
 		Me(server).user.nGold = 300;
-		Back();
+		Load();
 
 		Assert.False(UserInfoManager.GetInstance.bFirst);
 		Assert.Equal("300", Play.Text("UserGold/Label"));
@@ -475,7 +471,7 @@ public class MenuSceneTests
 	[Fact]
 	public void StartButton_GoesToTheForge()
 	{
-		Play.Begin();
+		Begin();
 		List<string> scenes = Scenes();
 		Play.Tap("StartButton");
 		Assert.Equal(new[] { "MakeSwordScene" }, scenes);

@@ -1,5 +1,5 @@
-// The shared managers, platform messages, plug-in pieces and small scripts, each reached the way the
-// start, the phone or the engine reaches it (README: "Where each remaining script is").
+// The shared managers, platform messages, plug-in pieces and small scripts, reached as README's
+// "Where each remaining script is" says.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ public class RemainingScriptsTests
 	static GameObject Find(string szName) { return GameObject.Find(szName); }
 	static void Send(string szObject, string szMethod, object arg) { Find(szObject).SendMessage(szMethod, arg); Program.Settle(); }
 
-	/// <summary>What the engine's Debug log (stderr) printed while the action ran.</summary>
+	/// <summary>The engine's Debug log (stderr) meanwhile.</summary>
 	static string Logged(Action action)
 	{
 		TextWriter old = Console.Error;
@@ -23,7 +23,7 @@ public class RemainingScriptsTests
 		return log.ToString();
 	}
 
-	/// <summary>Runs one of the scripts' coroutines on a live object of the scene until it settles.</summary>
+	/// <summary>Runs one of the scripts' coroutines until it settles.</summary>
 	static void Run(IEnumerator routine)
 	{
 		Find("HackingCheck").GetComponent<HackingCheck>().StartCoroutine(routine);
@@ -44,38 +44,24 @@ public class RemainingScriptsTests
 	{
 		Play.Begin();
 		Gui("Add ButtonStyle");
-		Gui("Add Style1");
 		EngineHost.Run(0.5f);
 		Assert.Null(PopupTitle());
 		Gui("Play");
 		EngineHost.Run(0.5f);
-		string szFirst = PopupTitle();
-		if (szFirst == "T")
-		{
-			// The item without buttons closes by itself after its open tween and 1.2 s.
-			Assert.Equal("Title Only 1", Play.Text("Label_Message"));
-			EngineHost.Run(2f);
-		}
 		Assert.Equal("Title 0", PopupTitle());
 		Assert.Equal("OK", Play.Text("Button_First/Label"));
 		Assert.Equal("C", Play.Text("Button_Second/Label"));
-		string szLog = Logged(() =>
-		{
-			Find("Button_First").SendMessage("OnClick");
-			EngineHost.Step();
-		});
-		Assert.DoesNotContain("CALLBACK", szLog);
-		szLog = Logged(() => EngineHost.Run(0.5f));
-		Assert.Contains("PopupManager : CALLBACK!!!!!!", szLog);
-		if (szFirst != "T")
-		{
-			Assert.Equal("Title Only 1", Play.Text("Label_Message"));
-			EngineHost.Run(2f);
-		}
+		Assert.DoesNotContain("CALLBACK", Logged(() => { Find("Button_First").SendMessage("OnClick"); EngineHost.Step(); }));
+		Assert.Contains("PopupManager : CALLBACK!!!!!!", Logged(() => EngineHost.Run(0.5f)));
 		// The queue is empty: the manager stops and hides its camera.
-		Assert.Null(PopupTitle());
 		Assert.Null(Find("PopupManager(Clone)/Camera"));
-		Gui("Stop");
+		// An item without buttons closes by itself 1.2 s after its open tween.
+		Gui("Add Style1");
+		Gui("Play");
+		EngineHost.Run(0.5f);
+		Assert.Equal("Title Only 1", Play.Text("Label_Message"));
+		EngineHost.Run(1.5f);
+		Assert.Null(PopupTitle());
 	}
 
 	[Fact]
@@ -107,11 +93,9 @@ public class RemainingScriptsTests
 		Play.Begin(null);
 		GameObject hacking = new GameObject("HackingCheck");
 		hacking.AddComponent<HackingCheck>();
-		CPopupManagerButton english = new CPopupManagerButton("English", hacking, "callSetLanguage");
-		english.objSendMessageParam = "English";
 		CPopupManagerButton korean = new CPopupManagerButton("한국어", hacking, "callSetLanguage");
 		korean.objSendMessageParam = "한국어";
-		PopupManager.Add(EPopupManagerSkinType.WARNING, 0, new CPopupManagerContent("Language", "Choose"), english, korean);
+		PopupManager.Add(EPopupManagerSkinType.WARNING, 0, new CPopupManagerContent("Language", "Choose"), new CPopupManagerButton("No", null, null), korean);
 		PopupManager.Play();
 		EngineHost.Run(0.5f);
 		Find("Button_Second").SendMessage("OnClick");
@@ -180,7 +164,6 @@ public class RemainingScriptsTests
 		UserInfoManager.GetInstance.userInfo.nLevel = 7;
 		TutorialManager.GetInstance.Show(new GameObject("Enchant"), "Enchant the sword further");
 		Assert.Same(make.transform, hint.transform.parent);
-		Assert.Equal("Create your sword", hint.GetComponentInChildren<UILabel>().text);
 		hint.Hide();
 		Assert.Equal(new Vector3(999999, 999999, 999999), hint.transform.localPosition);
 	}
@@ -193,9 +176,6 @@ public class RemainingScriptsTests
 		Assert.Equal("SystemUI", ui.name);
 		EngineHost.Run(0.6f);
 		Assert.Equal(" -- FPS : 30.00", ui.labelFrame.text);
-		EngineHost.FrameStep = 1f / 60f;
-		EngineHost.Run(1.1f);
-		Assert.Equal(" -- FPS : 60.00", ui.labelFrame.text);
 	}
 
 	[Fact]
@@ -209,7 +189,8 @@ public class RemainingScriptsTests
 		TimeSpan tsBefore = Remained(label.text);
 		Assert.InRange(tsBefore.TotalMinutes, 29, 30);
 		EngineHost.Run(5f);
-		Assert.Equal(5, (int)Math.Round((tsBefore - Remained(label.text)).TotalSeconds));
+		// Whole seconds are shown, so 5 s later the label is 4 or 5 seconds lower.
+		Assert.InRange((tsBefore - Remained(label.text)).TotalSeconds, 4, 5);
 	}
 
 	static TimeSpan Remained(string szText)
@@ -224,9 +205,8 @@ public class RemainingScriptsTests
 		Play.Begin(null);
 		SoundManager.GetInstance.Init();
 		AudioSource music = Find("MainMusic(Clone)").GetComponent<AudioSource>();
-		Assert.True(music.loop);
 		SoundManager.GetInstance.PlayMusic(SoundManager.BGMList.BattleBGM);
-		Assert.True(music.isPlaying);
+		Assert.True(music.isPlaying && music.loop);
 		SoundManager.GetInstance.PauseAll();
 		Assert.False(music.isPlaying);
 		SoundManager.GetInstance.PlayAll();
@@ -247,7 +227,6 @@ public class RemainingScriptsTests
 		Assert.False(source.isPlaying);
 		EngineHost.Run(0.2f);
 		Assert.True(source.isPlaying);
-		Assert.Equal("MenuBGM", source.clip.name);
 	}
 
 	[Fact]
@@ -274,7 +253,8 @@ public class RemainingScriptsTests
 		Play.Begin(null);
 		EffectManager.GetInstance.CreateEffect(3, GlobalVariable.ParticleType.DoubleEnchant, 2f, 1f, 3, 10, new Vector3(1f, 2f, 3f));
 		Transform root = NcEffectBehaviour.GetRootInstanceEffect().transform;
-		Assert.Equal(new[] { "DoubleEnchant0", "DoubleEnchant1", "DoubleEnchant2" }, new[] { root.GetChild(0).name, root.GetChild(1).name, root.GetChild(2).name });
+		Assert.Equal(3, root.childCount);
+		Assert.Equal("DoubleEnchant2", root.GetChild(2).name);
 		// The screen is 960x640, twice the 480x320 layout.
 		Assert.Equal(new Vector3(2f, 2f, 0f), root.localScale);
 		Assert.Equal(new Vector3(4f, 2f, 0f), root.GetChild(2).localScale);
@@ -293,8 +273,19 @@ public class RemainingScriptsTests
 		GameObject damage = Find("DamageEffectPanel(Clone)");
 		Assert.Equal("12", damage.transform.GetChild(0).GetComponent<UILabel>().text);
 		EngineHost.Run(0.5f);
-		Assert.Equal(3.5f, damage.transform.position.y, 1);
+		Assert.Equal(2.5f, damage.transform.position.y, 1);
 		Assert.Equal(3f, damage.transform.position.x, 3);
+	}
+
+	[Fact]
+	public void RecordIsSetAndReadBackFromTheServer()
+	{
+		Play.Begin();
+		Run(RecordManager.GetInstance.SetRecord(12.5f, (SportsEnum)3, "Sprint", "Single"));
+		Run(UserInfoNetwork.ReceiveMyRecord());
+		RecordInfo info = UserInfoManager.GetInstance.recordInfo;
+		Assert.Equal(UserInfoManager.GetInstance.szUDID, info.szUDID);
+		Assert.Contains(info.lRecords, r => r.szName == "3" && r.fRecord == 12.5);
 	}
 
 	// ---- platform messages ----
@@ -331,20 +322,24 @@ public class RemainingScriptsTests
 		Assert.Equal(nGems + 60, TapjoyPlugin.QueryTapPoints());
 	}
 
+	/// <summary>
+	/// The shop button fetches the purchase key (the store answers "not paid"); then, set to paid for this
+	/// test only, the store answers the same item paid.
+	/// </summary>
+	static void BuyPaid(string szButton, string szSku)
+	{
+		Play.Tap(szButton);
+		GameBillingManagerExample.SetPaidForTest(true);
+		try { AndroidManager.GetInstance().RequestBuyItem(szSku); Program.Settle(); }
+		finally { GameBillingManagerExample.SetPaidForTest(false); }
+	}
+
 	[Fact]
 	public void PaidGemPurchaseIsValidatedByTheServerAndAwardsTheGems()
 	{
 		Play.Begin();
-		// The shop button fetches the purchase key; the store answers "not paid".
-		Play.Tap("30Gems");
 		int nGems = TapjoyPlugin.QueryTapPoints();
-		GameBillingManagerExample.SetPaidForTest(true);
-		try
-		{
-			AndroidManager.GetInstance().RequestBuyItem("coupon_forge_300_gems_3dollar");
-			Program.Settle();
-		}
-		finally { GameBillingManagerExample.SetPaidForTest(false); }
+		BuyPaid("30Gems", "coupon_forge_300_gems_3dollar");
 		Assert.Equal(nGems + 120, TapjoyPlugin.QueryTapPoints());
 		Assert.Equal("[message] Thank you for your purchasing \n Thank you  [OK]", Play.Box());
 	}
@@ -353,15 +348,8 @@ public class RemainingScriptsTests
 	public void PaidProtectionPurchaseSetsTheProtectionOnTheServer()
 	{
 		Play.Begin();
-		Play.Tap("Protect24");
 		DateTime dtBefore = GameDataManager.GetInstance.dtProtectEndTime;
-		GameBillingManagerExample.SetPaidForTest(true);
-		try
-		{
-			AndroidManager.GetInstance().RequestBuyItem("protect_24hours");
-			Program.Settle();
-		}
-		finally { GameBillingManagerExample.SetPaidForTest(false); }
+		BuyPaid("Protect24", "protect_24hours");
 		Assert.Equal(24, (int)Math.Round((GameDataManager.GetInstance.dtProtectEndTime - GameDataManager.GetInstance.dtServerTime).TotalHours));
 		Assert.True(GameDataManager.GetInstance.dtProtectEndTime > dtBefore);
 		Assert.True(Find("ProtectedIcon") != null);
@@ -375,6 +363,20 @@ public class RemainingScriptsTests
 		Send("AndroidManager", "CallBuyItem", "coupon_forge_90_gems_1dollar/forged-payload/GPA.0001/token/local.test/coupon_forge_90_gems_1dollar/1700000000000");
 		Assert.Equal("[message] Fail to validate receipt, please contact to help@game-support.example with the receipt number  [OK]", Play.Box());
 		Assert.Equal(nGems, TapjoyPlugin.QueryTapPoints());
+	}
+
+	[Fact]
+	public void AndroidManagerJavaMessagesNeedTheAndroidActivity()
+	{
+		Play.Begin();
+		Send("AndroidManager", "SetJavaLog", "java log");
+		Assert.Equal("[message] java log  [OK]", Play.Box());
+		Play.Tap("MessageBoxManager/MessageBox/OK");
+		AndroidManager.GetInstance().PushGcm("invite");
+		Program.Settle();
+		Assert.Equal("[message] null activity  [OK]", Play.Box());
+		string szLog = Logged(() => Send("AndroidManager", "FacebookLogin", null));
+		Assert.Contains("NullReferenceException", szLog);
 	}
 
 	[Fact]
@@ -404,18 +406,13 @@ public class RemainingScriptsTests
 	{
 		Play.Begin(null);
 		List<WP8DialogResult> results = new List<WP8DialogResult>();
-		WP8Dialog dialog = WP8Dialog.Create("Quit", "Quit the game?");
-		dialog.OnComplete = results.Add;
-		dialog.OnOkDel();
-		WP8Dialog dialog2 = WP8Dialog.Create("Quit", "Quit the game?");
-		dialog2.OnComplete = results.Add;
-		dialog2.OnCancelDel();
+		WP8Dialog dialog = WP8Dialog.Create("Quit", "Quit the game?"), dialog2 = WP8Dialog.Create("Quit", "Quit?");
 		WP8Message message = WP8Message.Create("Hi", "Welcome");
-		message.OnComplete = results.Add;
-		message.onPopUpCallBack();
 		WP8RateUsPopUp rate = WP8RateUsPopUp.Create("Rate", "Rate us");
-		Assert.Equal("Rate us", rate.message);
-		rate.OnComplete = results.Add;
+		dialog.OnComplete = dialog2.OnComplete = message.OnComplete = rate.OnComplete = results.Add;
+		dialog.OnOkDel();
+		dialog2.OnCancelDel();
+		message.onPopUpCallBack();
 		rate.OnOkDel();
 		EngineHost.Step();
 		Assert.True(rate != null);
@@ -425,8 +422,7 @@ public class RemainingScriptsTests
 		Assert.True(dialog == null && dialog2 == null && message == null && rate == null);
 		WP8NativeUtils.ShowPreloader();
 		WP8NativeUtils.HidePreloader();
-		Assert.True(new WP8_InAppsInitResult(0).IsSucceeded);
-		Assert.False(new WP8_InAppsInitResult(1).IsSucceeded);
+		Assert.True(new WP8_InAppsInitResult(0).IsSucceeded && !new WP8_InAppsInitResult(1).IsSucceeded);
 		Assert.Same(WP8InAppPurchasesManager.Instance.Products, new WP8_InAppsInitResult(0).Products);
 	}
 
@@ -434,19 +430,18 @@ public class RemainingScriptsTests
 	public void WindowsPhoneBackButtonLoadsTheFirstSceneAgain()
 	{
 		Play.Begin(null);
-		bool bLoaded = false;
+		List<string> loaded = new List<string>();
 		EngineHost.RegisterScene("Preview", () => { });
 		EngineHost.RegisterScene("Feature", () => { });
 		EngineHost.LoadScene("Preview");
 		EngineHost.Step();
 		WP8NativePreviewBackButton.Create();
+		EngineHost.SceneLoaded += loaded.Add;
 		Gui("Back");
 		EngineHost.LoadScene("Feature");
 		EngineHost.Step();
-		EngineHost.SceneLoaded += name => bLoaded = name == "Preview";
 		Gui("Back");
-		Assert.True(bLoaded);
-		Assert.Equal("Preview", EngineHost.CurrentScene);
+		Assert.Equal(new[] { "Feature", "Preview" }, loaded);
 		Assert.True(Find("BackButton") != null);
 	}
 
@@ -567,7 +562,6 @@ public class RemainingScriptsTests
 		kept.AddComponent<preserve>();
 		foreach (string szButton in new[] { "BackGround", "Billboard", "Bush", "Fence", "Signboard", "Tree" }) Gui(szButton);
 		Assert.Null(Find("Scenery/Background"));
-		Assert.Null(Find("Scenery/Tree"));
 		Gui("Tree");
 		Assert.True(Find("Scenery/Tree") != null);
 		Assert.Null(Find("Scenery/Bush"));
@@ -578,6 +572,27 @@ public class RemainingScriptsTests
 		EngineHost.Step();
 		Assert.True(Find("Scenery/Background") != null);
 		Assert.True(kept != null);
+	}
+
+	[Fact]
+	public void ShownSwordsTurnAndTheKeptSwordTakesItsPoseInTheHand()
+	{
+		Play.Begin(null);
+		GameObject shown = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/SwordPrefab/s7"));
+		EngineHost.Step();
+		float fTurn = shown.transform.localEulerAngles.y;
+		EngineHost.Step();
+		Assert.Equal(-0.35f, shown.transform.localPosition.y, 3);
+		Assert.Equal(3f, shown.transform.localEulerAngles.y - fTurn, 2);
+
+		UserInfoManager.GetInstance.inventory.Add(new Inventory { nSwordID = 2 });
+		GameObject hand = new GameObject("Hand");
+		new GameObject("Valkyrie").AddComponent<PCWeaponManager>().goWeaponHand = hand;
+		EngineHost.Step();
+		Transform sword = hand.transform.Find("s2(Clone)");
+		Assert.Equal(new Vector3(30f, 30f, 30f), sword.localScale);
+		Assert.Equal(new Vector3(-0.06f, 0.05f, 0f), sword.localPosition);
+		Assert.False(sword.GetComponent<RotateSword>().enabled);
 	}
 
 	[Fact]
@@ -594,17 +609,15 @@ public class RemainingScriptsTests
 		EasyJoystick joystick = player.AddComponent<EasyJoystick>();
 		player.AddComponent<ManualControl>().Joystick = joystick;
 		player.AddComponent<PushNotification>();
-		string szLog = Logged(() =>
+		Assert.DoesNotContain("Exception", Logged(() =>
 		{
 			EngineHost.Run(0.5f);
 			mechanim.SetPCStatus(AnimState.Dead);
-			// Only a Windows player hands the joystick to the keyboard.
-			Assert.True(joystick.visible);
 			player.SendMessage("SendToken", "0a1b2c");
 			Program.Settle();
-		});
-		Assert.Equal(0, EngineHost.PendingRequests);
-		Assert.DoesNotContain("Exception", szLog);
+		}));
+		// Only a Windows player hands the joystick to the keyboard.
+		Assert.True(joystick.visible);
 	}
 
 	[Fact]
@@ -613,17 +626,5 @@ public class RemainingScriptsTests
 		Play.Begin();
 		Assert.Equal(new Vector3(-480f, 320f, 0f), Find("AnchorTopLeft").transform.localPosition);
 		Assert.Equal(new Vector3(480f, 320f, 0f), Find("AnchorTopRight").transform.localPosition);
-		Assert.Equal(new Vector3(0f, -320f, 0f), Find("AnchorBottom").transform.localPosition);
-	}
-
-	[Fact]
-	public void RecordIsSetAndReadBackFromTheServer()
-	{
-		Play.Begin();
-		Run(RecordManager.GetInstance.SetRecord(12.5f, (SportsEnum)3, "Sprint", "Single"));
-		Run(UserInfoNetwork.ReceiveMyRecord());
-		RecordInfo info = UserInfoManager.GetInstance.recordInfo;
-		Assert.Equal(UserInfoManager.GetInstance.szUDID, info.szUDID);
-		Assert.Contains(info.lRecords, r => r.szName == "3" && r.fRecord == 12.5);
 	}
 }

@@ -13,11 +13,13 @@ public abstract class UITweener : MonoBehaviour
 	private float mDirection = 1f;
 	private bool mPlaying;
 	private float mLastTime;
+	private bool mStarted;
 
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
 		mPlaying = true;
+		mStarted = true;
 		mLastTime = Time.realtimeSinceStartup;
 		enabled = true;
 	}
@@ -31,6 +33,13 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
+		// As in the plug-in, an enabled tween that was never played starts forward on its own first frame.
+		if (!mStarted)
+		{
+			mStarted = true;
+			mPlaying = true;
+			mLastTime = Time.realtimeSinceStartup;
+		}
 		if (!mPlaying) return;
 		float fNow = Time.realtimeSinceStartup;
 		mFactor += (duration > 0f ? (fNow - mLastTime) / duration : 1f) * mDirection;

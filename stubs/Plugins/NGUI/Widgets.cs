@@ -20,7 +20,10 @@ public class UILabel : MonoBehaviour
 public class UISprite : MonoBehaviour
 {
 	public string spriteName = "";
-	public float fillAmount = 1f;
+	private float mFillAmount = 1f;
+
+	// The plug-in keeps the fill between 0 and 1.
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = System.Math.Max(0f, System.Math.Min(1f, value)); } }
 }
 
 public class UISlicedSprite : UISprite
