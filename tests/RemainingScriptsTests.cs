@@ -30,7 +30,7 @@ public class RemainingScriptsTests
 		Program.Settle();
 	}
 
-	/// <summary>The title of the pop-up on screen, or null.</summary>
+	/// <summary>The pop-up on screen's title, or null.</summary>
 	static string PopupTitle()
 	{
 		GameObject go = Find("Label_Title");
@@ -237,7 +237,7 @@ public class RemainingScriptsTests
 		Assert.Equal(new Vector3(0f, 0f, -6f), sound.transform.localPosition);
 		Assert.NotSame(sound, SoundEffect.GetInstanceMonster);
 		Assert.Same(SoundEffect.GetInstanceMonster, SoundEffect.GetInstanceMonsterAttack);
-		// Every clip index drawn lies within the prefab's seven swings and three monster attacks.
+		// Every clip drawn is one of the prefab's seven swings and three monster attacks.
 		for (int i = 0; i < 50; i++) { sound.Swordwhoosh(); sound.MonsterAttack(); }
 		// The clone is "SoundEffect(Clone)": the button sounds find nothing to send to.
 		Assert.DoesNotContain("receiver", Logged(() => ButtonSoundManager.GetInstance.PlayButtonSound()));
@@ -392,8 +392,7 @@ public class RemainingScriptsTests
 		NativeInterface.LoadInterstitialAd();
 		NativeInterface.ShowInterstitialAd();
 		NativeInterface.DestoryAds();
-		// Android only: nothing happens on this machine.
-		NativeInterface.SetupAds();
+		NativeInterface.SetupAds(); // Android only
 		NativeInterface.ShowGoogleMarket("coupon_forge_90_gems_1dollar");
 		Assert.Equal(new[] { "banner create bottom-left", "banner create bottom-right", "banner create upper-left", "banner create upper-center",
 			"banner move left", "banner move right", "interstitial load", "interstitial show", "banner destroy" }, ads.History);

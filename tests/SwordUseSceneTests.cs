@@ -52,7 +52,7 @@ public class SwordUseSceneTests
 	{
 		Play.Tap("DungeonListBtn");
 		Play.Tap("1/StartBtn");
-		Assert.Equal("SwordUse", EngineHost.CurrentScene);
+		Assert.True(EngineHost.CurrentScene == "SwordUse", "DIAG box=" + Play.Box() + " gems=" + TapjoyPlugin.QueryTapPoints() + " gold=" + UserInfoManager.GetInstance.userInfo.nGold + " inv=" + UserInfoManager.GetInstance.inventory.Count);
 	}
 
 	/// <summary>Frames until done, at most that many game seconds; a request is answered before the next frame.</summary>
