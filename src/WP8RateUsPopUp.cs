@@ -28,5 +28,7 @@ public class WP8RateUsPopUp : WP8PopupBase
 
 	public void OnOkDel()
 	{
+		this.OnComplete(WP8DialogResult.YES);
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 }

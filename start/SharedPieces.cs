@@ -1,6 +1,6 @@
 // The shared managers, platform receivers, GUI test panels and small scripts that a scene holds beside
 // its own helper's objects, and the resource prefabs of the shared managers (PopupManager, PopupBoxManager,
-// SystemUI). UIButtonTween at the end stands in for the UI plug-in's button-tween component.
+// SystemUI).
 using UnityEngine;
 
 public static class SharedPieces
@@ -163,30 +163,5 @@ public static class SharedPieces
 		GameObject root = Kit.Obj("SystemUI");
 		root.AddComponent<SystemUI>().labelFrame = Kit.Label("LabelFrame", root);
 		return root;
-	}
-}
-
-/// <summary>
-/// Stands in for the UI plug-in's button-tween component: a click on the button plays the tween target's
-/// tweens of the second group (the close tweens that follow each open tween).
-/// </summary>
-public class UIButtonTween : MonoBehaviour
-{
-	public GameObject tweenTarget;
-
-	void OnClick()
-	{
-		if (tweenTarget == null) return;
-		Play(tweenTarget.GetComponents<TweenPosition>());
-		Play(tweenTarget.GetComponents<TweenScale>());
-		Play(tweenTarget.GetComponents<TweenRotation>());
-	}
-
-	static void Play(UITweener[] arrTween)
-	{
-		if (arrTween.Length < 2) return;
-		arrTween[0].enabled = false;
-		arrTween[1].enabled = true;
-		arrTween[1].Play(true);
 	}
 }

@@ -339,6 +339,7 @@ public class SwordUseSceneTests
 		});
 		TapjoyPlugin.AwardTapPoints(301);
 		Play.Tap("pvpBtn");
+		Assert.True(Shown("player-0/pvpStartBtn"), "DIAG box=" + Play.Box() + " n=" + GameObject.Find("pvpUIGrid").transform.childCount + " pvp=" + GameDataManager.GetInstance.ListAllPVP.Count);
 		Play.Tap("player-0/pvpStartBtn");
 		Assert.True(RunUntil(() => Shown("LosePanel"), 60f));
 		int nMoney = GameDataManager.GetInstance.pvpHistory.nGameMoney;

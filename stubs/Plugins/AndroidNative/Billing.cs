@@ -1,6 +1,8 @@
 // Stands in for the platform plug-in's store billing. Every purchase answers "not paid" (nothing is
 // bought, the success path is never reached) unless a test itself called SetPaidForTest(true).
 using System;
+using System.Collections;
+using UnityEngine;
 
 public class GooglePurchaseTemplate
 {
@@ -34,6 +36,13 @@ public static class GameBillingManagerExample
 			Console.WriteLine("[billing] purchase " + SKU + ": not paid (cancelled)");
 			return;
 		}
+		AndroidManager.GetInstance().StartCoroutine(Deliver(SKU));
+	}
+
+	// The store answers once its own dialog is done, which is never before the game's pending requests (the payload) are.
+	static IEnumerator Deliver(string SKU)
+	{
+		do yield return null; while (EngineHost.PendingRequests > 0);
 		GooglePurchaseTemplate purchase = new GooglePurchaseTemplate();
 		purchase.OrderId = "TEST." + Guid.NewGuid().ToString("N");
 		purchase.Token = Guid.NewGuid().ToString("N");

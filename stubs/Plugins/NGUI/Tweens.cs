@@ -87,3 +87,28 @@ public class TweenRotation : UITweener
 
 	protected override void Sample(float factor) { transform.localEulerAngles = Lerp(from, to, factor); }
 }
+
+/// <summary>
+/// The UI plug-in's button-tween component: a click on the button plays the tween target's
+/// tweens of the second group (the close tweens that follow each open tween).
+/// </summary>
+public class UIButtonTween : MonoBehaviour
+{
+	public GameObject tweenTarget;
+
+	void OnClick()
+	{
+		if (tweenTarget == null) return;
+		Play(tweenTarget.GetComponents<TweenPosition>());
+		Play(tweenTarget.GetComponents<TweenScale>());
+		Play(tweenTarget.GetComponents<TweenRotation>());
+	}
+
+	static void Play(UITweener[] arrTween)
+	{
+		if (arrTween.Length < 2) return;
+		arrTween[0].enabled = false;
+		arrTween[1].enabled = true;
+		arrTween[1].Play(true);
+	}
+}
