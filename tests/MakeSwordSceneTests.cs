@@ -10,16 +10,6 @@ using Xunit;
 
 public class MakeSwordSceneTests
 {
-	static State StateOf(Server server)
-	{
-		return (State)typeof(Server).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
-	}
-
-	static Account Me(Server server)
-	{
-		return StateOf(server).GetAccount(UserInfoManager.GetInstance.szUDID);
-	}
-
 	static User Player { get { return UserInfoManager.GetInstance.userInfo; } }
 
 	static CraftSystem Craft { get { return GameObject.Find("CraftSystem").GetComponent<CraftSystem>(); } }
@@ -33,10 +23,8 @@ public class MakeSwordSceneTests
 	static Server Forge(Action<Account> seed = null)
 	{
 		Server server = Play.Begin(null);
-		if (seed != null) seed(Me(server));
+		if (seed != null) seed(Play.Me);
 		EngineHost.LoadScene("MenuScene");
-		// The menu's loading ends by hiding LoadingCamera; its replies take real time, the frames do not.
-		for (int i = 0; i < 30 * 600 && (i < 2 || GameObject.Find("LoadingCamera") != null); i++) EngineHost.Step();
 		Program.Settle();
 		Play.Tap("StartButton");
 		Assert.Equal("MakeSwordScene", EngineHost.CurrentScene);
@@ -59,7 +47,7 @@ public class MakeSwordSceneTests
 	/// <summary>The server's roll for the sword the player holds comes out as given (2: success, -1: failure).</summary>
 	static void ServerRoll(Server server, double dProbability)
 	{
-		StateOf(server).FindSword(Player.MySword.nSwordID).dProbability = dProbability;
+		Play.State.FindSword(Player.MySword.nSwordID).dProbability = dProbability;
 	}
 
 	static bool Open(string szCamera)
@@ -130,8 +118,8 @@ public class MakeSwordSceneTests
 		Assert.Equal(made.nPrice + " Golds", Play.Text("SellPrice"));
 		Assert.Equal(Rate(made), Play.Text("NextProbNum"));
 		Assert.Equal("90", Play.Text("UserGold/Label"));
-		Assert.Equal(new[] { 90, 3, 2 }, new[] { Me(server).user.nGold, Me(server).user.nExp, Me(server).user.nLevel });
-		Assert.Equal(made.nSwordID, Me(server).user.MySword.nSwordID);
+		Assert.Equal(new[] { 90, 3, 2 }, new[] { Play.Me.user.nGold, Play.Me.user.nExp, Play.Me.user.nLevel });
+		Assert.Equal(made.nSwordID, Play.Me.user.MySword.nSwordID);
 		Assert.Equal("Level: 2", Play.Text("UserLevel"));
 		Assert.Equal("[message] Level UP!! \n Enchant success rate increased  [OK]", Play.Box());
 	}
@@ -160,8 +148,8 @@ public class MakeSwordSceneTests
 		Assert.Equal("Sell\n (" + now.nPrice + " Golds)", Play.Text("Sell/Label"));
 		Assert.Equal("Success rate:" + Rate(now), Play.Text("NextProb"));
 		Assert.NotNull(GameObject.Find("s" + now.nSwordID + "(Clone)"));
-		Assert.Equal(now.nSwordID, Me(server).user.MySword.nSwordID);
-		Assert.Equal(87, Me(server).user.nGold);
+		Assert.Equal(now.nSwordID, Play.Me.user.MySword.nSwordID);
+		Assert.Equal(87, Play.Me.user.nGold);
 		Assert.Equal(0, Craft.nHit);
 		Assert.Equal("Earn money \n by selling your sword", Play.Text("Sell/TutorialContents/Label"));
 	}
@@ -189,7 +177,7 @@ public class MakeSwordSceneTests
 		Program.Settle();
 
 		Assert.True(Player.MySword.nSwordLevel > made.nSwordLevel);
-		Assert.Equal(Player.MySword.nSwordID, Me(server).user.MySword.nSwordID);
+		Assert.Equal(Player.MySword.nSwordID, Play.Me.user.MySword.nSwordID);
 		Assert.NotNull(GameObject.Find("DoubleEnchant0"));
 		Assert.Equal(0f, Craft.fAddSuccessRate);
 	}
@@ -266,9 +254,9 @@ public class MakeSwordSceneTests
 		Play.Tap("Keep");
 
 		Assert.Equal("[message] Are you ready to fight?  [OK]", Play.Box());
-		Assert.Equal(made.nSwordID, Me(server).listInventory[0].nSwordID);
+		Assert.Equal(made.nSwordID, Play.Me.listInventory[0].nSwordID);
 		Assert.Equal(made.nSwordID, UserInfoManager.GetInstance.inventory[0].nSwordID);
-		Assert.Equal(90, Me(server).user.nGold);
+		Assert.Equal(90, Play.Me.user.nGold);
 		Assert.Null(GameObject.Find("Enchanting"));
 		Assert.Null(GameObject.Find("s" + made.nSwordID + "(Clone)"));
 		Assert.Equal("Guess what you will get", Play.Text("SwordName"));
@@ -287,7 +275,7 @@ public class MakeSwordSceneTests
 
 		Assert.Equal("[message] You earned " + nPrice + "Golds  [OK]", Play.Box());
 		Assert.Equal(nPrice, Player.nGold);
-		Assert.Equal(nPrice, Me(server).user.nGold);
+		Assert.Equal(nPrice, Play.Me.user.nGold);
 		Assert.Equal(nPrice.ToString(), Play.Text("UserGold/Label"));
 		Assert.Null(GameObject.Find("Enchanting"));
 		Assert.Equal("Make another sword \n to earn money", Play.Text("MakeButton/TutorialContents/Label"));
@@ -360,7 +348,7 @@ public class MakeSwordSceneTests
 		Assert.NotNull(GameObject.Find("AdsRestoreBtn"));
 
 		Assert.Contains("[video] show rewardedVideo: finished", Printed(() => Play.Tap("AdsRestoreBtn")));
-		Sword recent = Me(server).swordRecent;
+		Sword recent = Play.Me.swordRecent;
 		Assert.Equal(recent.nSwordID, Player.MySword.nSwordID);
 		Assert.Equal(recent.szSwordName, Play.Text("SwordName"));
 		Assert.NotNull(GameObject.Find("s" + recent.nSwordID + "(Clone)"));

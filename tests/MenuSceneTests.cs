@@ -9,32 +9,19 @@ using Xunit;
 
 public class MenuSceneTests
 {
-	static State StateOf(Server server)
-	{
-		return (State)typeof(Server).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
-	}
-
-	/// <summary>The player's account on the server (made on first use, before the menu loads if need be).</summary>
-	static Account Me(Server server)
-	{
-		return StateOf(server).GetAccount(UserInfoManager.GetInstance.szUDID);
-	}
-
 	/// <summary>A fresh server and engine, the account prepared by seed, then the menu loaded.</summary>
 	static Server Begin(Action<State, Account> seed = null)
 	{
 		Server server = Play.Begin(null);
-		if (seed != null) seed(StateOf(server), Me(server));
+		if (seed != null) seed(Play.State, Play.Me);
 		Load();
 		return server;
 	}
 
-	/// <summary>Loads the menu and runs frames until its loading screen is gone (a busy machine may need many frames).</summary>
+	/// <summary>Loads the menu the way the start does.</summary>
 	static void Load()
 	{
 		EngineHost.LoadScene("MenuScene");
-		EngineHost.Step();
-		for (int i = 0; i < 30 * 3600 && GameObject.Find("LoadingCamera") != null; i++) EngineHost.Step();
 		Program.Settle();
 	}
 
@@ -94,8 +81,8 @@ public class MenuSceneTests
 		Assert.Equal("LOADING 100%", steps[16]);
 		Assert.Equal("100", Play.Text("UserGold/Label"));
 		Assert.Equal("0", Play.Text("UserGem/Label"));
-		Assert.Equal("Last result: \n " + StateOf(server).listSword[0].szSwordName, Play.Text("SwordNameLabel"));
-		Assert.NotNull(GameObject.Find("s" + StateOf(server).listSword[0].nSwordID + "(Clone)"));
+		Assert.Equal("Last result: \n " + Play.State.listSword[0].szSwordName, Play.Text("SwordNameLabel"));
+		Assert.NotNull(GameObject.Find("s" + Play.State.listSword[0].nSwordID + "(Clone)"));
 		Assert.Null(GameObject.Find("ProtectedIcon"));
 		Assert.Equal("Touch here \n to start", Play.Text("StartButton/TutorialContents/Label"));
 		Assert.False(Open("ShopCamera") || Open("PopupShopCamera") || Open("DungeonListCamera") || Open("PVPHistoryListCamera"));
@@ -231,7 +218,7 @@ public class MenuSceneTests
 		Play.Tap("DungeonListBtn");
 		Play.Tap("1/StartBtn");
 
-		Assert.Equal(99, Me(server).user.nGold);
+		Assert.Equal(99, Play.Me.user.nGold);
 		Assert.Equal(1, GameDataManager.GetInstance.nRequestDungeonID);
 		Assert.False(GameDataManager.GetInstance.bPVP || GameDataManager.GetInstance.bRevenge);
 		Assert.Equal(1, GameDataManager.GetInstance.nCurrentDungeonGemReward);
@@ -354,20 +341,20 @@ public class MenuSceneTests
 		Play.Tap("OK");
 		Assert.Equal("[message] $0.15 coupon is only for player whose level is below 20  [OK]", Play.Box());
 		Play.Tap("OK");
-		Assert.Empty(Me(server).listCoupon);
+		Assert.Empty(Play.Me.listCoupon);
 
 		UserInfoManager.GetInstance.userInfo.nLevel = 20;
 		Play.Tap("100001");
 		Play.Tap("OK");
 		Assert.Equal("", Play.Box());
 		Assert.Equal("50", Play.Text("UserGold/Label"));
-		Assert.Equal(50, Me(server).user.nGold);
-		Assert.Equal(100001, Assert.Single(Me(server).listCoupon).CouponID);
+		Assert.Equal(50, Play.Me.user.nGold);
+		Assert.Equal(100001, Assert.Single(Play.Me.listCoupon).CouponID);
 
 		Play.Tap("100001");
 		Play.Tap("OK");
 		Assert.Equal("[message] You can get a coupon per a week. please wait few days  [OK]", Play.Box());
-		Assert.Single(Me(server).listCoupon);
+		Assert.Single(Play.Me.listCoupon);
 	}
 
 	[Fact]
@@ -404,12 +391,12 @@ public class MenuSceneTests
 		{
 			Console.SetOut(console);
 		}
-		Assert.Equal(Me(server).szPayload, UserInfoManager.GetInstance.szPayload);
+		Assert.Equal(Play.Me.szPayload, UserInfoManager.GetInstance.szPayload);
 		Assert.Contains("purchase coupon_forge_300_gems_3dollar: not paid", output.ToString());
 		Assert.Contains("purchase protect_4hours: not paid", output.ToString());
 		Assert.Equal("", Play.Box());
 		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
-		Assert.True(Me(server).dtProtectEnd <= DateTime.UtcNow);
+		Assert.True(Play.Me.dtProtectEnd <= DateTime.UtcNow);
 	}
 
 	[Fact]
@@ -417,8 +404,8 @@ public class MenuSceneTests
 	{
 		Server server = Begin((state, me) => me.user.nGold = 40);
 		Assert.Equal("100", Play.Text("UserGold/Label"));
-		Assert.Equal(100, Me(server).user.nGold);
-		Assert.NotEqual(DateTime.MinValue, Me(server).dtRecharging);
+		Assert.Equal(100, Play.Me.user.nGold);
+		Assert.NotEqual(DateTime.MinValue, Play.Me.dtRecharging);
 		Assert.False(Open("PopupShopCamera"));
 		Assert.Equal("[message] Are you enjoying the game? \n Please rate us  [OK]  [Cancel]", Play.Box());
 		List<string> urls = new List<string>();
@@ -426,7 +413,7 @@ public class MenuSceneTests
 		Play.Tap("OK");
 		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.drarora.blacksmith" }, urls);
 
-		Me(server).user.nGold = 40;
+		Play.Me.user.nGold = 40;
 		Load();
 		Assert.Equal("40", Play.Text("UserGold/Label"));
 		Assert.True(Open("PopupShopCamera"));
@@ -457,7 +444,7 @@ public class MenuSceneTests
 	{
 		Server server = Begin();
 		Play.Tap("SoundButton");
-		Me(server).user.nGold = 300;
+		Play.Me.user.nGold = 300;
 		Load();
 
 		Assert.False(UserInfoManager.GetInstance.bFirst);

@@ -30,6 +30,18 @@ public static class Play
 		return server;
 	}
 
+	/// <summary>The server stand-in's data and accounts, to seed or inspect them.</summary>
+	public static GameServer.State State
+	{
+		get { return (GameServer.State)typeof(GameServer.Server).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server); }
+	}
+
+	/// <summary>The player's account on the server (made on first use).</summary>
+	public static GameServer.Account Me
+	{
+		get { return State.GetAccount(UserInfoManager.GetInstance.szUDID); }
+	}
+
 	/// <summary>A tap on the active object of that name or path, then frames until the game settles.</summary>
 	public static void Tap(string name)
 	{
