@@ -24,7 +24,6 @@ public class ServerExchangeTests : IDisposable
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("ENGINE_DEVICE_ID", null);
-		if (server != null) server.Stop();
 	}
 
 	/// <summary>
@@ -32,15 +31,7 @@ public class ServerExchangeTests : IDisposable
 	/// </summary>
 	void Begin()
 	{
-		EngineHost.Reset();
-		EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "exchange-test-" + Guid.NewGuid().ToString("N"));
-		foreach (Type type in new Type[] { typeof(UserInfoManager), typeof(GameDataManager), typeof(MessageBoxManager) })
-		{
-			type.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-		EngineHost.RegisterPrefab("MessageBoxManager", MessageBoxPrefab.Build);
-		server = GameServer.Server.Start(0);
-		Me.serverIP = server.BaseUrl;
+		server = Play.Begin(null);
 	}
 
 	/// <summary>
