@@ -85,8 +85,7 @@ public static class Program
 		DateTime dtGiveUp = DateTime.UtcNow.AddMinutes(1);
 		while (nQuiet < 15 && !EngineHost.QuitRequested && DateTime.UtcNow < dtGiveUp)
 		{
-			if (EngineHost.PendingRequests > 0) System.Threading.Thread.Sleep(2);
-			EngineHost.Step();
+			EngineHost.Run(EngineHost.FrameStep);
 			nQuiet = EngineHost.PendingRequests > 0 ? 0 : nQuiet + 1;
 		}
 		string szBox = MessageBoxText();

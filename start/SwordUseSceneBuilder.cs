@@ -105,9 +105,9 @@ public static class SwordUseSceneBuilder
 		pcStatusManager.goBattleManager = goBattleManager;
 		pcStatusManager.UISpriteForeground = spritePlayerHP;
 		pcStatusManager.nMaxPlayerHP = 100;
-		Animated(goPlayer, new float[] { 1f, 1f, 1f, 1f, 0.5f, 1.5f, 1f, 1f, 1f },
-			AnimState.Idle, AnimState.Waiting, AnimState.Ready2Fight, AnimState.Run, AnimState.Damage, AnimState.Dead,
-			AnimState.Attack01, AnimState.Attack02, AnimState.Attack05);
+		// The states PCStatus plays; a swing lasts a second (Attack02) or 0.8 s (Attack05).
+		Animated(goPlayer, new float[] { 1f, 1f, 1f, 1f, 1.5f, 1f, 0.8f },
+			AnimState.Idle, AnimState.Waiting, AnimState.Ready2Fight, AnimState.Run, AnimState.Dead, AnimState.Attack02, AnimState.Attack05);
 		// The body stands on the ground from y = 0.1, so the ray from the feet leaves it without hitting it.
 		Box(goPlayer, new Vector3(0f, 1.1f, 0f), new Vector3(1f, 2f, 1f));
 		goPlayer.AddComponent<AudioSource>().clip = Clip("PlayerDeath");
@@ -137,8 +137,7 @@ public static class SwordUseSceneBuilder
 		GameObject go = Kit.Obj(szName);
 		go.AddComponent<NPCStatus>().fNPCSpeed = 1f;
 		NPCStatusChanger changer = go.AddComponent<NPCStatusChanger>();
-		Animated(go, new float[] { 1f, 1f, 0.8f, 0.8f, 0.5f, 1.5f },
-			AnimState.Idle, AnimState.Run, AnimState.Attack01, AnimState.Attack02, AnimState.Damage, AnimState.Dead);
+		Animated(go, new float[] { 1f, 1f, 0.8f, 0.8f, 1.5f }, AnimState.Idle, AnimState.Run, AnimState.Attack01, AnimState.Attack02, AnimState.Dead);
 		Box(go, new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 1f));
 		go.AddComponent<AudioSource>().clip = Clip("MonsterDeath");
 		go.AddComponent<DeadDestroyer>();

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using GameServer;
@@ -11,27 +12,21 @@ using Xunit;
 
 public class SwordUseSceneTests
 {
-	static State StateOf(Server server)
-	{
-		return (State)typeof(Server).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
-	}
-
 	/// <summary>A fresh server whose player keeps that sword (and whatever seed sets), then the menu loaded.</summary>
-	static Server Begin(int nSwordID, int nDuration, Action<State, Account> seed = null)
+	static void Begin(int nSwordID, int nDuration, Action<State, Account> seed = null)
 	{
-		Server server = Play.Begin(null);
-		State state = StateOf(server);
-		Account me = state.GetAccount(UserInfoManager.GetInstance.szUDID);
-		me.listInventory.Add(new Inventory { ID = state.nNextInventoryID++, nSwordID = nSwordID, nSwordDuration = nDuration });
-		if (seed != null) seed(state, me);
+		Play.Begin(null);
+		Play.Me.listInventory.Add(new Inventory { ID = Play.State.nNextInventoryID++, nSwordID = nSwordID, nSwordDuration = nDuration });
+		if (seed != null) seed(Play.State, Play.Me);
 		EngineHost.LoadScene("MenuScene");
 		Program.Settle();
-		return server;
 	}
 
-	static Account Me(Server server)
+	/// <summary>Waits (real time) until no request is out, so a busy machine does not let the fight run on meanwhile.</summary>
+	static void Answered()
 	{
-		return StateOf(server).GetAccount(UserInfoManager.GetInstance.szUDID);
+		Stopwatch sw = Stopwatch.StartNew();
+		while (EngineHost.PendingRequests > 0 && sw.ElapsedMilliseconds < 5000) Thread.Sleep(1);
 	}
 
 	/// <summary>Monsters that hit hard (the player of 100 HP falls in a few blows).</summary>
@@ -48,11 +43,13 @@ public class SwordUseSceneTests
 		other.dtProtectEnd = DateTime.UtcNow.AddHours(-1);
 	}
 
-	static void EnterDungeon1()
+	/// <summary>Dungeon 1 from the menu's list; settled (its objects started, the account fetched) unless asked not to.</summary>
+	static void EnterDungeon1(bool bSettle = true)
 	{
 		Play.Tap("DungeonListBtn");
-		Play.Tap("1/StartBtn");
-		Assert.True(EngineHost.CurrentScene == "SwordUse", "DIAG box=" + Play.Box() + " gems=" + TapjoyPlugin.QueryTapPoints() + " gold=" + UserInfoManager.GetInstance.userInfo.nGold + " inv=" + UserInfoManager.GetInstance.inventory.Count);
+		GameObject.Find("1/StartBtn").SendMessage("OnClick");
+		Assert.True(RunUntil(() => EngineHost.CurrentScene == "SwordUse", 5f), Play.Box());
+		if (bSettle) Program.Settle();
 	}
 
 	/// <summary>Frames until done, at most that many game seconds; a request is answered before the next frame.</summary>
@@ -61,8 +58,7 @@ public class SwordUseSceneTests
 		for (float t = 0f; t < fSeconds; t += EngineHost.FrameStep)
 		{
 			if (done()) return true;
-			Stopwatch sw = Stopwatch.StartNew();
-			while (EngineHost.PendingRequests > 0 && sw.ElapsedMilliseconds < 5000) Thread.Sleep(1);
+			Answered();
 			EngineHost.Step();
 		}
 		return done();
@@ -99,8 +95,8 @@ public class SwordUseSceneTests
 	[Fact]
 	public void DungeonWin_AwardsGems_WearsTheSword_SavesTheClear_ThenListAndExit()
 	{
-		Server server = Begin(7, 50);
-		EnterDungeon1();
+		Begin(7, 50);
+		EnterDungeon1(false);
 		Assert.True(Shown("StartMsg"));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(RunUntil(() => Shown("FightMsg"), 1.5f));
@@ -117,7 +113,7 @@ public class SwordUseSceneTests
 		Assert.Equal(1, GameDataManager.GetInstance.nFarestClearDungeon);
 		// The dead are removed; each kill wore the sword by one on the server.
 		Assert.True(RunUntil(() => Monsters().Length == 0, 4f));
-		Assert.Equal(50 - nMonsters, Me(server).listInventory[0].nSwordDuration);
+		Assert.Equal(50 - nMonsters, Play.Me.listInventory[0].nSwordDuration);
 		Assert.Equal(50 - nMonsters, UserInfoManager.GetInstance.inventory[0].nSwordDuration);
 
 		Play.Tap("ListBtnWin");
@@ -173,7 +169,7 @@ public class SwordUseSceneTests
 	[Fact]
 	public void PvpWin_SendsTheHistory_MovesTheGold_AndRefreshesTheAccount()
 	{
-		Server server = Begin(7, 50, (state, me) => Opponent(state, 800));
+		Begin(7, 50, (state, me) => Opponent(state, 800));
 		TapjoyPlugin.AwardTapPoints(1);
 		Play.Tap("pvpBtn");
 		Play.Tap("player-0/pvpStartBtn");
@@ -184,9 +180,9 @@ public class SwordUseSceneTests
 		Assert.InRange(nMoney, 30, 89);
 		Assert.Equal("Icon_Coin_New", GameObject.Find("WinPanel/RewardIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal(nMoney.ToString(), Play.Text("WinPanel/Label"));
-		Assert.Equal(100 + nMoney, Me(server).user.nGold);
-		Assert.Equal(800 - nMoney, StateOf(server).GetAccount("player-0").user.nGold);
-		Assert.Contains(StateOf(server).listRecord, r => r.szDefenderID == "player-0" && r.nGameMoney == nMoney);
+		Assert.Equal(100 + nMoney, Play.Me.user.nGold);
+		Assert.Equal(800 - nMoney, Play.State.GetAccount("player-0").user.nGold);
+		Assert.Contains(Play.State.listRecord, r => r.szDefenderID == "player-0" && r.nGameMoney == nMoney);
 		Assert.Equal((100 + nMoney).ToString(), Play.Text("UserGold/Label"));
 		Assert.True(Shown("goldCoin(Clone)"));
 
@@ -199,7 +195,7 @@ public class SwordUseSceneTests
 	[Fact]
 	public void RevengeWin_MarksTheRevenge_AndTheAttackerLeavesTheList()
 	{
-		Server server = Begin(7, 50, (state, me) =>
+		Begin(7, 50, (state, me) =>
 		{
 			Account raider = state.GetAccount("raider-1234");
 			raider.user.nGold = 2000;
@@ -212,10 +208,10 @@ public class SwordUseSceneTests
 
 		Assert.Equal("Icon_Coin_New", GameObject.Find("WinPanel/RewardIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("700", Play.Text("WinPanel/Label"));
-		Assert.True(StateOf(server).listRecord.Find(r => r.nID == 77).bRevenged);
+		Assert.True(Play.State.listRecord.Find(r => r.nID == 77).bRevenged);
 		Assert.Empty(GameDataManager.GetInstance.listWhoAttackMe);
-		Assert.Equal(800, Me(server).user.nGold);
-		Assert.Equal(1300, StateOf(server).GetAccount("raider-1234").user.nGold);
+		Assert.Equal(800, Play.Me.user.nGold);
+		Assert.Equal(1300, Play.State.GetAccount("raider-1234").user.nGold);
 
 		Play.Tap("ListBtnWin");
 		Assert.True(Open("PVPHistoryListCamera"));
@@ -271,24 +267,43 @@ public class SwordUseSceneTests
 		Play.Tap("SkillButton");
 		Assert.Equal(460, battle.npcStatusChanger.nHP);
 		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
+
+		// Escape asks before quitting.
+		EngineHost.HoldKey(KeyCode.Escape);
+		Program.Settle();
+		Assert.Equal("[message] Are you sure to quit?  [OK]  [Cancel]", Play.Box());
+		Play.Tap("OK");
+		Assert.True(EngineHost.QuitRequested);
 	}
 
 	[Fact]
 	public void DurabilityButton_ShowsUnderFive_AndRepairsForGems()
 	{
-		Server server = Begin(7, 3);
+		Begin(7, 3);
 		EnterDungeon1();
 		// The price is the sword's ID squared.
 		Assert.Equal("49", Play.Text("DurabilityBtn/Cost"));
-		Play.Tap("DurabilityBtn");
-		Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
-		Play.Tap("Cancel");
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Play.Tap("DurabilityBtn");
+			Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
+			Play.Tap("OK");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("[tapjoy] offer wall", output.ToString());
+		Assert.Equal("", Play.Box());
 
 		TapjoyPlugin.AwardTapPoints(50);
 		Play.Tap("DurabilityBtn");
 		Assert.False(Shown("DurabilityBtn"));
 		Assert.Equal(1, TapjoyPlugin.QueryTapPoints());
-		Assert.Equal(50, Me(server).listInventory[0].nSwordDuration);
+		Assert.Equal(50, Play.Me.listInventory[0].nSwordDuration);
 		Assert.Equal(50, UserInfoManager.GetInstance.inventory[0].nSwordDuration);
 	}
 
@@ -330,23 +345,22 @@ public class SwordUseSceneTests
 	}
 
 	[Fact]
-	public void PvpLost_ShowsTheMissedGold_RevivesForAFifthOfAPercent_AndExits()
+	public void PvpLost_ShowsTheMissedGold_AndAReviveCostOfHalfAPercent_ThenExits()
 	{
-		Server server = Begin(1, 3, (state, me) =>
+		Begin(1, 3, (state, me) =>
 		{
 			StrongMonsters(state, me);
 			Opponent(state, 200500);
 		});
 		TapjoyPlugin.AwardTapPoints(301);
 		Play.Tap("pvpBtn");
-		Assert.True(Shown("player-0/pvpStartBtn"), "DIAG box=" + Play.Box() + " n=" + GameObject.Find("pvpUIGrid").transform.childCount + " pvp=" + GameDataManager.GetInstance.ListAllPVP.Count);
 		Play.Tap("player-0/pvpStartBtn");
 		Assert.True(RunUntil(() => Shown("LosePanel"), 60f));
 		int nMoney = GameDataManager.GetInstance.pvpHistory.nGameMoney;
 		Assert.Equal("Icon_Coin_New", GameObject.Find("LosePanel/RewardIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal(nMoney + "\nMissing rewards ", Play.Text("LosePanel/Label"));
 		Assert.Equal(Convert.ToInt32(nMoney * 0.005f).ToString(), Play.Text("ReviveCost"));
-		Assert.Equal(100, Me(server).user.nGold);
+		Assert.Equal(100, Play.Me.user.nGold);
 
 		Play.Tap("ExitBtnFail");
 		Assert.Equal("MakeSwordScene", EngineHost.CurrentScene);

@@ -36,11 +36,16 @@ namespace UnityEngine
 		// one frame: time, Start, triggers, Update, Invoke, coroutines, OnGUI, destroys, scene load
 		public static void Step() { Engine.Step(); }
 
-		// Steps until that much unscaled time has passed
+		// Steps until that much unscaled time has passed; while a request is pending each frame waits a moment for it,
+		// as the phone's frames take real time while the server answers
 		public static void Run(float seconds)
 		{
 			int frames = (int)Math.Ceiling(seconds / FrameStep - 1e-4);
-			for (int i = 0; i < frames; i++) Step();
+			for (int i = 0; i < frames; i++)
+			{
+				if (PendingRequests > 0) System.Threading.Thread.Sleep(2);
+				Step();
+			}
 		}
 
 		// Input.GetKey(key) true during the next Step
