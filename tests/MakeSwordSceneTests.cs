@@ -50,25 +50,9 @@ public class MakeSwordSceneTests
 		Play.State.FindSword(Player.MySword.nSwordID).dProbability = dProbability;
 	}
 
-	static bool Open(string szCamera)
-	{
-		GameObject go = GameObject.Find(szCamera);
-		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
-	}
-
 	static string Rate(Sword sword)
 	{
 		return ((sword.dProbability + Player.nLevel * 0.001f * 0.5f) * 100).ToString().Substring(0, 4) + "%";
-	}
-
-	static string Printed(Action action)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
 	}
 
 	[Fact]
@@ -189,7 +173,7 @@ public class MakeSwordSceneTests
 		Hit("MakeButton");
 		Play.Tap("BetterEnchant");
 		Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
-		Assert.Contains("[tapjoy] offer wall", Printed(() => Play.Tap("OK")));
+		Assert.Contains("[tapjoy] offer wall", Play.Printed(() => Play.Tap("OK")));
 		Assert.Equal("", Play.Box());
 
 		TapjoyPlugin.AwardTapPoints(3);
@@ -261,7 +245,7 @@ public class MakeSwordSceneTests
 		Assert.Null(GameObject.Find("s" + made.nSwordID + "(Clone)"));
 		Assert.Equal("Guess what you will get", Play.Text("SwordName"));
 		Play.Tap("OK");
-		Assert.True(Open("DungeonListCamera"));
+		Assert.True(Play.Open("DungeonListCamera"));
 	}
 
 	[Fact]
@@ -315,11 +299,11 @@ public class MakeSwordSceneTests
 		Assert.NotNull(GameObject.Find("RestoreBtn"));
 		Assert.Null(GameObject.Find("AdsRestoreBtn"));
 		Play.Tap("RestoreBtn");
-		Assert.True(Open("PopupShopCamera"));
-		Assert.Contains("[billing] purchase restore_40gems_popup: not paid", Printed(() => Play.Tap("Bonus30Gems")));
+		Assert.True(Play.Open("PopupShopCamera"));
+		Assert.Contains("[billing] purchase restore_40gems_popup: not paid", Play.Printed(() => Play.Tap("Bonus30Gems")));
 		Assert.True(Player.MySword.nSwordID >= 1000);
 		Play.Tap("popShopCloseBtn");
-		Assert.False(Open("PopupShopCamera"));
+		Assert.False(Play.Open("PopupShopCamera"));
 
 		// A second failure before a sale offers nothing more; after the sale the restore is offered again.
 		Hit("MakeButton");
@@ -347,13 +331,13 @@ public class MakeSwordSceneTests
 		Round();
 		Assert.NotNull(GameObject.Find("AdsRestoreBtn"));
 
-		Assert.Contains("[video] show rewardedVideo: finished", Printed(() => Play.Tap("AdsRestoreBtn")));
+		Assert.Contains("[video] show rewardedVideo: finished", Play.Printed(() => Play.Tap("AdsRestoreBtn")));
 		Sword recent = Play.Me.swordRecent;
 		Assert.Equal(recent.nSwordID, Player.MySword.nSwordID);
 		Assert.Equal(recent.szSwordName, Play.Text("SwordName"));
 		Assert.NotNull(GameObject.Find("s" + recent.nSwordID + "(Clone)"));
 		Assert.Null(GameObject.Find("AdsRestoreBtn"));
-		Assert.False(Open("PopupShopCamera"));
+		Assert.False(Play.Open("PopupShopCamera"));
 	}
 
 	[Fact]
@@ -374,9 +358,9 @@ public class MakeSwordSceneTests
 	public void FreeGem_OpensTheShop()
 	{
 		Forge();
-		Assert.False(Open("ShopCamera"));
+		Assert.False(Play.Open("ShopCamera"));
 		Play.Tap("FreeGem");
-		Assert.True(Open("ShopCamera"));
+		Assert.True(Play.Open("ShopCamera"));
 	}
 
 	[Fact]

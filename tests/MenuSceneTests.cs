@@ -36,12 +36,6 @@ public class MenuSceneTests
 		}
 	}
 
-	static bool Open(string szCamera)
-	{
-		GameObject go = GameObject.Find(szCamera);
-		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
-	}
-
 	/// <summary>Keeps the player's sword with the game's own request, as the forge does.</summary>
 	static void KeepSword()
 	{
@@ -85,7 +79,7 @@ public class MenuSceneTests
 		Assert.NotNull(GameObject.Find("s" + Play.State.listSword[0].nSwordID + "(Clone)"));
 		Assert.Null(GameObject.Find("ProtectedIcon"));
 		Assert.Equal("Touch here \n to start", Play.Text("StartButton/TutorialContents/Label"));
-		Assert.False(Open("ShopCamera") || Open("PopupShopCamera") || Open("DungeonListCamera") || Open("PVPHistoryListCamera"));
+		Assert.False(Play.Open("ShopCamera") || Play.Open("PopupShopCamera") || Play.Open("DungeonListCamera") || Play.Open("PVPHistoryListCamera"));
 		Assert.Equal("", Play.Box());
 	}
 
@@ -119,22 +113,15 @@ public class MenuSceneTests
 		Begin();
 		List<string> urls = new List<string>();
 		EngineHost.UrlOpened += urls.Add;
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Play.Printed(() =>
 		{
 			Play.Tap("FreeGem");
-			Assert.True(Open("ShopCamera"));
+			Assert.True(Play.Open("ShopCamera"));
 			Play.Tap("FreeGems");
 			Play.Tap("ShopCloseBtn");
-			Assert.False(Open("ShopCamera"));
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("[tapjoy] offer wall", output.ToString());
+			Assert.False(Play.Open("ShopCamera"));
+		});
+		Assert.Contains("[tapjoy] offer wall", output);
 
 		Play.Tap("FBButton");
 		Play.Tap("touchtouch");
@@ -146,7 +133,7 @@ public class MenuSceneTests
 	{
 		Begin((state, me) => me.user.nLevel = 2);
 		Play.Tap("DungeonListBtn");
-		Assert.True(Open("DungeonListCamera"));
+		Assert.True(Play.Open("DungeonListCamera"));
 		Play.Tap("PrePage");
 		Assert.Equal(0, GameDataManager.GetInstance.nCurrentDungeonListPage);
 
@@ -174,7 +161,7 @@ public class MenuSceneTests
 		Assert.Equal(10, grid.childCount);
 
 		Play.Tap("DungeonCloseBtn");
-		Assert.False(Open("DungeonListCamera"));
+		Assert.False(Play.Open("DungeonListCamera"));
 	}
 
 	[Fact]
@@ -230,7 +217,7 @@ public class MenuSceneTests
 	{
 		Begin((state, me) => Players(state, 6));
 		Play.Tap("pvpBtn");
-		Assert.True(Open("pvpListCamera"));
+		Assert.True(Play.Open("pvpListCamera"));
 
 		// 6 opponents of the data and 6 players; never the player himself.
 		Assert.Equal(12, GameDataManager.GetInstance.ListAllPVP.Count);
@@ -259,7 +246,7 @@ public class MenuSceneTests
 		Assert.Equal(0, GameDataManager.GetInstance.nCurrentpvpListPage);
 
 		Play.Tap("pvpCloseBtn");
-		Assert.False(Open("pvpListCamera"));
+		Assert.False(Play.Open("pvpListCamera"));
 	}
 
 	[Fact]
@@ -268,21 +255,14 @@ public class MenuSceneTests
 		Begin((state, me) => Players(state, 2));
 		KeepSword();
 		List<string> scenes = Scenes();
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Play.Printed(() =>
 		{
 			Play.Tap("pvpBtn");
 			Play.Tap("player-0/pvpStartBtn");
 			Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
 			Play.Tap("OK");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("[tapjoy] offer wall", output.ToString());
+		});
+		Assert.Contains("[tapjoy] offer wall", output);
 
 		TapjoyPlugin.AwardTapPoints(3);
 		Play.Tap("player-1/pvpStartBtn");
@@ -303,14 +283,14 @@ public class MenuSceneTests
 	public void RevengeList_OpensAfterARaid_AndStartsTheRevenge()
 	{
 		Begin((state, me) => state.listRecord.Add(new PVPRecord { nID = 77, szAttackerID = "raider-1234", szDefenderID = me.user.szUDID, nGameMoney = 1000 }));
-		Assert.True(Open("PVPHistoryListCamera"));
+		Assert.True(Play.Open("PVPHistoryListCamera"));
 		Assert.Equal("Player name (raide) took 1000 golds from you", Play.Text("raider-1234/pvpTitle"));
 		Assert.Equal("700", Play.Text("raider-1234/MaxReward"));
 		Assert.Equal("77", Play.Text("raider-1234/ID"));
 		Assert.Equal("Free", Play.Text("raider-1234/pvpHistoryStartBtn/CostLabel"));
 		Assert.Null(GameObject.Find("raider-1234/pvpHistoryStartBtn/CostXLabel"));
 		Play.Tap("pvpHistoryCloseBtn");
-		Assert.False(Open("PVPHistoryListCamera"));
+		Assert.False(Play.Open("PVPHistoryListCamera"));
 
 		KeepSword();
 		List<string> scenes = Scenes();
@@ -366,34 +346,27 @@ public class MenuSceneTests
 			me.listCoupon.Add(new MyCoupon { CouponType = "munhwa", CouponID = 100005, DollarValue = 5, couponNo = "MH-2" });
 		});
 		Play.Tap("MyCoupon");
-		Assert.True(Open("CouponListCamera"));
+		Assert.True(Play.Open("CouponListCamera"));
 		Assert.Equal("$0.15", Play.Text("100001_0/UILabel"));
 		Assert.Equal("AM-1", Play.Text("100001_0/CouponNumber"));
 		Assert.Equal("5000", Play.Text("100005_1/UILabel"));
 		Assert.EndsWith("(GMT)", Play.Text("100005_1/Date"));
 		Play.Tap("CloseBtn");
-		Assert.False(Open("CouponListCamera"));
+		Assert.False(Play.Open("CouponListCamera"));
 	}
 
 	[Fact]
 	public void Purchases_FetchThePayload_AndAreNotPaid()
 	{
 		Server server = Begin();
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Play.Printed(() =>
 		{
 			Play.Tap("30Gems");
 			Play.Tap("Protect4");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		});
 		Assert.Equal(Play.Me.szPayload, UserInfoManager.GetInstance.szPayload);
-		Assert.Contains("purchase coupon_forge_300_gems_3dollar: not paid", output.ToString());
-		Assert.Contains("purchase protect_4hours: not paid", output.ToString());
+		Assert.Contains("purchase coupon_forge_300_gems_3dollar: not paid", output);
+		Assert.Contains("purchase protect_4hours: not paid", output);
 		Assert.Equal("", Play.Box());
 		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
 		Assert.True(Play.Me.dtProtectEnd <= DateTime.UtcNow);
@@ -406,7 +379,7 @@ public class MenuSceneTests
 		Assert.Equal("100", Play.Text("UserGold/Label"));
 		Assert.Equal(100, Play.Me.user.nGold);
 		Assert.NotEqual(DateTime.MinValue, Play.Me.dtRecharging);
-		Assert.False(Open("PopupShopCamera"));
+		Assert.False(Play.Open("PopupShopCamera"));
 		Assert.Equal("[message] Are you enjoying the game? \n Please rate us  [OK]  [Cancel]", Play.Box());
 		List<string> urls = new List<string>();
 		EngineHost.UrlOpened += urls.Add;
@@ -416,11 +389,11 @@ public class MenuSceneTests
 		Play.Me.user.nGold = 40;
 		Load();
 		Assert.Equal("40", Play.Text("UserGold/Label"));
-		Assert.True(Open("PopupShopCamera"));
+		Assert.True(Play.Open("PopupShopCamera"));
 		Assert.StartsWith("29m:", Play.Text("RemainedTime"));
 		Assert.Equal("", Play.Box());
 		Play.Tap("popShopCloseBtn");
-		Assert.False(Open("PopupShopCamera"));
+		Assert.False(Play.Open("PopupShopCamera"));
 	}
 
 	[Fact]

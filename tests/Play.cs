@@ -57,6 +57,24 @@ public static class Play
 		return Program.MessageBoxText();
 	}
 
+	/// <summary>Whether the window of that camera is open: its camera and the UI plug-in's camera both on.</summary>
+	public static bool Open(string szCamera)
+	{
+		GameObject go = GameObject.Find(szCamera);
+		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
+	}
+
+	/// <summary>What the action printed on stdout (the stand-ins print what they were asked).</summary>
+	public static string Printed(Action action)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
 	/// <summary>The label text of the object at that name or path.</summary>
 	public static string Text(string name)
 	{

@@ -79,12 +79,6 @@ public class SwordUseSceneTests
 		return (NPCStatusChanger[])UnityEngine.Object.FindObjectsOfType(typeof(NPCStatusChanger));
 	}
 
-	static bool Open(string szCamera)
-	{
-		GameObject go = GameObject.Find(szCamera);
-		return go.GetComponent<Camera>().enabled && go.GetComponent<UICamera>().enabled;
-	}
-
 	static int Count(string szName)
 	{
 		int n = 0;
@@ -117,7 +111,7 @@ public class SwordUseSceneTests
 		Assert.Equal(50 - nMonsters, UserInfoManager.GetInstance.inventory[0].nSwordDuration);
 
 		Play.Tap("ListBtnWin");
-		Assert.True(Open("DungeonListCamera"));
+		Assert.True(Play.Open("DungeonListCamera"));
 		Assert.Equal("Goblin Cave", Play.Text("DungeonUIGrid/1/dungeonTitle"));
 		Play.Tap("ExitBtnWin");
 		Assert.Equal("MakeSwordScene", EngineHost.CurrentScene);
@@ -187,7 +181,7 @@ public class SwordUseSceneTests
 		Assert.True(Shown("goldCoin(Clone)"));
 
 		Play.Tap("ListBtnWin");
-		Assert.True(Open("pvpListCamera"));
+		Assert.True(Play.Open("pvpListCamera"));
 		Assert.True(Shown("pvpUIGrid/npc-0002"));
 		Assert.False(Shown("pvpUIGrid/player-0"));
 	}
@@ -214,7 +208,7 @@ public class SwordUseSceneTests
 		Assert.Equal(1300, Play.State.GetAccount("raider-1234").user.nGold);
 
 		Play.Tap("ListBtnWin");
-		Assert.True(Open("PVPHistoryListCamera"));
+		Assert.True(Play.Open("PVPHistoryListCamera"));
 		Assert.Equal(0, GameObject.Find("pvpHistoryUIGrid").transform.childCount);
 	}
 
@@ -283,20 +277,13 @@ public class SwordUseSceneTests
 		EnterDungeon1();
 		// The price is the sword's ID squared.
 		Assert.Equal("49", Play.Text("DurabilityBtn/Cost"));
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Play.Printed(() =>
 		{
 			Play.Tap("DurabilityBtn");
 			Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
 			Play.Tap("OK");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("[tapjoy] offer wall", output.ToString());
+		});
+		Assert.Contains("[tapjoy] offer wall", output);
 		Assert.Equal("", Play.Box());
 
 		TapjoyPlugin.AwardTapPoints(50);
