@@ -2,7 +2,6 @@
 // and the rules they rest on.
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
 using GameServer;
 using UnityEngine;

@@ -1,8 +1,6 @@
 // The menu's jobs, played through the start's MenuScene against the server stand-in, and the rules they rest on.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
