@@ -138,7 +138,7 @@ public class BattleManager : MonoBehaviour
 
 	public IEnumerator FixDurability ()
 	{
-			// The price is read back from the label set in Start. The button is hidden before
+			// The price is read back from the label set in Start or ErodeSword. The button is hidden before
 			// spending so it cannot be pressed again during the network call.
 			int nPrice = System.Convert.ToInt32 (GetComponent<BattleManager> ().goDurability.transform.FindChild ("Cost").GetComponent<UILabel> ().text);
 			GetComponent<BattleManager> ().goDurability.SetActive (false);

@@ -862,6 +862,7 @@ public class UserInfoNetwork : MonoBehaviour
 	{
 		if(UserInfoManager.GetInstance.inventory[0].nSwordDuration-nErode<5)
 		{
+			GameObject.Find("BattleManager").GetComponent<BattleManager>().goDurability.transform.FindChild("Cost").GetComponent<UILabel>().text = Convert.ToString(Mathf.Pow(UserInfoManager.GetInstance.inventory[0].nSwordID, 2));
 			GameObject.Find("BattleManager").GetComponent<BattleManager>().goDurability.SetActive(true);
 		}
 

@@ -294,6 +294,25 @@ public class SwordUseSceneTests
 	}
 
 	[Fact]
+	public void DurabilityButton_ShownMidBattle_CarriesThePrice()
+	{
+		Begin(7, 5);
+		EnterDungeon1();
+		Assert.False(Shown("DurabilityBtn"));
+		Assert.True(RunUntil(() => Shown("DurabilityBtn"), 60f));
+		Assert.Equal("49", Play.Text("DurabilityBtn/Cost"));
+		EngineHost.Step();
+		Play.Tap("DurabilityBtn");
+		Assert.Equal("[message] Not enough Gems, Do you want get free gems?  [OK]  [Cancel]", Play.Box());
+		Play.Tap("Cancel");
+
+		TapjoyPlugin.AwardTapPoints(49);
+		Play.Tap("DurabilityBtn");
+		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
+		Assert.InRange(Play.Me.listInventory[0].nSwordDuration, 45, 50);
+	}
+
+	[Fact]
 	public void Swordless_HitsForATenth()
 	{
 		Begin(7, 3, (state, me) => { foreach (NPCInfo npc in state.listNPC) npc.nHP = 500; });
