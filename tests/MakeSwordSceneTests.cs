@@ -322,16 +322,16 @@ public class MakeSwordSceneTests
 	}
 
 	[Fact]
-	public void AdsRestore_WatchedVideoRestoresTheLastGoodSwordThroughTheServer()
+	public void AdsRestore_WatchedVideoRestoresTheSwordThatBrokeThroughTheServer()
 	{
 		Server server = Forge();
 		Hit("MakeButton");
+		Sword recent = Player.MySword;
 		ServerRoll(server, -1);
 		Round();
 		Assert.NotNull(GameObject.Find("AdsRestoreBtn"));
 
 		Assert.Contains("[video] show rewardedVideo: finished", Play.Printed(() => Play.Tap("AdsRestoreBtn")));
-		Sword recent = Play.Me.swordRecent;
 		Assert.Equal(recent.nSwordID, Player.MySword.nSwordID);
 		Assert.Equal(recent.szSwordName, Play.Text("SwordName"));
 		Assert.NotNull(GameObject.Find("s" + recent.nSwordID + "(Clone)"));

@@ -23,14 +23,14 @@ public class MenuSceneTests
 		Program.Settle();
 	}
 
-	/// <summary>Other players with 2000 gold; odd ones shielded for an hour, even ones not.</summary>
+	/// <summary>Other players with 2000 gold; odd ones shielded for an hour, even ones as a new account is.</summary>
 	static void Players(State state, int nCount)
 	{
 		for (int i = 0; i < nCount; i++)
 		{
 			Account other = state.GetAccount("player-" + i);
 			other.user.nGold = 2000;
-			other.dtProtectEnd = DateTime.UtcNow.AddHours(i % 2 == 1 ? 1 : -1);
+			if (i % 2 == 1) other.dtProtectEnd = DateTime.UtcNow.AddHours(1);
 		}
 	}
 
@@ -225,6 +225,7 @@ public class MenuSceneTests
 		Assert.Equal("90", Play.Text("npc-0001/MaxReward"));
 		Assert.Equal("30", Play.Text("npc-0001/MinReward"));
 		Assert.Equal("12", Play.Text("npc-0005/pvpStartBtn/CostLabel"));
+		Assert.Null(GameObject.Find("npc-0001/ShieldIcon"));
 		Assert.NotNull(GameObject.Find("npc-0004/ShieldIcon"));
 		Assert.NotNull(GameObject.Find("player-1/ShieldIcon"));
 

@@ -112,7 +112,7 @@ namespace GameServer
 		/// level up (the sixth entry from the end when there is none); otherwise one of the five failed
 		/// entries at the end, weighted as the client does for the first 17 materials (the material is
 		/// not sent). A failed sword sent back (only "restore" does that) gives the player's last
-		/// normal sword again.
+		/// normal sword again: the one that broke.
 		/// </summary>
 		string MakeSword(Account account, Form form)
 		{
@@ -123,6 +123,7 @@ namespace GameServer
 
 			List<Sword> listAll = state.listSword;
 			Sword result;
+			if (source.nSwordID < 1000) account.swordRecent = source;
 			if (source.nSwordID >= 1000)
 			{
 				result = account.swordRecent;

@@ -30,7 +30,7 @@ namespace GameServer
 		public List<MyCoupon> listCoupon = new List<MyCoupon>();
 		public List<UserCharacters> listCharacter = new List<UserCharacters>();
 		/// <summary>
-		/// The last normal sword (ID below 1000) the forge gave; a failed sword is restored to it.
+		/// The last normal sword (ID below 1000) sent to the forge or given by it; a failed sword is restored to it.
 		/// </summary>
 		public Sword swordRecent;
 		public string szPayload;
@@ -97,8 +97,9 @@ namespace GameServer
 			listOpponent = Load<List<PVPInfo>>(szDataFolder, "PVPList.xml");
 			foreach (PVPInfo opponent in listOpponent)
 			{
-				// An opponent's shield (nItemHour hours) counts from the server's start.
-				opponent.dtAffectedtime = DateTime.UtcNow;
+				// An opponent's shield (nItemHour hours) counts from a second before the server's start,
+				// so the server time, sent in whole seconds, is past an unshielded one from the first request.
+				opponent.dtAffectedtime = DateTime.UtcNow.AddSeconds(-1);
 			}
 			szPaidItems = File.ReadAllText(Path.Combine(szDataFolder, "MSNPaidItems.xml"));
 		}
@@ -132,7 +133,7 @@ namespace GameServer
 				UserCharacters character = new UserCharacters();
 				character.nCharID = listCharacter[0].nCharID;
 				account.listCharacter.Add(character);
-				account.dtProtectEnd = DateTime.UtcNow;
+				account.dtProtectEnd = DateTime.UtcNow.AddSeconds(-1);
 				dicAccount[szUDID] = account;
 			}
 			return account;
