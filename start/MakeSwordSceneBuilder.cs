@@ -78,18 +78,14 @@ public static class MakeSwordSceneBuilder
 		bar.transform.localPosition = new Vector3(1000, 1000, 1000);
 		Kit.Obj("goSwordPosition", center);
 
-		// The shop (FreeGem), the popup shop selling the restore (RestoreBtn), and the dungeon and PvP lists
-		// ("ready to fight?"); their cameras start switched off. Their buttons are the menu's receiver.
-		GameObject shop = Kit.Camera("ShopCamera", root);
-		Kit.Button<MainMenuEventReceiver>("ShopCloseBtn", shop);
+		// The shop (FreeGem) and the popup shop selling the restore (RestoreBtn); the popup shop's camera starts switched
+		// off. Their buttons are the menu's receiver. The dungeon and PvP lists ("ready to fight?") are the menu's, kept.
+		MenuSceneBuilder.Shop(root);
 		GameObject popupShop = Kit.Camera("PopupShopCamera", root);
 		Kit.Button<MainMenuEventReceiver>("Bonus30Gems", popupShop);
 		Kit.Button<MainMenuEventReceiver>("popShopCloseBtn", popupShop);
-		foreach (GameObject cam in new GameObject[] { popupShop, Kit.Camera("DungeonListCamera", root), Kit.Camera("pvpListCamera", root) })
-		{
-			cam.GetComponent<Camera>().enabled = false;
-			cam.GetComponent<UICamera>().enabled = false;
-		}
+		popupShop.GetComponent<Camera>().enabled = false;
+		popupShop.GetComponent<UICamera>().enabled = false;
 
 		// The object the network scripts send ExitGame to.
 		Kit.Button<MainMenuEventReceiver>("UIManager", root);

@@ -14,8 +14,21 @@ public static class MenuSceneBuilder
 			go.AddComponent<AndroidGoogleAdsExample>();
 			return go;
 		});
-		EngineHost.RegisterPrefab("Prefab/TapjoyManager", () => Kit.Add<TapjoyManager>("TapjoyManager").gameObject);
-		EngineHost.RegisterPrefab("Sound/SoundPrefab/MainMusic", () => Kit.Add<AudioSource>("MainMusic").gameObject);
+		// The offer wall's manager and the list windows below hold the game's preserve script: made once by the menu, kept
+		// across scene loads for the forge's and the battle's list buttons and FreeGems.
+		EngineHost.RegisterPrefab("Prefab/TapjoyManager", () =>
+		{
+			GameObject go = Kit.Add<TapjoyManager>("TapjoyManager").gameObject;
+			go.AddComponent<preserve>();
+			return go;
+		});
+		// The music plays on awake, as its source is set in the engine.
+		EngineHost.RegisterPrefab("Sound/SoundPrefab/MainMusic", () =>
+		{
+			AudioSource music = Kit.Add<AudioSource>("MainMusic");
+			music.clip = Kit.Clip("MainMusic");
+			return music.gameObject;
+		});
 		EngineHost.RegisterPrefab("contents", BuildTutorial);
 
 		// The three list windows: root / camera / anchor, the anchor holding the scroll view with its grid
@@ -121,10 +134,7 @@ public static class MenuSceneBuilder
 		Kit.Label("Label", protectedIcon);
 
 		// The shop and the free-refill popup shop, shown by enabling their cameras.
-		GameObject shop = Kit.Camera("ShopCamera");
-		foreach (string szButton in new string[] { "ShopCloseBtn", "FreeGems", "10Gems", "30Gems", "84Gems", "150Gems", "2000Gems",
-			"Bonus30Gems", "Protect1", "Protect4", "Protect8", "Protect12", "Protect24" })
-			Kit.Button<MainMenuEventReceiver>(szButton, shop);
+		Kit.Button<MainMenuEventReceiver>("Bonus30Gems", Shop(null));
 		GameObject popupShop = Kit.Camera("PopupShopCamera");
 		foreach (string szButton in new string[] { "PopupCloseBtn", "popShopCloseBtn", "BuyBtn" })
 			Kit.Button<MainMenuEventReceiver>(szButton, popupShop);
@@ -144,10 +154,21 @@ public static class MenuSceneBuilder
 		system.goProtectedIcon = protectedIcon;
 	}
 
-	/// <summary>A list window prefab: root / camera / anchor / scroll view / grid.</summary>
+	/// <summary>The shop window of the menu and the forge: its buttons are the menu's receiver.</summary>
+	public static GameObject Shop(GameObject parent)
+	{
+		GameObject shop = Kit.Camera("ShopCamera", parent);
+		foreach (string szButton in new string[] { "ShopCloseBtn", "FreeGems", "10Gems", "30Gems", "84Gems", "150Gems", "2000Gems",
+			"Protect1", "Protect4", "Protect8", "Protect12", "Protect24" })
+			Kit.Button<MainMenuEventReceiver>(szButton, shop);
+		return shop;
+	}
+
+	/// <summary>A list window prefab: root (kept across loads) / camera / anchor / scroll view / grid.</summary>
 	static GameObject ListRoot(string szRoot, string szCamera, string szAnchor, string szScroll, string szGrid, bool bSpring, out GameObject anchor)
 	{
 		GameObject root = Kit.Obj(szRoot);
+		root.AddComponent<preserve>();
 		anchor = Kit.Obj(szAnchor, Kit.Camera(szCamera, root));
 		GameObject scroll = Kit.Add<UIPanel>(szScroll, anchor).gameObject;
 		scroll.AddComponent<UIDraggablePanel>();

@@ -46,9 +46,8 @@ public static class Program
 			switch (szCmd)
 			{
 			case "tap":
-				GameObject go = GameObject.Find(szArg);
-				if (go == null) { Console.WriteLine("no active object " + szArg); continue; }
-				go.SendMessage("OnClick");
+				string szRefused = Tap(szArg);
+				if (szRefused != null) { Console.WriteLine(szRefused); continue; }
 				break;
 			case "key":
 				KeyCode key;
@@ -93,6 +92,19 @@ public static class Program
 		szLastBox = szBox;
 	}
 
+	/// <summary>A touch, as the UI plug-in's camera sends it: OnClick to the object when the nearest UI camera above it
+	/// (or none) is on. Otherwise nothing is sent, and the answer says why.</summary>
+	public static string Tap(string szName)
+	{
+		GameObject go = GameObject.Find(szName);
+		if (go == null) return "no active object " + szName;
+		Transform tf = go.transform;
+		while (tf != null && tf.GetComponent<UICamera>() == null) tf = tf.parent;
+		if (tf != null && !tf.GetComponent<UICamera>().enabled) return szName + " can't be touched now: its window is closed";
+		go.SendMessage("OnClick");
+		return null;
+	}
+
 	/// <summary>The open message box's text and buttons, or "" when none is open.</summary>
 	public static string MessageBoxText()
 	{
@@ -129,6 +141,8 @@ public static class Program
 		if (sprite != null) line.Append(" sprite=" + sprite.spriteName);
 		UnityEngine.Camera camera = tf.GetComponent<UnityEngine.Camera>();
 		if (camera != null) line.Append(camera.enabled ? " camera on" : " camera off");
+		AudioSource audio = tf.GetComponent<AudioSource>();
+		if (audio != null) line.Append((audio.isPlaying ? " sound playing" : " sound stopped") + (audio.mute ? ", muted" : ""));
 		if (!tf.gameObject.activeSelf) line.Append(" (inactive)");
 		if (line.Length > 0 || szPath.IndexOf('/') < 0) sb.Append(szPath + ":" + line + "\n");
 		if (!tf.gameObject.activeSelf) return;

@@ -44,10 +44,12 @@ public static class SharedPieces
 		if (scene == "MenuScene")
 		{
 			Kit.Add<PopupManager_Test>("PopupManager_Test");
-			// The menu's voice, then its music from 1.6 s.
+			// The menu's voice, then its music from 1.6 s (MenuSound starts it).
 			GameObject goMenuSound = Kit.Obj("MenuSound");
-			goMenuSound.AddComponent<AudioSource>().clip = Clip("MenuBGM");
-			goMenuSound.AddComponent<MenuSound>().g_acVoice = Clip("MenuVoice");
+			AudioSource menuMusic = goMenuSound.AddComponent<AudioSource>();
+			menuMusic.clip = Kit.Clip("MenuBGM");
+			menuMusic.playOnAwake = false;
+			goMenuSound.AddComponent<MenuSound>().g_acVoice = Kit.Clip("MenuVoice");
 		}
 	}
 
@@ -56,13 +58,6 @@ public static class SharedPieces
 		GameObject go = GameObject.Find(szName);
 		if (go == null || go.GetComponent<GameUI>() != null) return;
 		go.AddComponent<GameUI>().eAnchorType = eType;
-	}
-
-	static AudioClip Clip(string szName)
-	{
-		AudioClip clip = new AudioClip();
-		clip.name = szName;
-		return clip;
 	}
 
 	// ---- PopupManager: one panel per skin and style, each with its open and close tweens ----

@@ -88,14 +88,6 @@ public static class SwordUseSceneBuilder
 		// The object the network scripts send ExitGame to.
 		Kit.Button<BattleButtonEventReceiver>("UIManager", root);
 
-		// The lists ListBtnWin opens: the menu's list windows, their cameras off until then.
-		foreach (string szList in new string[] { "Prefab/DungeonListRoot", "Prefab/PVPListRoot", "Prefab/PVPHistoryListRoot" })
-		{
-			GameObject goList = Object.Instantiate(Resources.Load(szList)) as GameObject;
-			foreach (Camera cam in goList.GetComponentsInChildren<Camera>()) cam.enabled = false;
-			foreach (UICamera cam in goList.GetComponentsInChildren<UICamera>()) cam.enabled = false;
-		}
-
 		// The player: PCStatus before PCSatusManager, so a swing plays before the manager turns back to Ready2Fight.
 		GameObject goPlayer = Kit.Obj("Valkyrie");
 		goPlayer.transform.position = new Vector3(-5f, 0f, 0f);
@@ -110,7 +102,9 @@ public static class SwordUseSceneBuilder
 			AnimState.Idle, AnimState.Waiting, AnimState.Ready2Fight, AnimState.Run, AnimState.Dead, AnimState.Attack02, AnimState.Attack05);
 		// The body stands on the ground from y = 0.1, so the ray from the feet leaves it without hitting it.
 		Box(goPlayer, new Vector3(0f, 1.1f, 0f), new Vector3(1f, 2f, 1f));
-		goPlayer.AddComponent<AudioSource>().clip = Clip("PlayerDeath");
+		AudioSource playerDeath = goPlayer.AddComponent<AudioSource>();
+		playerDeath.clip = Kit.Clip("PlayerDeath");
+		playerDeath.playOnAwake = false;
 		Kit.Label("NameLabel", goPlayer).transform.localPosition = new Vector3(0f, 2.3f, 0f);
 		GameObject goHand = Kit.Obj("Hand", goPlayer);
 		goHand.transform.localPosition = new Vector3(0.5f, 1.2f, 0f);
@@ -139,7 +133,9 @@ public static class SwordUseSceneBuilder
 		NPCStatusChanger changer = go.AddComponent<NPCStatusChanger>();
 		Animated(go, new float[] { 1f, 1f, 0.8f, 0.8f, 1.5f }, AnimState.Idle, AnimState.Run, AnimState.Attack01, AnimState.Attack02, AnimState.Dead);
 		Box(go, new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 1f));
-		go.AddComponent<AudioSource>().clip = Clip("MonsterDeath");
+		AudioSource monsterDeath = go.AddComponent<AudioSource>();
+		monsterDeath.clip = Kit.Clip("MonsterDeath");
+		monsterDeath.playOnAwake = false;
 		go.AddComponent<DeadDestroyer>();
 		Kit.Label("NameLabel", go).transform.localPosition = new Vector3(0f, 2.3f, 0f);
 		changer.goForegroundUISprite = Kit.Sprite("Foreground", Kit.Obj("HPBar", go), "hp");
@@ -171,10 +167,10 @@ public static class SwordUseSceneBuilder
 		go.AddComponent<AudioSource>();
 		SoundEffect sound = go.AddComponent<SoundEffect>();
 		sound.acSwordwhoosh = new AudioClip[7];
-		for (int i = 0; i < sound.acSwordwhoosh.Length; i++) sound.acSwordwhoosh[i] = Clip("Swordwhoosh" + (i + 1));
+		for (int i = 0; i < sound.acSwordwhoosh.Length; i++) sound.acSwordwhoosh[i] = Kit.Clip("Swordwhoosh" + (i + 1));
 		sound.acMonsterAttack = new AudioClip[3];
-		for (int i = 0; i < sound.acMonsterAttack.Length; i++) sound.acMonsterAttack[i] = Clip("MonsterAttack" + (i + 1));
-		sound.acMonsterDeath = Clip("MonsterDeath");
+		for (int i = 0; i < sound.acMonsterAttack.Length; i++) sound.acMonsterAttack[i] = Kit.Clip("MonsterAttack" + (i + 1));
+		sound.acMonsterDeath = Kit.Clip("MonsterDeath");
 		return go;
 	}
 
@@ -228,12 +224,5 @@ public static class SwordUseSceneBuilder
 		Collider collider = go.AddComponent<Collider>();
 		collider.center = vCenter;
 		collider.size = vSize;
-	}
-
-	static AudioClip Clip(string szName)
-	{
-		AudioClip clip = new AudioClip();
-		clip.name = szName;
-		return clip;
 	}
 }

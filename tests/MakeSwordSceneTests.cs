@@ -245,6 +245,11 @@ public class MakeSwordSceneTests
 		Assert.Equal("Guess what you will get", Play.Text("SwordName"));
 		Play.Tap("OK");
 		Assert.True(Play.Open("DungeonListCamera"));
+		// The menu's list, kept across the load, holds the dungeons; its rows start the battle from here.
+		Assert.Equal("Goblin Cave", Play.Text("DungeonUIGrid/1/dungeonTitle"));
+		Play.Tap("1/StartBtn");
+		Assert.Equal("SwordUse", EngineHost.CurrentScene);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(CurrentPage)));
 	}
 
 	[Fact]
@@ -354,12 +359,14 @@ public class MakeSwordSceneTests
 	}
 
 	[Fact]
-	public void FreeGem_OpensTheShop()
+	public void FreeGem_OpensTheShop_WithTheMenusButtons()
 	{
 		Forge();
 		Assert.False(Play.Open("ShopCamera"));
 		Play.Tap("FreeGem");
 		Assert.True(Play.Open("ShopCamera"));
+		Assert.Contains("[billing] purchase coupon_forge_90_gems_1dollar: not paid", Play.Printed(() => Play.Tap("10Gems")));
+		Assert.Contains("[tapjoy] offer wall", Play.Printed(() => Play.Tap("FreeGems")));
 	}
 
 	[Fact]

@@ -96,8 +96,10 @@ public class MenuSceneTests
 	{
 		Begin();
 		AudioSource music = GameObject.Find("MainMusic(Clone)").GetComponent<AudioSource>();
+		Assert.Equal("MainMusic(Clone): sound playing\n", Program.Show("MainMusic(Clone)"));
 
 		Play.Tap("SoundButton");
+		Assert.Equal("MainMusic(Clone): sound playing, muted\n", Program.Show("MainMusic(Clone)"));
 		Assert.True(music.mute && UserInfoManager.GetInstance.bMute);
 		Assert.Equal("mute_click", GameObject.Find("SoundButton/Background").GetComponent<UISprite>().spriteName);
 		Play.Tap("SoundButton");
@@ -181,6 +183,9 @@ public class MenuSceneTests
 		Begin();
 		KeepSword();
 		UserInfoManager.GetInstance.userInfo.nGold = 0;
+		// A tap reaches a row only while its window is open.
+		Assert.Equal("1/StartBtn can't be touched now: its window is closed", Program.Tap("1/StartBtn"));
+		Play.Tap("DungeonListBtn");
 		Play.Tap("1/StartBtn");
 		Assert.Equal("[message] You can't afford this Dungeon  [OK]", Play.Box());
 		Play.Tap("OK");
@@ -291,6 +296,8 @@ public class MenuSceneTests
 		Play.Tap("pvpHistoryCloseBtn");
 		Assert.False(Play.Open("PVPHistoryListCamera"));
 
+		// The list opens again with the menu.
+		Load();
 		KeepSword();
 		List<string> scenes = Scenes();
 		Play.Tap("raider-1234/pvpHistoryStartBtn");
@@ -360,6 +367,7 @@ public class MenuSceneTests
 		Server server = Begin();
 		string output = Play.Printed(() =>
 		{
+			Play.Tap("FreeGem");
 			Play.Tap("30Gems");
 			Play.Tap("Protect4");
 		});

@@ -42,12 +42,11 @@ public static class Play
 		get { return State.GetAccount(UserInfoManager.GetInstance.szUDID); }
 	}
 
-	/// <summary>A tap on the active object of that name or path, then frames until the game settles.</summary>
+	/// <summary>A tap as the start sends it (refused under a UI camera that is off), then frames until the game settles.</summary>
 	public static void Tap(string name)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null) throw new InvalidOperationException("no active object " + name);
-		go.SendMessage("OnClick");
+		string szRefused = Program.Tap(name);
+		if (szRefused != null) throw new InvalidOperationException(szRefused);
 		Program.Settle();
 	}
 

@@ -43,6 +43,7 @@ public class RemainingScriptsTests
 	public void PopupManagerTestPanelQueuesUntilPlayAndTheButtonsMessageFollowsTheCloseTween()
 	{
 		Play.Begin();
+		Play.Tap("FreeGem");
 		Gui("Add ButtonStyle");
 		EngineHost.Run(0.5f);
 		Assert.Null(PopupTitle());
@@ -51,10 +52,13 @@ public class RemainingScriptsTests
 		Assert.Equal("Title 0", PopupTitle());
 		Assert.Equal("OK", Play.Text("Button_First/Label"));
 		Assert.Equal("C", Play.Text("Button_Second/Label"));
+		// While it shows, the other UI cameras are off: the open shop can't be touched.
+		Assert.Equal("10Gems can't be touched now: its window is closed", Program.Tap("10Gems"));
 		Assert.DoesNotContain("CALLBACK", Logged(() => { Find("Button_First").SendMessage("OnClick"); EngineHost.Step(); }));
 		Assert.Contains("PopupManager : CALLBACK!!!!!!", Logged(() => EngineHost.Run(0.5f)));
 		// The queue is empty: the manager stops and hides its camera.
 		Assert.Null(Find("PopupManager(Clone)/Camera"));
+		Assert.True(Play.Open("ShopCamera"));
 		// An item without buttons closes by itself 1.2 s after its open tween.
 		Gui("Add Style1");
 		Gui("Play");
@@ -328,6 +332,7 @@ public class RemainingScriptsTests
 	/// </summary>
 	static void BuyPaid(string szButton, string szSku)
 	{
+		Play.Tap("FreeGem");
 		Play.Tap(szButton);
 		GameBillingManagerExample.SetPaidForTest(true);
 		try { AndroidManager.GetInstance().RequestBuyItem(szSku); Program.Settle(); }
@@ -552,11 +557,9 @@ public class RemainingScriptsTests
 	static Animation Anim(AnimationStatus status) { return status.GetComponent<Animation>(); }
 
 	[Fact]
-	public void FrameTestButtonsToggleTheirSceneryAndPreserveKeepsItsObject()
+	public void FrameTestButtonsToggleTheirScenery()
 	{
 		Play.Begin("SwordUse");
-		GameObject kept = new GameObject("Kept");
-		kept.AddComponent<preserve>();
 		foreach (string szButton in new[] { "BackGround", "Billboard", "Bush", "Fence", "Signboard", "Tree" }) Gui(szButton);
 		Assert.Null(Find("Scenery/Background"));
 		Gui("Tree");
@@ -568,7 +571,6 @@ public class RemainingScriptsTests
 		EngineHost.LoadScene("SwordUse");
 		EngineHost.Step();
 		Assert.True(Find("Scenery/Background") != null);
-		Assert.True(kept != null);
 	}
 
 	[Fact]

@@ -137,6 +137,8 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float time { get; set; }
 		public AudioClip clip { get; set; }
+		// on by default, as in the engine: the clip starts when the source awakes
+		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; time = 0f; }

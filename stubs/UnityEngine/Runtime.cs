@@ -71,6 +71,7 @@ namespace UnityEngine
 			{
 				c.m_awoken = true;
 				Call(c, "Awake");
+				if (c is AudioSource audio && audio.playOnAwake && audio.clip != null) audio.Play();
 			}
 			bool on = !c.m_destroyed && c.m_gameObject.Live && (!(c is Behaviour b) || b.enabled);
 			if (on && !c.m_enabledState) { c.m_enabledState = true; Call(c, "OnEnable"); }
