@@ -98,9 +98,9 @@ public static class Program
 	{
 		GameObject go = GameObject.Find(szName);
 		if (go == null) return "no active object " + szName;
-		Transform tf = go.transform;
-		while (tf != null && tf.GetComponent<UICamera>() == null) tf = tf.parent;
-		if (tf != null && !tf.GetComponent<UICamera>().enabled) return szName + " can't be touched now: its window is closed";
+		UICamera camera = null;
+		for (Transform tf = go.transform; tf != null && camera == null; tf = tf.parent) camera = tf.GetComponent<UICamera>();
+		if (camera != null && !camera.enabled) return szName + " can't be touched now: its window is closed";
 		go.SendMessage("OnClick");
 		return null;
 	}

@@ -123,7 +123,6 @@ namespace GameServer
 
 			List<Sword> listAll = state.listSword;
 			Sword result;
-			if (source.nSwordID < 1000) account.swordRecent = source;
 			if (source.nSwordID >= 1000)
 			{
 				result = account.swordRecent;
@@ -144,7 +143,8 @@ namespace GameServer
 			}
 
 			account.user.MySword = result;
-			if (result.nSwordID < 1000) account.swordRecent = result;
+			// The sword the player now holds, or the one that broke (a failed sword is never enchanted: it is restored).
+			account.swordRecent = result.nSwordID < 1000 ? result : source;
 			return state.Enc(State.Xml(result));
 		}
 
