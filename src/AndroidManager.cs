@@ -546,13 +546,13 @@ public class AndroidManager : MonoBehaviour
 		
 		if(null == obj)
 		{
-			yield return false;
+			yield break;
 		}
 		GameObject Childobj = obj.transform.FindChild("Thumbnail").gameObject;
 		
 		if(null == Childobj)
 		{
-			yield return false;
+			yield break;
 		}
 		
 	}
@@ -570,6 +570,7 @@ public class AndroidManager : MonoBehaviour
 		}
 		else
 		{
+			curDownTex = null;
 			Debug.Log("pic err");
 		}
 	}

@@ -19,7 +19,7 @@ public class BattleButtonEventReceiver : MonoBehaviour
 
 		void Update ()
 		{		
-				if (Input.GetKey (KeyCode.Escape)) {
+				if (Input.GetKeyDown (KeyCode.Escape)) {
 						if (Application.systemLanguage == SystemLanguage.Korean || UserInfoManager.GetInstance.szLanguage == "한국어") {
 								MessageBoxManager.GetInstance.Show (MBStyle.OK_Cancel, "정말 게임을 종료하시겠습니까?", gameObject, "ExitGame");
 						} else {

@@ -13,7 +13,7 @@ public class ButtonSoundManager : MonoBehaviour {
             {
                 if ( instance == null )
                 {
-                    instance = new ButtonSoundManager();
+                    instance = new GameObject( "ButtonSoundManager" ).AddComponent<ButtonSoundManager>();
                 }
 
                 return instance;
@@ -41,6 +41,8 @@ public class ButtonSoundManager : MonoBehaviour {
 
      public void PlayEffectSound ( ESoundType eType )
     {
+        if ( SoundObject == null )
+            SoundObject = GameObject.Find( "SoundEffect" );
         if ( SoundObject == null )
             return;
 

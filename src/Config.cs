@@ -566,9 +566,8 @@ public class CraftEventReceiver : MonoBehaviour {
 				TutorialManager.GetInstance.Show(GameObject.Find ("BetterEnchant"), "You'll get higher \n success rate");
 			}
 
-			// This check uses >, unlike the >= used for Keep and SafeEnchant, so ID 5000 itself
-			// passes here.
-			if(UserInfoManager.GetInstance.userInfo.MySword.nSwordID > 5000)
+			// Stones (ID 5000 and above) are refused, as for Keep and SafeEnchant.
+			if(UserInfoManager.GetInstance.userInfo.MySword.nSwordID >= 5000)
 			{
 				if(Application.systemLanguage == SystemLanguage.Korean || UserInfoManager.GetInstance.szLanguage == "한국어")
 				{
@@ -596,7 +595,7 @@ public class CraftEventReceiver : MonoBehaviour {
 			if(craftsystem.bEnchanting)
 				return;
 
-			if(UserInfoManager.GetInstance.userInfo.MySword.nSwordID > 5000)
+			if(UserInfoManager.GetInstance.userInfo.MySword.nSwordID >= 5000)
 			{
 				if(Application.systemLanguage == SystemLanguage.Korean || UserInfoManager.GetInstance.szLanguage == "한국어")
 				{

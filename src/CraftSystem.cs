@@ -199,9 +199,9 @@ public class CraftSystem : MonoBehaviour {
     }
 
 	void Update(){
-		// GetKey is true on every frame the key is held, so the scene change can be requested
-		// repeatedly.
-		if (Input.GetKey (KeyCode.Escape)) {
+		// GetKeyDown is true only on the frame the key goes down, so the scene change is requested
+		// once per press.
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			StartCoroutine (SBSceneManager.GetInstance.ChangePrevScene ());
 		}
 	}

@@ -31,9 +31,9 @@ public class FlyGameobject : MonoBehaviour
     {
         if (bStartFlying)
         {
-            gameObject.transform.Translate(vStartPos.x + (Time.deltaTime * (vDestinationPos.x - vStartPos.x) / fTime),
-                vStartPos.y + (Time.deltaTime * (vDestinationPos.y - vStartPos.y) / fTime),
-                vStartPos.z + (Time.deltaTime * (vDestinationPos.z - vStartPos.z) / fTime), TransfomCamera);
+            gameObject.transform.Translate(Time.deltaTime * (vDestinationPos.x - vStartPos.x) / fTime,
+                Time.deltaTime * (vDestinationPos.y - vStartPos.y) / fTime,
+                Time.deltaTime * (vDestinationPos.z - vStartPos.z) / fTime, TransfomCamera);
 
             fAccumTime += Time.deltaTime;
         }

@@ -196,8 +196,8 @@ public class IngredientManager {
        
       
         // Random.Next excludes its upper bound, so the level is drawn from max(1, L-3) to min(L+3,
-        // 40)-1. For example, L=10 gives 7 to 12, and L=40 gives 37 to 39.
-        AdjLevel = rand.Next(Mathf.Max(1,_nLevel-3), Mathf.Min(_nLevel + 3,40));
+        // 40). For example, L=10 gives 7 to 13, and L=40 gives 37 to 40.
+        AdjLevel = rand.Next(Mathf.Max(1,_nLevel-3), Mathf.Min(_nLevel + 3,40) + 1);
 
         Sword CreateSword;
         List<Sword> _ListALlSword = new List<Sword>();
@@ -209,9 +209,9 @@ public class IngredientManager {
             }
         }
 
-        // The upper bound is exclusive, so the index runs from 0 to Count-2. With a single match,
-        // the index is 0. With no match at that level, Next throws.
-        CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count - 1)];
+        // The upper bound is exclusive, so the index runs from 0 to Count-1. With no match at that
+        // level, the index is out of range and this throws.
+        CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count)];
 
         return CreateSword;
     }
@@ -236,9 +236,8 @@ public class IngredientManager {
             }
             if (_ListALlSword.Count!=0)
             {
-                // This uses the same exclusive upper bound as CreateSword, so the last matching
-                // sword is never picked.
-                CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count - 1)];
+                // Any sword one level higher can be picked, the last one included.
+                CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count)];
             }
             else
             {
@@ -254,7 +253,7 @@ public class IngredientManager {
             // list must end with these fallback entries.
             if (GetInstance.nCurrentIngredient <= 17)
             {
-                System.Random rand2 = new System.Random();
+                System.Random rand2 = rand;
                 double num2 = rand2.NextDouble();
                 // Weights for positions up to 17: Count-5 gets 65%, Count-1 gets 30%, Count-2 gets
                 // 2%, Count-3 gets 2% and Count-4 gets 1%.
@@ -282,7 +281,7 @@ public class IngredientManager {
 
             else
             {
-                System.Random rand2 = new System.Random();
+                System.Random rand2 = rand;
                 double num2 = rand2.NextDouble();
                 // Weights for positions from 18 on: Count-5 gets 50%, Count-1 gets 10%, Count-2
                 // gets 25%, Count-3 gets 10% and Count-4 gets 5%.

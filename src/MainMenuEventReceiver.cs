@@ -16,9 +16,9 @@ public class MainMenuEventReceiver : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKey stays true on every frame the key is held, so the quit prompt is shown again on
-		// each of those frames, not only once per press.
-		if (Input.GetKey(KeyCode.Escape) == true)
+		// GetKeyDown is true only on the frame the key goes down, so the quit prompt is shown once
+		// per press.
+		if (Input.GetKeyDown(KeyCode.Escape) == true)
 		{
 			// Korean text is used when either the device language or the player's chosen language
 			// is Korean. English is used otherwise. The same test repeats before every message
@@ -254,9 +254,9 @@ public class MainMenuEventReceiver : MonoBehaviour {
 					GameDataManager.GetInstance.pvpHistory.nID = 1;
 					// The reward labels may hold decimal text. It is parsed as double, then
 					// rounded to int; Convert rounds halves to even, so "12.5" becomes 12. The int
-					// Random.Range excludes its upper bound, so a Min of 10 and a Max of 20 gives
-					// 10 to 19.
-					GameDataManager.GetInstance.pvpHistory.nGameMoney =UnityEngine.Random.Range(Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MinReward").GetComponent<UILabel>().text)),Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MaxReward").GetComponent<UILabel>().text)));
+					// Random.Range excludes its upper bound, so it is one past the Max: a Min of 10
+					// and a Max of 20 gives 10 to 20.
+					GameDataManager.GetInstance.pvpHistory.nGameMoney =UnityEngine.Random.Range(Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MinReward").GetComponent<UILabel>().text)),Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MaxReward").GetComponent<UILabel>().text)) + 1);
 					Debug.Log( GameDataManager.GetInstance.pvpHistory.nGameMoney);
 					GameDataManager.GetInstance.pvpHistory.dtBattleTime = DateTime.Now;
 					GameDataManager.GetInstance.pvpHistory.bApplied = false;
@@ -394,8 +394,8 @@ public class MainMenuEventReceiver : MonoBehaviour {
 							MessageBoxManager.GetInstance.Show (MBStyle.Wait, "Entering the Dungeon");
 							
 						}
-				// This uses the same parse and exclusive upper bound as the PvP reward.
-				GameDataManager.GetInstance.nCurrentDungeonGemReward = UnityEngine.Random.Range(Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MinReward").GetComponent<UILabel>().text)),Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MaxReward").GetComponent<UILabel>().text)));
+				// This uses the same parse and bounds as the PvP reward.
+				GameDataManager.GetInstance.nCurrentDungeonGemReward = UnityEngine.Random.Range(Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MinReward").GetComponent<UILabel>().text)),Convert.ToInt32(Convert.ToDouble(transform.parent.FindChild("MaxReward").GetComponent<UILabel>().text)) + 1);
 				yield return StartCoroutine (UserInfoNetwork.UpdateUserInfo ());
 				
 						

@@ -72,9 +72,9 @@ public class NPCGenerator : MonoBehaviour {
 		for(int i=0 ; i<nGoblinCount ; i++ )
 		{
 			NPCInfo npcInfo = new NPCInfo();
-			// The upper bound excludes the last matching NPC. The entry is shared, not copied, so
-			// nPositionX is written into the shared NPCInfo.
-			npcInfo = lLevelMonster[Random.Range(0, lLevelMonster.Count-1)];
+			// Any matching NPC can be picked. The entry is shared, not copied, so nPositionX is
+			// written into the shared NPCInfo.
+			npcInfo = lLevelMonster[Random.Range(0, lLevelMonster.Count)];
 			// Spacing of 5 units starting at 1: x = 1, 6, 11, ...
 			npcInfo.nPositionX = i*5+1;
 			lMonsterList.Add(npcInfo);

@@ -72,8 +72,8 @@ public class NPCStatusChanger : MonoBehaviour {
 		fRecentDamageTime += Time.deltaTime;
 		fRecentAttackTime += Time.deltaTime;
 		
-		// Death needs HP strictly below 0; exactly 0 keeps the monster alive.
-		if(nHP < 0 && NpcStatus.CurrentStatus != NPCStatus.eNPCStatus.Dead) {
+		// HP of 0 or below kills the monster.
+		if(nHP <= 0 && NpcStatus.CurrentStatus != NPCStatus.eNPCStatus.Dead) {
 			StartCoroutine(SetDead());
 		}
 		else if(Mathf.Abs(TPlayer.position.x - transform.position.x) < 2 && NpcStatus.CurrentStatus != NPCStatus.eNPCStatus.Dead){

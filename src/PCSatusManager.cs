@@ -120,11 +120,11 @@ public class PCSatusManager : MonoBehaviour
 
         else
         {
-            Debug.DrawRay(gameObject.transform.position, gameObject.transform.position + new Vector3(50, 1f, 0));
+            Debug.DrawRay(gameObject.transform.position, new Vector3(50, 1f, 0));
 
-            // The second argument is used as a direction, so the ray points along the player's
-            // position plus (20, 1, 0), not at a fixed point.
-            if (Physics.Raycast(gameObject.transform.position, gameObject.transform.position + new Vector3(20, 1f, 0), out rayCastHit)) // 공격범위
+            // The second argument is a direction: the ray points right and rises slightly,
+            // wherever the player stands.
+            if (Physics.Raycast(gameObject.transform.position, new Vector3(20, 1f, 0), out rayCastHit)) // 공격범위
             {
                 // Hitting something that is not an NPC ends this frame early.
                 if (rayCastHit.transform.GetComponent<NPCStatus>() == null)
@@ -161,10 +161,9 @@ public class PCSatusManager : MonoBehaviour
     /// </summary>
     IEnumerator OnTriggerEnter(Collider collider)
     {        
-        // yield return does not stop the coroutine, so the code below still runs after a dead
-        // check.
+        // A dead player shows no more hits.
         if (PcStatus.CurrentPCStatus == AnimState.Dead )
-            yield return true;
+            yield break;
 
         // The first trigger only caches the enemy's animation controller; an empty catch skips a
         // missing BattleManager or enemy.

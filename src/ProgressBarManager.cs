@@ -55,13 +55,13 @@ public class ProgressBarManager : MonoBehaviour
                 
                     if (Application.systemLanguage == SystemLanguage.Korean || UserInfoManager.GetInstance.szLanguage == "한국어")
                     {
-                        // The percentage keeps the first two characters, e.g. 0.456 gives 45.6 and
-                        // shows "45".
-                        goProgressBar.GetComponentInChildren<UILabel>().text = "담금질(" + (fProgressValue * 100).ToString().Substring(0, 2) + "%)";
+                        // The percentage is cut to a whole number, e.g. 0.456 shows "45"; a full bar
+                        // shows "100".
+                        goProgressBar.GetComponentInChildren<UILabel>().text = "담금질(" + (int)(Mathf.Min(fProgressValue, 1f) * 100) + "%)";
                     }
                     else
                     {
-                        goProgressBar.GetComponentInChildren<UILabel>().text = "Enchanting(" + (fProgressValue * 100).ToString().Substring(0, 2) + "%)";
+                        goProgressBar.GetComponentInChildren<UILabel>().text = "Enchanting(" + (int)(Mathf.Min(fProgressValue, 1f) * 100) + "%)";
                     }
                 
                 if (fProgressValue >= 1f)

@@ -40,6 +40,7 @@ public class SoundManager : MonoBehaviour {
 
 	public void PlayMusic( BGMList eTitle )
 	{
+		if ( g_SoundBGM == null ) Init();
 		AudioClip aMusic = new AudioClip();
 
 		aMusic = Resources.Load("Sound/BGM/" + eTitle.ToString()) as AudioClip;

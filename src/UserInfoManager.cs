@@ -101,9 +101,9 @@ public class UserInfoManager {
 	{
 		InitPath();
 		
-		// A missing folder counts as a first run: default values are written out instead of
+		// A missing profile file counts as a first run: default values are written out instead of
 		// loaded.
-		if(!Directory.Exists(szFolderName))
+		if(!File.Exists(szFolderName + "/UserInformation.xml"))
 		{
 			Debug.Log("No exist " + szFolderName);
 			
@@ -168,8 +168,9 @@ public class UserInfoManager {
 	{
 		InitPath();
 		
-		// Only on a first run are exp, gold and level reset to 1 level and 100 gold before saving.
-		if(!Directory.Exists(szFolderName))
+		// Only on a first run (no profile file yet) are exp, gold and level reset to 1 level and
+		// 100 gold before saving.
+		if(!File.Exists(szFolderName + "/UserInformation.xml"))
 		{
 			userInfo.nExp = 0;
 			userInfo.nGold = 100;
@@ -226,10 +227,9 @@ public class UserInfoManager {
 	{
 		InitPath();
 		
-		// Stays 0 when the folder is new, so a first-time save writes 0 rather than the current
-		// progress.
-		int nSaveDungeon = 0;
-		if(!Directory.Exists(szFolderName))
+		// A first-time save, with no dungeon file yet, writes the current progress too.
+		int nSaveDungeon = Mathf.Max(GameDataManager.GetInstance.nFarestClearDungeon, GameDataManager.GetInstance.nRequestDungeonID);
+		if(!File.Exists(szFolderName + "/Dungeon.xml"))
 		{
 			
 			
@@ -280,7 +280,7 @@ public class UserInfoManager {
 		InitPath();
 		
 		int nSaveDungeon = 0;
-		if(!Directory.Exists(szFolderName))
+		if(!File.Exists(szFolderName + "/Dungeon.xml"))
 		{
 			
 			Debug.Log("No exist " + szFolderName);
@@ -329,9 +329,8 @@ public class UserInfoManager {
 	{
 		InitPath();
 		
-		// Checks a SwordXML folder but writes into szFolderName, so the two paths are not the
-		// same.
-		if(!Directory.Exists(Application.dataPath + "/../SwordXML"))
+		// The default list is written only when the file does not exist yet.
+		if(!File.Exists(szFolderName + "/ALLSword.xml"))
 		{
 			
 			List<Sword> ListSword = new List<Sword>();
@@ -340,9 +339,8 @@ public class UserInfoManager {
 			{
 				Sword sword = new Sword();
 				sword.nSwordID =i+1;
-				// String concatenation applies here, not addition: i = 0 gives "no01.Sword", not
-				// "no1.Sword".
-				sword.szSwordName = "no" + i+1 +".Sword";
+				// i = 0 gives "no1.Sword".
+				sword.szSwordName = "no" + (i+1) +".Sword";
 				sword.nPrice = (i+1) * 100;
 				sword.nSourceSwordID = i;
 				// Probability climbs from 0.1 to 0.5 across the five generated swords.

@@ -16,7 +16,7 @@ public class WSAMultimediaManager
 	{
 		ScreenshotMaker screenshotMaker = ScreenshotMaker.Create();
 		screenshotMaker.OnScreenshotReady += new Action<Texture2D>(WSAMultimediaManager.ScreenshotReady);
-		ScreenshotMaker.Create().GetScreenshot();
+		screenshotMaker.GetScreenshot();
 	}
 
 	private static void ScreenshotReady(Texture2D screenshot)

@@ -182,7 +182,7 @@ public class weaponControl : MonoBehaviour {
 				break;
 			}
 
-		} else //If the character spawns in witout a weapon
+		} else if(weaponHand != null) //If the character spawns in witout a weapon
 		{
 			currentweapon = Instantiate(weaponGroup.weapons[0], weaponHand.position, weaponHand.rotation) as Transform;
 			currentweapon.parent = weaponHand;

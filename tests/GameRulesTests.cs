@@ -59,18 +59,20 @@ public class GameRulesTests
 	}
 
 	[Fact]
-	public void CreateSwordDrawsALevelWithinThreeBelowAndTwoAboveTheIngredientCappedAt39()
+	public void CreateSwordDrawsAnySwordOfALevelWithinThreeOfTheIngredientCappedAt40()
 	{
 		Fresh();
 		SeedSwords();
+		GameDataManager.GetInstance.ListAllSword.Add(new Sword { nSwordID = 41, szSwordName = "L40b", nSwordLevel = 40 });
 		foreach (int nLevel in new int[] { 10, 1, 40 })
 			GameDataManager.GetInstance.ListAllIngredient.Add(new Ingredient { nIngredientLevel = nLevel });
 
-		Func<int, int[]> levels = nIngredient => Enumerable.Range(0, 400)
-			.Select(i => IngredientManager.GetInstance.CreateSword(nIngredient).nSwordLevel).Distinct().OrderBy(n => n).ToArray();
-		Assert.Equal(new int[] { 7, 8, 9, 10, 11, 12 }, levels(1));
-		Assert.Equal(new int[] { 1, 2, 3 }, levels(2));
-		Assert.Equal(new int[] { 37, 38, 39 }, levels(3));
+		Func<int, string[]> names = nIngredient => Enumerable.Range(0, 400)
+			.Select(i => IngredientManager.GetInstance.CreateSword(nIngredient).szSwordName).Distinct().OrderBy(s => s).ToArray();
+		Assert.Equal(new string[] { "L10", "L11", "L12", "L13", "L7", "L8", "L9" }, names(1));
+		Assert.Equal(new string[] { "L1", "L2", "L3", "L4" }, names(2));
+		// both swords of level 40 come out
+		Assert.Equal(new string[] { "L37", "L38", "L39", "L40", "L40b" }, names(3));
 	}
 
 	[Fact]
@@ -83,8 +85,10 @@ public class GameRulesTests
 		// the success bonus is read from the scene's CraftSystem (its Awake finds no other scene objects here)
 		new GameObject("CraftSystem").AddComponent<CraftSystem>().fAddSuccessRate = 0f;
 
+		all.Insert(13, new Sword { nSwordID = 13, szSwordName = "L13b", nSwordLevel = 13 });
 		Sword sure = new Sword { nSwordLevel = 12, dProbability = 2.0 };
-		Assert.Equal("L13", IngredientManager.GetInstance.CreateSwordFromSword(sure).szSwordName);
+		Assert.Equal(new[] { "L13", "L13b" }, Enumerable.Range(0, 200)
+			.Select(i => IngredientManager.GetInstance.CreateSwordFromSword(sure).szSwordName).Distinct().OrderBy(s => s));
 		sure.nSwordLevel = 40;   // nothing one level higher: the sixth entry from the end
 		Assert.Same(all[all.Count - 6], IngredientManager.GetInstance.CreateSwordFromSword(sure));
 
@@ -135,6 +139,8 @@ public class GameRulesTests
 	{
 		Fresh();
 		SeedSwords();
+		// the menu's dungeon read makes the folder first
+		Drive(UserInfoManager.GetInstance.ReadDungeonClear());
 		Drive(UserInfoManager.GetInstance.ReadUserInformation());
 		User saved = ReadXml<User>(Path.Combine(DataDir, "UserInformation.xml"));
 		Assert.Equal(100, saved.nGold);
@@ -148,15 +154,28 @@ public class GameRulesTests
 		Drive(UserInfoManager.GetInstance.ReadUserInformation());
 		Assert.Equal(555, UserInfoManager.GetInstance.userInfo.nGold);
 		Assert.Equal(7, UserInfoManager.GetInstance.userInfo.nLevel);
+
+		// a save with no profile file in the folder writes a first run's profile
+		File.Delete(Path.Combine(DataDir, "UserInformation.xml"));
+		Drive(UserInfoManager.GetInstance.SaveUserInformation());
+		Assert.Equal(100, ReadXml<User>(Path.Combine(DataDir, "UserInformation.xml")).nGold);
 	}
 
 	[Fact]
 	public void ANewPlayerStartsAtDungeonOneAndSavingKeepsTheFartherDungeon()
 	{
 		Fresh();
+		SeedSwords();
 		GameDataManager data = GameDataManager.GetInstance;
+		// the profile read makes the folder first
+		Drive(UserInfoManager.GetInstance.ReadUserInformation());
 		Drive(UserInfoManager.GetInstance.ReadDungeonClear());
 		Assert.Equal(1, data.nFarestClearDungeon);
+		// a save with no dungeon file writes the progress
+		File.Delete(Path.Combine(DataDir, "Dungeon.xml"));
+		data.nFarestClearDungeon = 3;
+		Drive(UserInfoManager.GetInstance.SaveDungeonClear());
+		Assert.Equal(3, ReadXml<int>(Path.Combine(DataDir, "Dungeon.xml")));
 
 		data.nFarestClearDungeon = 5;
 		data.nRequestDungeonID = 3;
@@ -177,8 +196,13 @@ public class GameRulesTests
 		List<Sword> swords = ReadXml<List<Sword>>(Path.Combine(DataDir, "ALLSword.xml"));
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, swords.Select(s => s.nSwordID));
 		Assert.Equal(new[] { 100, 200, 300, 400, 500 }, swords.Select(s => s.nPrice));
-		Assert.Equal("no01.Sword", swords[0].szSwordName);
+		Assert.Equal("no1.Sword", swords[0].szSwordName);
 		Assert.Equal(0.5, swords[4].dProbability, 5);
+
+		// a list already there is kept
+		File.WriteAllText(Path.Combine(DataDir, "ALLSword.xml"), "<ArrayOfSword />");
+		Drive(UserInfoManager.GetInstance.MakeSwordXMLList());
+		Assert.Empty(ReadXml<List<Sword>>(Path.Combine(DataDir, "ALLSword.xml")));
 	}
 
 	[Fact]
@@ -260,6 +284,7 @@ public class GameRulesTests
 		Assert.Equal("", Play.Box());
 		Assert.False(EngineHost.QuitRequested);
 
+		EngineHost.Step();   // the key is let go
 		EngineHost.HoldKey(KeyCode.Escape);
 		EngineHost.Step();
 		GameObject.Find("MessageBoxManager/MessageBox/OK").SendMessage("OnClick");

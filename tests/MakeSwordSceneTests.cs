@@ -210,7 +210,7 @@ public class MakeSwordSceneTests
 		Assert.Equal("[message] You can't save stones  [OK]", Play.Box());
 		Play.Tap("OK");
 
-		// 5000 itself: Keep and SafeEnchant refuse it (>=), the enchants only from 5001 (>).
+		// 5000 itself is a stone too.
 		Player.MySword = new Sword { nSwordID = 5000, szSwordName = "Stone" };
 		Play.Tap("SafeEnchant");
 		Assert.Equal(1, Craft.nRefineCost);
@@ -218,8 +218,8 @@ public class MakeSwordSceneTests
 		Assert.Equal("[message] You can't save stones  [OK]", Play.Box());
 		Play.Tap("OK");
 		Play.Tap("BetterEnchant");
-		Assert.StartsWith("[message] Not enough Gems", Play.Box());
-		Play.Tap("Cancel");
+		Assert.Equal("[message] Sorry, I can't enchant the stone  [OK]", Play.Box());
+		Play.Tap("OK");
 
 		Player.MySword = SwordOf(9999);
 		Craft.UpdateCraftInfo();

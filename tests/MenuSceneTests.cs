@@ -211,7 +211,7 @@ public class MenuSceneTests
 		Assert.Equal(99, Play.Me.user.nGold);
 		Assert.Equal(1, GameDataManager.GetInstance.nRequestDungeonID);
 		Assert.False(GameDataManager.GetInstance.bPVP || GameDataManager.GetInstance.bRevenge);
-		Assert.Equal(1, GameDataManager.GetInstance.nCurrentDungeonGemReward);
+		Assert.InRange(GameDataManager.GetInstance.nCurrentDungeonGemReward, 1, 2);
 		Assert.Equal("SwordUse", scenes[0]);
 	}
 
@@ -278,7 +278,7 @@ public class MenuSceneTests
 		Assert.False(GameDataManager.GetInstance.bRevenge);
 		Assert.Equal("player-0", GameDataManager.GetInstance.szCurrentPvpOpponent);
 		Assert.Equal("player-0", GameDataManager.GetInstance.pvpHistory.szDefenderID);
-		Assert.InRange(GameDataManager.GetInstance.pvpHistory.nGameMoney, 150, 449);
+		Assert.InRange(GameDataManager.GetInstance.pvpHistory.nGameMoney, 150, 450);
 		Assert.Equal(3, TapjoyPlugin.QueryTapPoints());
 		Assert.Equal(new[] { "SwordUse" }, scenes);
 	}

@@ -207,9 +207,9 @@ public class RemainingScriptsTests
 	public void SoundManagerPlaysPausesAndStopsTheLoopedMusic()
 	{
 		Play.Begin(null);
-		SoundManager.GetInstance.Init();
-		AudioSource music = Find("MainMusic(Clone)").GetComponent<AudioSource>();
+		// PlayMusic on a fresh instance makes the music object itself
 		SoundManager.GetInstance.PlayMusic(SoundManager.BGMList.BattleBGM);
+		AudioSource music = Find("MainMusic(Clone)").GetComponent<AudioSource>();
 		Assert.True(music.isPlaying && music.loop);
 		SoundManager.GetInstance.PauseAll();
 		Assert.False(music.isPlaying);
@@ -246,7 +246,7 @@ public class RemainingScriptsTests
 		// The clone is "SoundEffect(Clone)": the button sounds find nothing to send to.
 		Assert.DoesNotContain("receiver", Logged(() => ButtonSoundManager.GetInstance.PlayButtonSound()));
 		sound.name = "SoundEffect";
-		string szLog = Logged(() => { ButtonSoundManager.GetInstance.PlayButtonSound(); ButtonSoundManager.GetInstance.PlayEffectSound(ESoundType.GetGold); });
+		string szLog = Logged(() => { ButtonSoundManager.GetInstance.PlayEffectSound(ESoundType.GetGold); ButtonSoundManager.GetInstance.PlayButtonSound(); });
 		Assert.Contains("SendMessage ButtonClick has no receiver!", szLog);
 		Assert.Contains("SendMessage GetGold has no receiver!", szLog);
 	}
@@ -401,6 +401,33 @@ public class RemainingScriptsTests
 		NativeInterface.ShowGoogleMarket("coupon_forge_90_gems_1dollar");
 		Assert.Equal(new[] { "banner create bottom-left", "banner create bottom-right", "banner create upper-left", "banner create upper-center",
 			"banner move left", "banner move right", "interstitial load", "interstitial show", "banner destroy" }, ads.History);
+	}
+
+	[Fact]
+	public void GcmRegistrationPostsTheTokenWithTheMacOfItsFields()
+	{
+		Play.Begin(null);
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		string szUrl = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		using (System.Net.HttpListener listener = new System.Net.HttpListener())
+		{
+			listener.Prefixes.Add(szUrl);
+			listener.Start();
+			System.Threading.Tasks.Task<System.Net.HttpListenerContext> request = listener.GetContextAsync();
+			NorviVel.SBTargetAndroidManager manager = NorviVel.SBTargetAndroidManager.GetInstance();
+			manager.StartCoroutine(manager.Initialize("CybeLor", "CouponForge", string.Empty));
+			typeof(NorviVel.SBTargetAndroidManager).GetField("_url", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(manager, szUrl);
+			// the phone's registration message
+			manager.gameObject.SendMessage("OnRegistrationReviced", "token-1");
+			Assert.True(request.Wait(5000));
+			GameServer.Form form = GameServer.Form.Parse(new StreamReader(request.Result.Request.InputStream).ReadToEnd());
+			request.Result.Response.Close();
+			Assert.Equal("token-1", form["Token"]);
+			Assert.Equal(MD5Cryptography.GenerateMAC("Type=2&CustomerID=CybeLor&GameID=CouponForge&UserKey=" + SystemInfo.deviceUniqueIdentifier
+				+ "&Token=token-1&UtcNow=" + form["UtcNow"]), form["MAC"]);
+		}
 	}
 
 	// ---- plug-in pieces ----

@@ -91,14 +91,27 @@ public class SmallScriptsTests
 	public void FlyGameobjectFliesTowardItsDestinationAndDestroysItselfAfterFTime()
 	{
 		EngineHost.Reset();
-		FlyGameobject fly = Make<FlyGameobject>("Gem", Vector3.zero);
+		FlyGameobject fly = Make<FlyGameobject>("Gem", new Vector3(1f, 0f, 0f));
+		fly.vStartPos = new Vector3(1f, 0f, 0f);
 		fly.vDestinationPos = new Vector3(3f, 0f, 0f);
 		fly.fTime = 1f;
 		EngineHost.Step();
 		fly.Fly();
 		EngineHost.Run(0.5f);
-		Assert.InRange(fly.transform.position.x, 1.4f, 1.6f);
+		Assert.InRange(fly.transform.position.x, 1.9f, 2.1f);
 		EngineHost.Run(0.6f);
 		Assert.True(fly == null);
+	}
+
+	[Fact]
+	public void WeaponControlWithoutAHandSpawnsNoWeapon()
+	{
+		EngineHost.Reset();
+		WeaponGroup group = Make<WeaponGroup>("WeaponGroup", Vector3.zero);
+		group.weapons = new Transform[] { new GameObject("Axe01").transform };
+		weaponControl control = Make<weaponControl>("Bip01", Vector3.zero);
+		// Update, as each frame calls it: the engine would only log what it throws
+		typeof(weaponControl).GetMethod("Update", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, null);
+		Assert.Null(GameObject.Find("Axe01(Clone)"));
 	}
 }

@@ -142,8 +142,9 @@ public class SwordUseSceneTests
 		Assert.True(RunUntil(() => Shown("LosePanel"), 60f));
 		Assert.Equal(AnimState.Dead, GameObject.Find("Valkyrie").GetComponent<PCStatus>().CurrentPCStatus);
 		Assert.Equal("Icon_Gem_New", GameObject.Find("LosePanel/RewardIcon").GetComponent<UISprite>().spriteName);
-		Assert.Equal("1\nMissing rewards ", Play.Text("LosePanel/Label"));
-		// Half of the one-gem reward rounds to 0, raised to 1.
+		// Dungeon 1 rewards 1 or 2 gems; half of it rounds to 0 or 1, raised to 1.
+		Assert.InRange(GameDataManager.GetInstance.nCurrentDungeonGemReward, 1, 2);
+		Assert.Equal(GameDataManager.GetInstance.nCurrentDungeonGemReward + "\nMissing rewards ", Play.Text("LosePanel/Label"));
 		Assert.Equal("1", Play.Text("ReviveCost"));
 
 		Play.Tap("ReviveBtnFail");
@@ -170,7 +171,7 @@ public class SwordUseSceneTests
 		RunUntil(() => false, 1f);
 
 		int nMoney = GameDataManager.GetInstance.pvpHistory.nGameMoney;
-		Assert.InRange(nMoney, 30, 89);
+		Assert.InRange(nMoney, 30, 90);
 		Assert.Equal("Icon_Coin_New", GameObject.Find("WinPanel/RewardIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal(nMoney.ToString(), Play.Text("WinPanel/Label"));
 		Assert.Equal(100 + nMoney, Play.Me.user.nGold);
@@ -341,12 +342,24 @@ public class SwordUseSceneTests
 
 		NPCGenerator generator = GameObject.Find("NPCGenerator").GetComponent<NPCGenerator>();
 		FieldInfo fiList = typeof(NPCGenerator).GetField("lMonsterList", BindingFlags.Instance | BindingFlags.NonPublic);
+		HashSet<int> picked = new HashSet<int>();
 		for (int i = 0; i < 20; i++)
 		{
 			generator.StartCoroutine(generator.CreateMosnterList(4));
 			Assert.InRange(generator.nGoblinCount, 3, 4);
-			foreach (NPCInfo npc in (List<NPCInfo>)fiList.GetValue(generator)) Assert.True(npc.nMonsterLevel < 4 + 5);
+			foreach (NPCInfo npc in (List<NPCInfo>)fiList.GetValue(generator)) { Assert.True(npc.nMonsterLevel < 4 + 5); picked.Add(npc.nNPCID); }
 		}
+		// the last of the six monsters below level 9 (the level 7 Orc Captain) comes too
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, new SortedSet<int>(picked));
+	}
+
+	[Fact]
+	public void Player_FarBehindTheMonsters_StillSeesThemAndWalksOn()
+	{
+		Begin(7, 50);
+		EnterDungeon1(false);
+		GameObject.Find("Valkyrie").transform.position = new Vector3(-15f, 0f, 0f);
+		Assert.True(RunUntil(() => Player().transform.position.x > -14f, 10f));
 	}
 
 	[Fact]

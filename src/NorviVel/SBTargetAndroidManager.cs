@@ -144,7 +144,7 @@ namespace NorviVel
             string szTick = DateTime.UtcNow.Ticks.ToString();
             wwwFormUser.AddField("UtcNow", szTick);
             string szEnc = "Type=" + 2 + "&CustomerID=" + _customId + "&GameID=" + _gameId + "&UserKey=" + _usekey + "&Token=" + szGCMRegistrationID + "&UtcNow=" + szTick;
-            wwwFormUser.AddField("MAC", "MAC");
+            wwwFormUser.AddField("MAC", MD5Cryptography.GenerateMAC(szEnc));
       
             WWW www = new WWW(_url, wwwFormUser);
             yield return www;

@@ -79,6 +79,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return Engine.s_keysNow.Contains(key); }
+		// true on the frame the key goes down: held now, not in the frame before
+		public static bool GetKeyDown(KeyCode key) { return Engine.s_keysNow.Contains(key) && !Engine.s_keysBefore.Contains(key); }
 		public static float GetAxis(string axisName) { return 0f; }
 	}
 

@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
 		internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
 		internal static string s_sceneToLoad, s_currentScene = "";
-		internal static HashSet<KeyCode> s_keysNext = new HashSet<KeyCode>(), s_keysNow = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> s_keysNext = new HashSet<KeyCode>(), s_keysNow = new HashSet<KeyCode>(), s_keysBefore = new HashSet<KeyCode>();
 		internal static List<string> s_guiNext = new List<string>(), s_guiNow = new List<string>();
 		internal static bool s_inOnGUI;
 		const double Eps = 1e-6;
@@ -422,6 +422,7 @@ namespace UnityEngine
 				s_sceneToLoad = null;
 				LoadNow(name);
 			}
+			s_keysBefore = new HashSet<KeyCode>(s_keysNow);
 			s_keysNow.Clear();
 		}
 
@@ -503,7 +504,7 @@ namespace UnityEngine
 			s_scenes.Clear();
 			s_sceneToLoad = null;
 			s_currentScene = "";
-			s_keysNext.Clear(); s_keysNow.Clear(); s_guiNext.Clear(); s_guiNow.Clear();
+			s_keysNext.Clear(); s_keysNow.Clear(); s_keysBefore.Clear(); s_guiNext.Clear(); s_guiNow.Clear();
 			s_frame = 0;
 			s_time = s_realtime = 0;
 			s_deltaTime = 0f;

@@ -21,7 +21,7 @@ namespace SA.Models
 
 		static ScreenshotMaker instance;
 
-		// The callers subscribe on one Create() and shoot or unsubscribe on another: one maker serves them all.
+		// The callers subscribe on one Create() and unsubscribe on another: one maker serves them all.
 		public static ScreenshotMaker Create()
 		{
 			if (instance == null) instance = new GameObject("ScreenshotMaker").AddComponent<ScreenshotMaker>();
