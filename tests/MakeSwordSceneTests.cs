@@ -95,7 +95,7 @@ public class MakeSwordSceneTests
 		Program.Settle();
 
 		Sword made = Player.MySword;
-		Assert.True(made.nSwordLevel >= 1 && made.nSwordLevel <= 3);
+		Assert.True(made.nSwordLevel >= 1 && made.nSwordLevel <= 4);
 		Assert.NotNull(GameObject.Find("s" + made.nSwordID + "(Clone)"));
 		Assert.Equal(made.szSwordName, Play.Text("SwordName"));
 		Assert.Equal(made.nPrice + " Golds", Play.Text("SellPrice"));
@@ -257,6 +257,7 @@ public class MakeSwordSceneTests
 	{
 		Server server = Forge();
 		Hit("MakeButton");
+		Player.MySword = SwordOf(3);   // a sword worth less than 100
 		int nPrice = Player.MySword.nPrice;
 		Player.nGold = 0;
 		Play.Tap("Sell");

@@ -397,7 +397,8 @@ public class MenuSceneTests
 		Load();
 		Assert.Equal("40", Play.Text("UserGold/Label"));
 		Assert.True(Play.Open("PopupShopCamera"));
-		Assert.StartsWith("29m:", Play.Text("RemainedTime"));
+		// the refill and the server's time in whole seconds: 30m:00s within the same second
+		Assert.Matches("^(29m:|30m:00s)", Play.Text("RemainedTime"));
 		Assert.Equal("", Play.Box());
 		Play.Tap("popShopCloseBtn");
 		Assert.False(Play.Open("PopupShopCamera"));

@@ -404,7 +404,7 @@ public class RemainingScriptsTests
 	}
 
 	[Fact]
-	public void GcmRegistrationPostsTheTokenWithTheMacOfItsFields()
+	public async System.Threading.Tasks.Task GcmRegistrationPostsTheTokenWithTheMacOfItsFields()
 	{
 		Play.Begin(null);
 		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -421,9 +421,9 @@ public class RemainingScriptsTests
 			typeof(NorviVel.SBTargetAndroidManager).GetField("_url", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(manager, szUrl);
 			// the phone's registration message
 			manager.gameObject.SendMessage("OnRegistrationReviced", "token-1");
-			Assert.True(request.Wait(5000));
-			GameServer.Form form = GameServer.Form.Parse(new StreamReader(request.Result.Request.InputStream).ReadToEnd());
-			request.Result.Response.Close();
+			System.Net.HttpListenerContext context = await request.WaitAsync(TimeSpan.FromSeconds(5));
+			GameServer.Form form = GameServer.Form.Parse(new StreamReader(context.Request.InputStream).ReadToEnd());
+			context.Response.Close();
 			Assert.Equal("token-1", form["Token"]);
 			Assert.Equal(MD5Cryptography.GenerateMAC("Type=2&CustomerID=CybeLor&GameID=CouponForge&UserKey=" + SystemInfo.deviceUniqueIdentifier
 				+ "&Token=token-1&UtcNow=" + form["UtcNow"]), form["MAC"]);

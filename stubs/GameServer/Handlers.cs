@@ -130,7 +130,7 @@ namespace GameServer
 			else if (rand.NextDouble() < source.dProbability + Int(state.Dec(form["UserLevel"])) * 0.001f * 0.5f + Float(state.Dec(form["addRate"])) * 0.01f)
 			{
 				List<Sword> listNext = listAll.FindAll(s => s.nSwordLevel == source.nSwordLevel + 1);
-				result = listNext.Count != 0 ? listNext[rand.Next(0, listNext.Count - 1)] : listAll[listAll.Count - 6];
+				result = listNext.Count != 0 ? listNext[rand.Next(0, listNext.Count)] : listAll[listAll.Count - 6];
 			}
 			else
 			{
