@@ -253,8 +253,7 @@ public class IngredientManager {
             // list must end with these fallback entries.
             if (GetInstance.nCurrentIngredient <= 17)
             {
-                System.Random rand2 = rand;
-                double num2 = rand2.NextDouble();
+                double num2 = rand.NextDouble();
                 // Weights for positions up to 17: Count-5 gets 65%, Count-1 gets 30%, Count-2 gets
                 // 2%, Count-3 gets 2% and Count-4 gets 1%.
                 if (num2 < 0.65f)
@@ -281,8 +280,7 @@ public class IngredientManager {
 
             else
             {
-                System.Random rand2 = rand;
-                double num2 = rand2.NextDouble();
+                double num2 = rand.NextDouble();
                 // Weights for positions from 18 on: Count-5 gets 50%, Count-1 gets 10%, Count-2
                 // gets 25%, Count-3 gets 10% and Count-4 gets 5%.
                 if (num2 < 0.5f)

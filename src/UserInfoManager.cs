@@ -227,7 +227,8 @@ public class UserInfoManager {
 	{
 		InitPath();
 		
-		// A first-time save, with no dungeon file yet, writes the current progress too.
+		// Saves the further of the cleared and requested dungeon, for example 5 and 7 give 7,
+		// so progress never moves back; a first-time save, with no dungeon file yet, too.
 		int nSaveDungeon = Mathf.Max(GameDataManager.GetInstance.nFarestClearDungeon, GameDataManager.GetInstance.nRequestDungeonID);
 		if(!File.Exists(szFolderName + "/Dungeon.xml"))
 		{
@@ -253,9 +254,6 @@ public class UserInfoManager {
 			
 			szURL = "file://" + szPath;
 			
-			// Saves the further of the cleared and requested dungeon, for example 5 and 7 give 7,
-			// so progress never moves back.
-			nSaveDungeon = Mathf.Max(GameDataManager.GetInstance.nFarestClearDungeon, GameDataManager.GetInstance.nRequestDungeonID);
 			WWW www = new WWW(szURL);
 			yield return www;
 			if (www.error == null)

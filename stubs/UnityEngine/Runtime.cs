@@ -422,8 +422,7 @@ namespace UnityEngine
 				s_sceneToLoad = null;
 				LoadNow(name);
 			}
-			s_keysBefore = new HashSet<KeyCode>(s_keysNow);
-			s_keysNow.Clear();
+			s_keysBefore = s_keysNow; s_keysNow = new HashSet<KeyCode>();
 		}
 
 		static void LoadNow(string name)
