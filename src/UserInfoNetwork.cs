@@ -608,7 +608,7 @@ public class UserInfoNetwork : MonoBehaviour
 	/// <summary>
 	/// ★★★ ss서버에서 재료를 불러오는  ALLIngredient.xml 쿼리 ALLIngredient() ★★★
 	/// </summary>
-	/// <returns>The allemenet.</returns>
+	/// <returns>The ingredients.</returns>
 	public static IEnumerator ReceiveAllIngredient()
 	{
 		WWWForm wwwFormUser = new WWWForm();
@@ -747,7 +747,7 @@ public class UserInfoNetwork : MonoBehaviour
 	/// <summary>
 	/// ★★★ ss서버에서 ExpTable.xml 쿼리 ReceiveExpTable() ★★★
 	/// </summary>
-	/// <returns>The weapoon.</returns>
+	/// <returns>The exp table.</returns>
 	public static IEnumerator ReceiveExpTable()
 	{
 		WWWForm wwwFormUser = new WWWForm();
@@ -842,7 +842,7 @@ public class UserInfoNetwork : MonoBehaviour
 	/// <summary>
 	/// FIndSword 는 인벤토리에서의 0번째 검이 무엇인지 알아내는 부분이다.
 	/// </summary>
-	/// <returns>The sword.</returns>
+	/// <returns><c>true</c>, if the game sword is the user's sword, <c>false</c> otherwise.</returns>
 	/// <param name="gamesword">Gamesword.</param>
 	private static bool FindSword(GameSword gamesword)
 	{
@@ -857,7 +857,7 @@ public class UserInfoNetwork : MonoBehaviour
 	/// <summary>
 	/// ★★★ 검의 내구도를 깎는 동작을 위한 쿼리  ErodeSword() ★★★
 	/// </summary>
-	/// <returns>The weapoon.</returns>
+	/// <returns>The eroded sword.</returns>
 	public static IEnumerator ErodeSword(int nErode)
 	{
 		if(UserInfoManager.GetInstance.inventory[0].nSwordDuration-nErode<5)
@@ -1335,7 +1335,7 @@ public class UserInfoNetwork : MonoBehaviour
 	/// <summary>
 	/// ★★★ ss서버에서 수정된 GameSword.xml 쿼리  ReceiveGameSword()★★★
 	/// </summary>
-	/// <returns>The weapoon.</returns>
+	/// <returns>The game swords.</returns>
 	public static IEnumerator ReceiveGameSword()
 	{
 		WWWForm wwwFormUser = new WWWForm();
