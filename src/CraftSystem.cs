@@ -179,8 +179,7 @@ public class CraftSystem : MonoBehaviour {
 
        
 
-        int nIngredientID = GameDataManager.GetInstance.ListAllIngredient[ 0 ].nIngredientID;
-		IngredientManager.GetInstance.InitIngredient (nIngredientID);
+		IngredientManager.GetInstance.InitIngredient (GameDataManager.GetInstance.ListAllIngredient[ 0 ].nIngredientID);
 
 
 		// This startup effect is placed at 99999 on each axis, far from the visible area.
@@ -426,12 +425,12 @@ public class CraftSystem : MonoBehaviour {
 			SwordManager.GetInstance.ShowSword (UserInfoManager.GetInstance.userInfo.MySword, goSwordPosition.transform.position);
 			UpdateCraftInfo ();
 			System.Random r = new System.Random();
-			double fR = r.NextDouble();
-			Debug.LogWarning (fR.ToString () + "특별인챙팅 랜덤값");
+			double dRoll = r.NextDouble();
+			Debug.LogWarning (dRoll.ToString () + "특별인챙팅 랜덤값");
 			// The chance to chain another special enchant is 0.1 + 0.009 * ln(ingredient). For
 			// ingredient 10, ln 10 ≈ 2.303, giving about 0.1207. The chain keeps recursing while
 			// the new sword ID stays below 5000. User info is saved only once the chain stops.
-			if (fR < 0.1f + 0.9f * Mathf.Log (IngredientManager.GetInstance.nCurrentIngredient) * 0.01f && UserInfoManager.GetInstance.userInfo.MySword.nSwordID < 5000) {
+			if (dRoll < 0.1f + 0.9f * Mathf.Log (IngredientManager.GetInstance.nCurrentIngredient) * 0.01f && UserInfoManager.GetInstance.userInfo.MySword.nSwordID < 5000) {
 				yield return new WaitForSeconds(0.5f);
 				yield return StartCoroutine (SpecialEnchant (bBetter));
 			} else {
@@ -578,13 +577,13 @@ public class CraftSystem : MonoBehaviour {
 			// The material bonus is added only on the first hit of a round, while the rate is
 			// still zero. Ingredient 1 gives ln 1 = 0, so its bonus stays 0 on every hit.
 			if (fAddSuccessRate == 0) {
-				int nVariable = IngredientManager.GetInstance.nCurrentIngredient;
+				int nIngredient = IngredientManager.GetInstance.nCurrentIngredient;
 				// From ingredient 28 the coefficient doubles. At 28, ln 28 ≈ 3.33, giving 6.0
 				// instead of 3.0.
-				if (nVariable < 28) {
-					fAddSuccessRate = 0.9f * Mathf.Log(nVariable);
+				if (nIngredient < 28) {
+					fAddSuccessRate = 0.9f * Mathf.Log(nIngredient);
 				} else {
-					fAddSuccessRate = 1.8f * Mathf.Log(nVariable);
+					fAddSuccessRate = 1.8f * Mathf.Log(nIngredient);
 				}
 				fIngredientBonus = fAddSuccessRate;	
 			} 
@@ -631,7 +630,7 @@ public class CraftSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// The level is the index of the first ExpList threshold greater than the current exp, and it
+    /// The level is the index of the first ListExp threshold greater than the current exp, and it
     /// is written back into userInfo. With thresholds [0, 5, 12] and 7 exp, the level is 2. If no
     /// threshold exceeds the exp, the level becomes 150. Once it is 150, it is returned at once and
     /// never recomputed.
@@ -719,8 +718,9 @@ public class CraftSystem : MonoBehaviour {
             else {
                 ( GameObject.Find ("priceLabel").transform.FindChild ("goNextPriceLabel")).GetComponent<UILabel> ().text = "Not Available";
                 Debug.Log(GameDataManager.GetInstance.ToString());
-                // The restore button is offered once until bPopUsed is cleared, which
-                // FinishEnchanting does when selling. Otherwise the ads restore button is shown.
+                // If swordRecent, the last sword held below ID 1000, has an ID above 10, the restore
+                // button is offered once until bPopUsed is cleared, which FinishEnchanting does when
+                // selling. Otherwise the ads restore button is shown.
                 if(GameDataManager.GetInstance.swordRecent.nSwordID > 10)
                 {
                     if (GameDataManager.GetInstance.bPopUsed == false)
@@ -732,10 +732,10 @@ public class CraftSystem : MonoBehaviour {
                         }
                         goRestoreBtn.SetActive(true);
 						if (Application.systemLanguage == SystemLanguage.Korean || UserInfoManager.GetInstance.szLanguage == "한국어") {
-							UILabel goPopText = (goRestoreBtn.transform.FindChild ("Label").GetComponent<UILabel> ());
-							goPopText.font = Resources.Load ("Fonts/Nanum20", typeof(UIFont)) as UIFont;
-							goPopText.transform.localScale = new Vector3 (12, 12, 1);
-							goPopText.text = "검 복원";
+							UILabel ULRestoreLabel = (goRestoreBtn.transform.FindChild ("Label").GetComponent<UILabel> ());
+							ULRestoreLabel.font = Resources.Load ("Fonts/Nanum20", typeof(UIFont)) as UIFont;
+							ULRestoreLabel.transform.localScale = new Vector3 (12, 12, 1);
+							ULRestoreLabel.text = "검 복원";
 						}
                         GameDataManager.GetInstance.bPopUsed = true;
                     }
