@@ -266,8 +266,8 @@ public class MainMenuEventReceiver : MonoBehaviour {
 					GameDataManager.GetInstance.pvpHistory.dtAppliedTime = DateTime.MinValue;
 					GameDataManager.GetInstance.pvpHistory.bRevenged = false;
 					GameDataManager.GetInstance.pvpHistory.nLevel = UserInfoManager.GetInstance.userInfo.nLevel;
-					// Tap points are spent only on an Android device. In the editor the run starts
-					// without charging.
+					// Tap points are spent only on an Android device. On any other platform, the
+					// editor included, the run starts without charging.
 					if(Application.platform == RuntimePlatform.Android)
 					{
 						// The balance is checked a second time just before spending. If it has
@@ -624,7 +624,7 @@ public class MainMenuEventReceiver : MonoBehaviour {
 		{
 	
 			// Any button not named above is treated as a coupon item. It must have UILabelGold and
-			// UILabelDollar children, or FindChild returns null and this line throws. Gold equal
+			// UILabelDollar children, or FindChild returns null and the lookup throws. Gold equal
 			// to the price is enough.
 			if ( Convert.ToInt32(transform.FindChild("UILabelGold").GetComponent<UILabel>().text)  <=  UserInfoManager.GetInstance.userInfo.nGold)
 			{
