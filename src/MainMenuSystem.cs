@@ -79,7 +79,7 @@ public class MainMenuSystem : MonoBehaviour {
 		goCouponListGrid = GameObject.Find("CouponListGrid");
 		// The coupon grid scales to 90% of the screen's size relative to 480x320. At 960x640 that
 		// is 1.8 on both axes.
-		goCouponListGrid.transform.localScale = new Vector3(0.9f * (float)Screen.width/480f, 0.9f * (float)Screen.height/320f, 1f);
+		goCouponListGrid.transform.localScale = new Vector3(0.9f * Screen.width/480f, 0.9f * Screen.height/320f, 1f);
 		
 		goAnchorBottom = GameObject.Find("AnchorBottom");
 		goAnchorCenter = GameObject.Find("AnchorCenter");
@@ -324,7 +324,7 @@ public class MainMenuSystem : MonoBehaviour {
 
         // The clip height scales with screen height from 452.09 at 320 pixels. A 640-pixel-high
         // screen gives 904.18.
-        UIScroll.clipRange = new Vector4(UIScroll.clipRange.x, UIScroll.clipRange.y, UIScroll.clipRange.z, (((float)Screen.height) / 320.0f) * 452.09f);
+        UIScroll.clipRange = new Vector4(UIScroll.clipRange.x, UIScroll.clipRange.y, UIScroll.clipRange.z, (Screen.height / 320.0f) * 452.09f);
 
 
 		// This is the bankruptcy rule for a player below 100 gold. If the last recharge plus 30
@@ -514,7 +514,7 @@ public class MainMenuSystem : MonoBehaviour {
 	
 	public void CreateDungeonList( int StartIndex )
 	{
-		int init = StartIndex;
+		int nPage = StartIndex;
 
 		
 		GameObject goDungeonGrid = GameObject.Find("DungeonUIGrid");
@@ -541,7 +541,7 @@ public class MainMenuSystem : MonoBehaviour {
 				// 레벨 제한이 걸림
 				goTemp = Instantiate(Resources.Load("Prefab/LockList") as GameObject) as GameObject;
 				goTemp.transform.parent = goDungeonGrid.transform;
-				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (init*10))), 0);
+				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (nPage*10))), 0);
 				goTemp.transform.localScale = new Vector3(1f, 1f, 0.5f);
 
 				goTemp.transform.FindChild("LevelLimit").GetComponent<UILabel>().text = "Level " + GameDataManager.GetInstance.ListAllDungeon[i].nLevelLimit + " Required";
@@ -554,7 +554,7 @@ public class MainMenuSystem : MonoBehaviour {
 				// 잠겨진 던젼
 				goTemp = Instantiate(Resources.Load("Prefab/LockList") as GameObject) as GameObject;
 				goTemp.transform.parent = goDungeonGrid.transform;
-				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (init*10))), 0);
+				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (nPage*10))), 0);
 				goTemp.transform.localScale = new Vector3(1f, 1f, 0.5f);
 
 				goTemp.transform.FindChild("LevelLimit").GetComponent<UILabel>().text = "Locked";
@@ -564,7 +564,7 @@ public class MainMenuSystem : MonoBehaviour {
 			else {
 				goTemp = Instantiate(Resources.Load("Prefab/Dungeonlist") as GameObject) as GameObject;
 				goTemp.transform.parent = goDungeonGrid.transform;
-				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (init*10))), 0);
+				goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (nPage*10))), 0);
 				goTemp.transform.localScale = new Vector3(1f, 1f, 0.5f);
 				
 				goTemp.name = GameDataManager.GetInstance.ListAllDungeon[i].nDungeonID.ToString();
@@ -606,7 +606,7 @@ public class MainMenuSystem : MonoBehaviour {
 		// FindAll replaces ListAllPVP itself, so the removed entries stay gone for later pages.
 		GameDataManager.GetInstance.ListAllPVP = GameDataManager.GetInstance.ListAllPVP.FindAll(FindEnermy);
 
-		int init = StartIndex;
+		int nPage = StartIndex;
 
 		GameObject goPvpGrid = GameObject.Find("pvpUIGrid");
 		GameObject goPvpScrollView = GameObject.Find("pvpPanelScrollView");
@@ -621,7 +621,7 @@ public class MainMenuSystem : MonoBehaviour {
 
 			goTemp = Instantiate(Resources.Load("Prefab/pvplist") as GameObject) as GameObject;
 			goTemp.transform.parent = goPvpGrid.transform;
-			goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (init*10))), 0);
+			goTemp.transform.localPosition = new Vector3(0, 90 + (-50 * ( i - (nPage*10))), 0);
 			goTemp.transform.localScale = new Vector3(1f, 1f, 0.5f);
 
 			goTemp.name = GameDataManager.GetInstance.ListAllPVP[i].szUDID.ToString();
@@ -648,7 +648,7 @@ public class MainMenuSystem : MonoBehaviour {
 
     public IEnumerator CreatePvpHistoryList(int StartIndex)
     {
-		int PositionY = StartIndex;
+		int nPage = StartIndex;
 
 		GameObject goPVPParent = GameObject.Find("pvpHistoryUIGrid");
 		GameObject goPVPUIPanelScrollView = GameObject.Find("pvpHistoryPanelScrollView");
@@ -666,7 +666,7 @@ public class MainMenuSystem : MonoBehaviour {
 
 			goPvpContent = Instantiate(Resources.Load("Prefab/pvpHistorylist") as GameObject) as GameObject;
 			goPvpContent.transform.parent = goPVPParent.transform;
-			goPvpContent.transform.localPosition = new Vector3(0, 90 + (-50 * ( k - (PositionY*10))), 0);
+			goPvpContent.transform.localPosition = new Vector3(0, 90 + (-50 * ( k - (nPage*10))), 0);
 			goPvpContent.transform.localScale = new Vector3(1f, 1f, 0.5f);
 
 			goPvpContent.name = GameDataManager.GetInstance.listWhoAttackMe[k].szAttackerID;
