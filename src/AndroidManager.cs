@@ -44,12 +44,12 @@ public class AndroidManager : MonoBehaviour
 
 	public IEnumerator GetListFriend()
 	{
-		return ( ListFriend.GetEnumerator() as IEnumerator );
+		return ListFriend.GetEnumerator();
 	}
 
 	Texture2D curDownTex;
 	Texture2D texMe;	
-	GameObject obj = null;
+	GameObject goFacebookPic = null;
 	CraftSystem craftSystem = null;
 
 	void Awake()
@@ -494,9 +494,9 @@ public class AndroidManager : MonoBehaviour
 		fbActivity.Call("Logout_U");
 	}
 
-	public void CallSetMyid(string str)
+	public void CallSetMyid(string strId)
 	{
-		strMyId = str;
+		strMyId = strId;
 		
 		if(strMyId != null)
 			StartCoroutine(MyPicDown(strMyId));
@@ -525,7 +525,7 @@ public class AndroidManager : MonoBehaviour
 	{						
 		if(strId != null)
 		{
-			string[] str = strId.Split(',');				
+			string[] arrMyInfo = strId.Split(',');				
 			Debug.Log ("페이스북 사용자 정보 = "+ strId );
 			StartCoroutine(RequestFriends());
 		}
@@ -534,9 +534,9 @@ public class AndroidManager : MonoBehaviour
 	//facebook id를 통해 사용자의 정보를 이미지로 가져와 표시하는 부분을 처리하는 부분
 	IEnumerator MyPicDown(string strId)
 	{
-		if( !obj.activeSelf)
+		if( !goFacebookPic.activeSelf)
 		{
-			obj.SetActive(true);
+			goFacebookPic.SetActive(true);
 		}
 		
 		yield return StartCoroutine(DownPic(strId)); 
@@ -544,13 +544,13 @@ public class AndroidManager : MonoBehaviour
 		texMe = curDownTex;
 		
 		
-		if(null == obj)
+		if(null == goFacebookPic)
 		{
 			yield break;
 		}
-		GameObject Childobj = obj.transform.FindChild("Thumbnail").gameObject;
+		GameObject goThumbnail = goFacebookPic.transform.FindChild("Thumbnail").gameObject;
 		
-		if(null == Childobj)
+		if(null == goThumbnail)
 		{
 			yield break;
 		}
@@ -577,43 +577,43 @@ public class AndroidManager : MonoBehaviour
 	
 	
 	//android facebook 스코어 프로세스 처리
-	public void PostScore(string str)
+	public void PostScore(string strScore)
 	{		
 		if (InitFacebook () != true)
 		{			
 			return;
 		}
 
-		fbActivity.Call("PostScore",str);
+		fbActivity.Call("PostScore",strScore);
 	}
 	
 	//android facebook 자신 또는 다른 친구의 벽에 포스팅하는 함수1
-	public void PostToWall(string str)
+	public void PostToWall(string strMessage)
 	{
 		if (InitFacebook () != true)
 		{			
 			return;
 		}
 		
-		fbActivity.Call("PostToMeWall_U",str);
+		fbActivity.Call("PostToMeWall_U",strMessage);
 	}
 
 	//android facebook 자신 또는 다른 친구의 벽에 포스팅하는 함수2
-	public void RequestDialog(string str)
+	public void RequestDialog(string strMessage)
 	{
 		if (InitFacebook () != true)
 		{			
 			return;
 		}
 		
-		fbActivity.Call("RequestDialog_U",str);
+		fbActivity.Call("RequestDialog_U",strMessage);
 
 		//초대를 할때 GCM이 필요 하다.
-		PushGcm(str);				
+		PushGcm(strMessage);				
 	}
 	
 	//GCM 푸쉬 메세지 호출
-	public void PushGcm(string str)
+	public void PushGcm(string strMessage)
 	{
 		if(curActivity == null)
 		{
@@ -629,7 +629,7 @@ public class AndroidManager : MonoBehaviour
 			return;			
 		}
 		
-		gcmActivity.Call("PushMsg_U",str);
+		gcmActivity.Call("PushMsg_U",strMessage);
 	}
 	
 	//페이스북의 친구목록을 요청한다.
@@ -650,7 +650,7 @@ public class AndroidManager : MonoBehaviour
 	{
 		Debug.Log(szLog);			
 		GameObject.Find("FacebookLoginBtn").transform.localScale = Vector3.one;	
-		obj.SetActive(false);
+		goFacebookPic.SetActive(false);
 	}
 	
 	IEnumerator GameServerConnect()
