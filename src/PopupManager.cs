@@ -286,9 +286,9 @@ public class PopupManager : MonoBehaviour
 		{
 			// Lazy creation from the Resources prefab named "PopupManager" when no instance exists
 			// yet.
-			GameObject resource = Instantiate(Resources.Load("PopupManager", typeof(GameObject)) as GameObject, new Vector3(0f, -20f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+			GameObject goPopupManager = Instantiate(Resources.Load("PopupManager", typeof(GameObject)) as GameObject, new Vector3(0f, -20f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
 
-			PopupManager compPopupManager = resource.GetComponent<PopupManager>();
+			PopupManager compPopupManager = goPopupManager.GetComponent<PopupManager>();
 			if (compPopupManager)
 			{
 				_compPopupManager = compPopupManager;
