@@ -10,15 +10,13 @@ public class IngredientManager {
 	public int nMaxIngredient;
 	/// <summary>
 	/// These lookups run when the singleton is first built. If the objects are not in the scene
-	/// yet, the fields stay null until InitIngredient, NextIngredient or PreIngredient looks them
-	/// up again.
+	/// yet, the fields stay null until InitIngredient looks up the ingredient and cost objects
+	/// again, or NextIngredient or PreIngredient the bonus label.
 	/// </summary>
 	public GameObject goIngredient = GameObject.Find("CurrentIngredient");
     GameObject goCost = GameObject.Find("Cost");
 
     GameObject goMaterialBonus = GameObject.Find("MaterialBonusLabel");
-	public IngredientManager(){
-	}
 
     private static IngredientManager instance = null;
     private static readonly object padlock = new object();
@@ -190,60 +188,60 @@ public class IngredientManager {
     public Sword CreateSword(int nIngredientID)
     {
         // nIngredientID is 1-based, like nCurrentIngredient.
-        int _nLevel = GameDataManager.GetInstance.ListAllIngredient[nIngredientID - 1].nIngredientLevel;
+        int nIngredientLevel = GameDataManager.GetInstance.ListAllIngredient[nIngredientID - 1].nIngredientLevel;
         System.Random rand = new System.Random();
-        int AdjLevel;
+        int nSwordLevel;
        
       
         // Random.Next excludes its upper bound, so the level is drawn from max(1, L-3) to min(L+3,
         // 40). For example, L=10 gives 7 to 13, and L=40 gives 37 to 40.
-        AdjLevel = rand.Next(Mathf.Max(1,_nLevel-3), Mathf.Min(_nLevel + 3,40) + 1);
+        nSwordLevel = rand.Next(Mathf.Max(1,nIngredientLevel-3), Mathf.Min(nIngredientLevel + 3,40) + 1);
 
-        Sword CreateSword;
-        List<Sword> _ListALlSword = new List<Sword>();
+        Sword newSword;
+        List<Sword> ListLevelSword = new List<Sword>();
         for (int i = 0; i < GameDataManager.GetInstance.ListAllSword.Count; i++)
         {
-            if (GameDataManager.GetInstance.ListAllSword[i].nSwordLevel == AdjLevel)
+            if (GameDataManager.GetInstance.ListAllSword[i].nSwordLevel == nSwordLevel)
             {
-                _ListALlSword.Add(GameDataManager.GetInstance.ListAllSword[i]);
+                ListLevelSword.Add(GameDataManager.GetInstance.ListAllSword[i]);
             }
         }
 
         // The upper bound is exclusive, so the index runs from 0 to Count-1. With no match at that
         // level, the index is out of range and this throws.
-        CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count)];
+        newSword = ListLevelSword[rand.Next(0, ListLevelSword.Count)];
 
-        return CreateSword;
+        return newSword;
     }
     public Sword CreateSwordFromSword(Sword SourceSword)
     {
         System.Random rand = new System.Random();
-        Sword CreateSword;
-        double num = rand.NextDouble();
+        Sword newSword;
+        double dSuccessRoll = rand.NextDouble();
         // Success threshold = sword probability + player level × 0.0005 + fAddSuccessRate / 100.
         // For example, 0.30 + 20×0.0005 + 5/100 gives 0.36. The threshold is read from the scene's
         // CraftSystem object on every call.
-        if (num < SourceSword.dProbability + (UserInfoManager.GetInstance.userInfo.nLevel * 0.001f * 0.5f)+ GameObject.Find("CraftSystem").GetComponent<CraftSystem>().fAddSuccessRate*0.01f)
+        if (dSuccessRoll < SourceSword.dProbability + (UserInfoManager.GetInstance.userInfo.nLevel * 0.001f * 0.5f)+ GameObject.Find("CraftSystem").GetComponent<CraftSystem>().fAddSuccessRate*0.01f)
         {
             
-            List<Sword> _ListALlSword = new List<Sword>();
+            List<Sword> ListNextLevelSword = new List<Sword>();
             for (int i = 0; i < GameDataManager.GetInstance.ListAllSword.Count; i++)
             {
                 if (GameDataManager.GetInstance.ListAllSword[i].nSwordLevel == SourceSword.nSwordLevel+1)
                 {
-                    _ListALlSword.Add(GameDataManager.GetInstance.ListAllSword[i]);
+                    ListNextLevelSword.Add(GameDataManager.GetInstance.ListAllSword[i]);
                 }
             }
-            if (_ListALlSword.Count!=0)
+            if (ListNextLevelSword.Count!=0)
             {
                 // Any sword one level higher can be picked, the last one included.
-                CreateSword = _ListALlSword[rand.Next(0, _ListALlSword.Count)];
+                newSword = ListNextLevelSword[rand.Next(0, ListNextLevelSword.Count)];
             }
             else
             {
                 // With no sword one level higher, the result is the sixth entry from the end of
                 // the list.
-                CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count -6 ];
+                newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count -6 ];
             }
         }
         else
@@ -253,59 +251,59 @@ public class IngredientManager {
             // list must end with these fallback entries.
             if (GetInstance.nCurrentIngredient <= 17)
             {
-                double num2 = rand.NextDouble();
+                double dFailRoll = rand.NextDouble();
                 // Weights for positions up to 17: Count-5 gets 65%, Count-1 gets 30%, Count-2 gets
                 // 2%, Count-3 gets 2% and Count-4 gets 1%.
-                if (num2 < 0.65f)
+                if (dFailRoll < 0.65f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 5];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 5];
                 }
-                else if (num2 < 0.95f)
+                else if (dFailRoll < 0.95f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 1];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 1];
                 }
-                else if (num2 < 0.97f)
+                else if (dFailRoll < 0.97f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 2];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 2];
                 }
-                else if (num2 < 0.99f)
+                else if (dFailRoll < 0.99f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 3];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 3];
                 }
                 else
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 4];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 4];
                 }
             }
 
             else
             {
-                double num2 = rand.NextDouble();
+                double dFailRoll = rand.NextDouble();
                 // Weights for positions from 18 on: Count-5 gets 50%, Count-1 gets 10%, Count-2
                 // gets 25%, Count-3 gets 10% and Count-4 gets 5%.
-                if (num2 < 0.5f)
+                if (dFailRoll < 0.5f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 5];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 5];
                 }
-                else if (num2 < 0.60f)
+                else if (dFailRoll < 0.60f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 1];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 1];
                 }
-                else if (num2 < 0.85f)
+                else if (dFailRoll < 0.85f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 2];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 2];
                 }
-                else if (num2 < 0.95f)
+                else if (dFailRoll < 0.95f)
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 3];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 3];
                 }
                 else
                 {
-                    CreateSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 4];
+                    newSword = GameDataManager.GetInstance.ListAllSword[GameDataManager.GetInstance.ListAllSword.Count - 4];
                 }
             }
         }
        
-        return CreateSword;
+        return newSword;
     }
 }
