@@ -104,7 +104,7 @@ public class PCSatusManager : MonoBehaviour
     {
         // fillAmount runs from 0 to 1 (50 of 200 HP gives 0.25); a max of zero would divide by
         // zero.
-        UISpriteForeground.fillAmount = (float)nCurrentPlayerHP / (float)nMaxPlayerHP;
+        UISpriteForeground.fillAmount = (float)nCurrentPlayerHP / nMaxPlayerHP;
         fRecentDamageTime += Time.deltaTime;
         fRecentAttackTime += Time.deltaTime;
 
@@ -240,10 +240,10 @@ public class PCSatusManager : MonoBehaviour
     /// </summary>
     public void Dead()
     {
-        BattleManager script = goBattleManager.GetComponent<BattleManager>();
+        BattleManager battleManager = goBattleManager.GetComponent<BattleManager>();
         PcStatus.bHitShowFx = false; // Shot Fx Off
 
-        script.bNPCReady2fight = false;
+        battleManager.bNPCReady2fight = false;
 
         epcStatus = AnimState.Dead;
         PcStatus.CurrentPCStatus = epcStatus;
@@ -252,7 +252,7 @@ public class PCSatusManager : MonoBehaviour
 
         // The death sound is the clip set on this object's AudioSource.
         GetComponent<AudioSource>().PlayOneShot(GetComponent<AudioSource>().clip);
-        script.ShowLose();
+        battleManager.ShowLose();
     }
 
     /// <summary>
@@ -263,19 +263,19 @@ public class PCSatusManager : MonoBehaviour
     {
         Debug.Log("revive 호출됨");
 
-        BattleManager script = goBattleManager.GetComponent<BattleManager>();
+        BattleManager battleManager = goBattleManager.GetComponent<BattleManager>();
         nCurrentPlayerHP = nMaxPlayerHP;
 
         PcStatus.bHitShowFx = false; // Shot Fx Off
 
-        script.bNPCReady2fight = true;
+        battleManager.bNPCReady2fight = true;
 
         epcStatus = AnimState.Idle;
         PcStatus.CurrentPCStatus = epcStatus;
 
         Debug.Log("주인공 부활했다.");
         
-        script.HideLose();
+        battleManager.HideLose();
     }
 
     /// <summary>
