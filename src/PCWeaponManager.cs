@@ -28,8 +28,8 @@ public class PCWeaponManager : MonoBehaviour
     /// </summary>
     Quaternion Rotate(GameObject goObject, Vector3 vDirection)
     {
-        Vector3 vVector3 = goObject.transform.rotation.eulerAngles + vDirection;
-        return Quaternion.Euler(vVector3);
+        Vector3 vEuler = goObject.transform.rotation.eulerAngles + vDirection;
+        return Quaternion.Euler(vEuler);
     }
 
     /// <summary>
@@ -44,8 +44,8 @@ public class PCWeaponManager : MonoBehaviour
             //add new weapon prefab to that hand (load it from the resources of the game)
             Vector3 vDirection = new Vector3(0f, 90f, 0f);
 
-            Vector3 vRotation3 = goWeaponHand.transform.rotation.eulerAngles + vDirection;
-            goCurrentWeapon = Instantiate(Resources.Load("Prefab/SwordPrefab/s" + szWeaponID), goWeaponHand.transform.position, Quaternion.Euler(vRotation3)) as GameObject;
+            Vector3 vRotation = goWeaponHand.transform.rotation.eulerAngles + vDirection;
+            goCurrentWeapon = Instantiate(Resources.Load("Prefab/SwordPrefab/s" + szWeaponID), goWeaponHand.transform.position, Quaternion.Euler(vRotation)) as GameObject;
             // Parenting makes the sword follow the hand; the local values below are relative to
             // the hand.
             goCurrentWeapon.transform.parent = goWeaponHand.transform;
@@ -75,8 +75,8 @@ public class PCWeaponManager : MonoBehaviour
 
             else if (goCurrentWeapon.name == "s4(Clone)")
             {
-                // s4, s5, s21, s32 and s37 have their own position or rotation; the rest share one
-                // hand pose and differ only in scale.
+                // s3, s4, s5, s21, s32 and s37 have their own position or rotation; the rest from
+                // s2 on share one hand pose and differ only in scale.
                 goCurrentWeapon.transform.localEulerAngles = new Vector3(39.71548f, 1.199998f, 224.85f);
                 goCurrentWeapon.transform.localPosition = new Vector3(-0.06623202f, -0.1825056f, 0.2045265f);
                 goCurrentWeapon.transform.localScale = Vector3.one;
