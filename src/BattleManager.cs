@@ -262,16 +262,16 @@ public class BattleManager : MonoBehaviour
 		}
 	}
 	
-	public void SetReadytoFight(GameObject PlayerObject)
+	public void SetReadytoFight(GameObject goFighter)
 	{
 		// Only the object named "Valkyrie" counts as the player. Any other object readies the
 		// monster side.
-		if(PlayerObject.transform.name == "Valkyrie")
+		if(goFighter.transform.name == "Valkyrie")
 		{
 			bPCReady2Fight=true;
 			
 			
-			if(pcStatusManager == null || pcStatusManager.transform.name != PlayerObject.transform.name)
+			if(pcStatusManager == null || pcStatusManager.transform.name != goFighter.transform.name)
 			{
 				SetStatusManager();
 			}
@@ -280,7 +280,7 @@ public class BattleManager : MonoBehaviour
 		{
 			bNPCReady2fight=true;
 			
-			if(npcStatusChanger == null || npcStatusChanger.transform.name != PlayerObject.transform.name)
+			if(npcStatusChanger == null || npcStatusChanger.transform.name != goFighter.transform.name)
 			{
 				SetStatusManager();
 			}		
