@@ -446,16 +446,16 @@ public class EffectManager
 /// button in the scene breaks its handler.
 /// </summary>
 public class CraftEventReceiver : MonoBehaviour {
-	GameObject goPopup;
+	GameObject goCraftSystem;
 	CraftSystem craftsystem;
 	/// <summary>
 	/// The craft system is absent in battle scenes, so craftsystem stays null there and the craft
 	/// branches must not run in that scene.
 	/// </summary>
 	void Awake(){
-		goPopup = GameObject.Find ("CraftSystem");
-		if(goPopup != null)
-			craftsystem = goPopup.GetComponent<CraftSystem> ();
+		goCraftSystem = GameObject.Find ("CraftSystem");
+		if(goCraftSystem != null)
+			craftsystem = goCraftSystem.GetComponent<CraftSystem> ();
 		else
 		{
 			Debug.Log("battle scene that doens't require Craftsystem");
