@@ -49,7 +49,7 @@ public class UserInfoManager {
 		get{
 				
 
-			// Read fresh from the device on every access; this is never stored in the profile.
+			// Read fresh from the device on every access, not from the saved profile.
 			return SystemInfo.deviceUniqueIdentifier;
 		}
 	}
