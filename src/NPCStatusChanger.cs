@@ -67,7 +67,7 @@ public class NPCStatusChanger : MonoBehaviour {
 	void Update () {
 		
 		// HP bar fill from 0 to 1; nMaxHP of 0 would give NaN or infinity.
-		goForegroundUISprite.fillAmount = (float)((float)nHP / (float)nMaxHP);
+		goForegroundUISprite.fillAmount = (float)nHP / nMaxHP;
 		
 		fRecentDamageTime += Time.deltaTime;
 		fRecentAttackTime += Time.deltaTime;
