@@ -46,8 +46,8 @@ namespace NorviVel
             // stays null, and the helpers below skip the Java call there.
             if (Application.platform == RuntimePlatform.Android)
             {
-                AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                curActivity = pluginClass.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                curActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
                 jc = new AndroidJavaClass("com.sbgames.sbdeviceinfo.SBPluginActivity");
                 jc.CallStatic("SetActivity", curActivity);
             }
@@ -172,9 +172,7 @@ namespace NorviVel
         /// </summary>
         IEnumerator OnRegistrationReviced(string regId)
         {
-            string _registrationId = regId;
-
-            Debug.Log("Cloud_Message_service_registration_receivced" + _registrationId.ToString());
+            Debug.Log("Cloud_Message_service_registration_receivced" + regId.ToString());
             yield return StartCoroutine(GCMRegister(regId));
         }
 
