@@ -20,8 +20,7 @@ public class NPCGenerator : MonoBehaviour {
 		}
 		else if( GameDataManager.GetInstance.bRevenge == true ) 
 		{
-			int nTempLevel = GameDataManager.GetInstance.listWhoAttackMe.Find(findPVPHistoryLevel).nLevel;
-			yield return StartCoroutine(CreateMosnterList(nTempLevel));
+			yield return StartCoroutine(CreateMosnterList(GameDataManager.GetInstance.listWhoAttackMe.Find(findPVPHistoryLevel).nLevel));
 		}
 		else {
 			yield return StartCoroutine(CreateMosnterList( GameDataManager.GetInstance.nRequestDungeonID ));
