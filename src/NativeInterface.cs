@@ -6,13 +6,9 @@ using UnityEngine;
 /// </summary>
 public class NativeInterface  {
 
-    public NativeInterface()
-    {
-        
-    }
     /// <summary>
-    /// Shared Java bridge. Each Android call below replaces it with a new one bound to the current
-    /// activity before using it.
+    /// Shared Java bridge. On Android, CarrierPayment, ShowGoogleMarket and SetupAds each replace it
+    /// with a new one bound to the current activity when one is found.
     /// </summary>
     static  AndroidJavaObject ppFacade = null;
     /// <summary>
