@@ -29,8 +29,8 @@ public class PopupBoxManager : MonoBehaviour {
             if (instance == null)
             {
                 GameObject prefab = Resources.Load("PopupBoxManager") as GameObject;
-                GameObject instant = Instantiate(prefab) as GameObject;
-                instance = instant.GetComponent<PopupBoxManager>();
+                GameObject goPopupBox = Instantiate(prefab) as GameObject;
+                instance = goPopupBox.GetComponent<PopupBoxManager>();
 
                 // Renames the clone so it loses the "(Clone)" suffix Unity adds on instantiation.
                 instance.name = "PopupBoxManager";
