@@ -84,21 +84,21 @@ public class SwordManager : MonoBehaviour {
             {
                 if(random.NextDouble() < 0.15)
                 {
-                    GameObject g = Instantiate(Resources.Load("Prefab/BonusGem") as GameObject) as GameObject;
+                    Instantiate(Resources.Load("Prefab/BonusGem") as GameObject);
                 }
             } 
             else if(UserInfoManager.GetInstance.nGem <= 5)
             {
                 if(random.NextDouble() < 0.06)
                 {
-                    GameObject g = Instantiate(Resources.Load("Prefab/BonusGem") as GameObject) as GameObject;
+                    Instantiate(Resources.Load("Prefab/BonusGem") as GameObject);
                 }
             }
             else
             {
                 if(random.NextDouble() < 0.05)
                 {
-                    GameObject g = Instantiate(Resources.Load("Prefab/BonusGem") as GameObject) as GameObject;
+                    Instantiate(Resources.Load("Prefab/BonusGem") as GameObject);
                 }
             }
         }
