@@ -79,9 +79,9 @@ public class NPCStatus : MonoBehaviour {
 		else if(CurrentStatus == eNPCStatus.Attack01) {
 			
 			// Roughly even choice between the two attack clips.
-			System.Random random1 = new System.Random();
+			System.Random random = new System.Random();
 			SoundEffect.GetInstanceMonster.Swordwhoosh();
-			if(random1.NextDouble() > 0.5)			
+			if(random.NextDouble() > 0.5)			
 				animController.PlayAnimation(AnimState.Attack01, false, 0.2f);
 			else 
 				animController.PlayAnimation(AnimState.Attack02, false, 0.2f);	
