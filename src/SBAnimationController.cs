@@ -121,8 +121,7 @@ public class SBAnimationController : MonoBehaviour
     {
         if (animation.isPlaying == false)
         {
-            AnimState state = AnimState.Idle;
-            PlayAnimation(state, false, 0.3f);
+            PlayAnimation(AnimState.Idle, false, 0.3f);
 
         }
     }
