@@ -19,9 +19,9 @@ public class SoundEffect : MonoBehaviour {
             {
                 if ( instance == null )
                 {
-                    GameObject EffectManager = Instantiate(Resources.Load( "Prefab/SoundEffect" ) as GameObject) as GameObject;
-                    EffectManager.transform.localPosition = new Vector3( 0, 0, -6 );
-                    instance = EffectManager.GetComponent<SoundEffect>();
+                    GameObject goSoundEffect = Instantiate(Resources.Load( "Prefab/SoundEffect" ) as GameObject) as GameObject;
+                    goSoundEffect.transform.localPosition = new Vector3( 0, 0, -6 );
+                    instance = goSoundEffect.GetComponent<SoundEffect>();
                 }
 
                 return instance;
@@ -37,9 +37,9 @@ public class SoundEffect : MonoBehaviour {
             {
                 if ( instanceMonster == null )
                 {
-                    GameObject EffectManager = Instantiate(Resources.Load("Prefab/SoundEffect") as GameObject) as GameObject;
-                    EffectManager.transform.localPosition = new Vector3(0, 0, -6);
-                    instanceMonster = EffectManager.GetComponent<SoundEffect>();
+                    GameObject goSoundEffect = Instantiate(Resources.Load("Prefab/SoundEffect") as GameObject) as GameObject;
+                    goSoundEffect.transform.localPosition = new Vector3(0, 0, -6);
+                    instanceMonster = goSoundEffect.GetComponent<SoundEffect>();
                 }
 
                 return instanceMonster;
@@ -55,9 +55,9 @@ public class SoundEffect : MonoBehaviour {
             {
                 if ( instanceMonster == null )
                 {
-                    GameObject EffectManager = Instantiate(Resources.Load("Prefab/SoundEffect") as GameObject) as GameObject;
-                    EffectManager.transform.localPosition = new Vector3(0, 0, -6);
-                    instanceMonster = EffectManager.GetComponent<SoundEffect>();
+                    GameObject goSoundEffect = Instantiate(Resources.Load("Prefab/SoundEffect") as GameObject) as GameObject;
+                    goSoundEffect.transform.localPosition = new Vector3(0, 0, -6);
+                    instanceMonster = goSoundEffect.GetComponent<SoundEffect>();
                 }
 
                 return instanceMonster;
