@@ -6,10 +6,6 @@ public class EquipItems : MonoBehaviour
 {
 	public int[] itemIDs;
 
-	public EquipItems()
-	{
-	}
-
 	private void Start()
 	{
 		if (this.itemIDs != null && (int)this.itemIDs.Length > 0)

@@ -7,10 +7,6 @@ public class EquipRandomItem : MonoBehaviour
 {
 	public InvEquipment equipment;
 
-	public EquipRandomItem()
-	{
-	}
-
 	private void OnClick()
 	{
 		InvBaseItem invBaseItem;

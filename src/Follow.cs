@@ -6,10 +6,6 @@ public class Follow : MonoBehaviour
 
 	private Vector3 vDifference;
 
-	public Follow()
-	{
-	}
-
 	private void Start()
 	{
 		this.vDifference = base.transform.position - this.goFollowTarget.transform.position;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class HackingCheck : MonoBehaviour
 {
-	public HackingCheck()
-	{
-	}
-
 	private void Awake()
 	{
 		Application.runInBackground = true;

@@ -11,10 +11,6 @@ public class HudManager : MonoBehaviour
 
 	private GameObject goExpBar;
 
-	public HudManager()
-	{
-	}
-
 	private void Awake()
 	{
 		this.ULUsergold = GameObject.Find("UserGold").transform.FindChild("Label").GetComponent<UILabel>();

@@ -7,10 +7,6 @@ public class MultimediaSceneController : MonoBehaviour
 
 	public Texture2D SampleTexture;
 
-	public MultimediaSceneController()
-	{
-	}
-
 	public void PickImage()
 	{
 	}

@@ -11,10 +11,6 @@ public class RecordInfo
    public uint nSingleBronzeMedal;
    public List<SportsRecord> lRecords = new List<SportsRecord>();
 
-   public RecordInfo()
-   {
-   }
-
    /// <summary>
    /// Appends without checking for an existing name, so the same name can appear more than once.
    /// </summary>
@@ -32,11 +28,6 @@ public class RecordInfo
    {
       public string szName;
       public double fRecord;
-
-      public SportsRecord()
-      {
-
-      }
    }
 
 

@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 public class RecordManager {
-	// Use this for initialization
-	public RecordManager () {
-         
-	}
-
     private static RecordManager instance = null;
 	private static readonly object padlock = new object();
 	

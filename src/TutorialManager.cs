@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class TutorialManager : MonoBehaviour {
 
-    public TutorialManager() {}
-
     static TutorialManager instance = null;
     public static TutorialManager GetInstance
     {

@@ -8,10 +8,6 @@ public class UIEquipmentSlot : UIItemSlot
 
 	public InvBaseItem.Slot slot;
 
-	public UIEquipmentSlot()
-	{
-	}
-
 	protected override InvGameItem Replace(InvGameItem item)
 	{
 		return (this.equipment == null ? item : this.equipment.Replace(this.slot, item));

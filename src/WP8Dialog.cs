@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class WP8Dialog : WP8PopupBase
 {
-	public WP8Dialog()
-	{
-	}
-
 	public static WP8Dialog Create(string title, string message)
 	{
 		WP8Dialog str = (new GameObject("WP8Dialog")).AddComponent<WP8Dialog>();

@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class WP8Message : WP8PopupBase
 {
-	public WP8Message()
-	{
-	}
-
 	public static WP8Message Create(string title, string message)
 	{
 		WP8Message wP8Messa = (new GameObject("WP8Message")).AddComponent<WP8Message>();

@@ -1,9 +1,5 @@
 public class WP8NativeUtils
 {
-	public WP8NativeUtils()
-	{
-	}
-
 	public static void HidePreloader()
 	{
 	}

@@ -8,8 +8,4 @@ public class WP8PopupBase : MonoBehaviour
 	public string message;
 
 	public Action<WP8DialogResult> OnComplete = delegate { };
-
-	public WP8PopupBase()
-	{
-	}
 }

@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class WP8RateUsPopUp : WP8PopupBase
 {
-	public WP8RateUsPopUp()
-	{
-	}
-
 	public static WP8RateUsPopUp Create(string title, string message)
 	{
 		WP8RateUsPopUp wP8RateU = (new GameObject("WP8RateUsPopUp")).AddComponent<WP8RateUsPopUp>();

@@ -1,6 +1,3 @@
 public class WSAImagePickedResult
 {
-	public WSAImagePickedResult()
-	{
-	}
 }

@@ -4,10 +4,6 @@ using UnityEngine;
 
 public class WSAMultimediaManager
 {
-	public WSAMultimediaManager()
-	{
-	}
-
 	public static void PickImageFromGallery()
 	{
 	}
