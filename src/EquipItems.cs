@@ -8,34 +8,34 @@ public class EquipItems : MonoBehaviour
 
 	private void Start()
 	{
-		if (this.itemIDs != null && (int)this.itemIDs.Length > 0)
+		if (this.itemIDs != null && this.itemIDs.Length > 0)
 		{
-			InvEquipment component = base.GetComponent<InvEquipment>();
-			if (component == null)
+			InvEquipment equipment = base.GetComponent<InvEquipment>();
+			if (equipment == null)
 			{
-				component = base.gameObject.AddComponent<InvEquipment>();
+				equipment = base.gameObject.AddComponent<InvEquipment>();
 			}
-			int length = 12;
-			int length1 = 0;
-			int length2 = (int)this.itemIDs.Length;
-			while (length1 < length2)
+			int qualityLevels = 12;
+			int i = 0;
+			int count = this.itemIDs.Length;
+			while (i < count)
 			{
-				int num = this.itemIDs[length1];
-				InvBaseItem invBaseItem = InvDatabase.FindByID(num);
+				int itemID = this.itemIDs[i];
+				InvBaseItem invBaseItem = InvDatabase.FindByID(itemID);
 				if (invBaseItem == null)
 				{
-					Debug.LogWarning(string.Concat("Can't resolve the item ID of ", num));
+					Debug.LogWarning(string.Concat("Can't resolve the item ID of ", itemID));
 				}
 				else
 				{
-					InvGameItem invGameItem = new InvGameItem(num, invBaseItem)
+					InvGameItem invGameItem = new InvGameItem(itemID, invBaseItem)
 					{
-						quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, length),
+						quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, qualityLevels),
 						itemLevel = NGUITools.RandomRange(invBaseItem.minItemLevel, invBaseItem.maxItemLevel)
 					};
-					component.Equip(invGameItem);
+					equipment.Equip(invGameItem);
 				}
-				length1++;
+				i++;
 			}
 		}
 		UnityEngine.Object.Destroy(this);

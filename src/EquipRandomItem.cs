@@ -19,12 +19,12 @@ public class EquipRandomItem : MonoBehaviour
 		{
 			return;
 		}
-		int length = 12;
-		int num = UnityEngine.Random.Range(0, items.Count);
-		invBaseItem = items[num];
-		InvGameItem invGameItem = new InvGameItem(num, invBaseItem)
+		int qualityLevels = 12;
+		int index = UnityEngine.Random.Range(0, items.Count);
+		invBaseItem = items[index];
+		InvGameItem invGameItem = new InvGameItem(index, invBaseItem)
 		{
-			quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, length),
+			quality = (InvGameItem.Quality)UnityEngine.Random.Range(0, qualityLevels),
 			itemLevel = NGUITools.RandomRange(invBaseItem.minItemLevel, invBaseItem.maxItemLevel)
 		};
 		this.equipment.Equip(invGameItem);
