@@ -17,8 +17,7 @@ public class MultimediaSceneController : MonoBehaviour
 
 	private void Start()
 	{
-		Rect rect = new Rect(0f, 0f, (float)this.SampleTexture.width, (float)this.SampleTexture.height);
-		Vector2 vector2 = new Vector2(0.5f, 0.5f);
-		this.SampleImage.sprite = Sprite.Create(this.SampleTexture, rect, vector2);
+		Rect rect = new Rect(0f, 0f, this.SampleTexture.width, this.SampleTexture.height);
+		this.SampleImage.sprite = Sprite.Create(this.SampleTexture, rect, new Vector2(0.5f, 0.5f));
 	}
 }

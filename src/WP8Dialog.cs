@@ -5,11 +5,11 @@ public class WP8Dialog : WP8PopupBase
 {
 	public static WP8Dialog Create(string title, string message)
 	{
-		WP8Dialog str = (new GameObject("WP8Dialog")).AddComponent<WP8Dialog>();
-		str.title = title;
-		str.message = message;
-		str.init();
-		return str;
+		WP8Dialog dialog = (new GameObject("WP8Dialog")).AddComponent<WP8Dialog>();
+		dialog.title = title;
+		dialog.message = message;
+		dialog.init();
+		return dialog;
 	}
 
 	public void init()

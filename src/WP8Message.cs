@@ -5,11 +5,11 @@ public class WP8Message : WP8PopupBase
 {
 	public static WP8Message Create(string title, string message)
 	{
-		WP8Message wP8Messa = (new GameObject("WP8Message")).AddComponent<WP8Message>();
-		wP8Messa.title = title;
-		wP8Messa.message = message;
-		wP8Messa.init();
-		return wP8Messa;
+		WP8Message popup = (new GameObject("WP8Message")).AddComponent<WP8Message>();
+		popup.title = title;
+		popup.message = message;
+		popup.init();
+		return popup;
 	}
 
 	public void init()

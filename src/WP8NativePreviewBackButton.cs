@@ -24,14 +24,14 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview
 
 	private void OnGUI()
 	{
-		float single = 120f;
-		float single1 = (float)Screen.width - single * 1.2f;
-		float single2 = single * 0.2f;
+		float buttonWidth = 120f;
+		float buttonX = Screen.width - buttonWidth * 1.2f;
+		float buttonY = buttonWidth * 0.2f;
 		if (!UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals(this.initalSceneName))
 		{
 			Color color = GUI.color;
 			GUI.color = Color.green;
-			if (GUI.Button(new Rect(single1, single2, single, single * 0.4f), "Back"))
+			if (GUI.Button(new Rect(buttonX, buttonY, buttonWidth, buttonWidth * 0.4f), "Back"))
 			{
 				UnityEngine.SceneManagement.SceneManager.LoadScene(this.initalSceneName);
 			}

@@ -5,11 +5,11 @@ public class WP8RateUsPopUp : WP8PopupBase
 {
 	public static WP8RateUsPopUp Create(string title, string message)
 	{
-		WP8RateUsPopUp wP8RateU = (new GameObject("WP8RateUsPopUp")).AddComponent<WP8RateUsPopUp>();
-		wP8RateU.title = title;
-		wP8RateU.message = message;
-		wP8RateU.init();
-		return wP8RateU;
+		WP8RateUsPopUp popup = (new GameObject("WP8RateUsPopUp")).AddComponent<WP8RateUsPopUp>();
+		popup.title = title;
+		popup.message = message;
+		popup.init();
+		return popup;
 	}
 
 	public void init()

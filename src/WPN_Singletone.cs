@@ -13,7 +13,7 @@ where T : MonoBehaviour
 		{
 			if (WPN_Singletone<T>._instance == null)
 			{
-				WPN_Singletone<T>._instance = (T)(UnityEngine.Object.FindObjectOfType(typeof(T)) as T);
+				WPN_Singletone<T>._instance = UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 				if (WPN_Singletone<T>._instance == null)
 				{
 					WPN_Singletone<T>._instance = (new GameObject(typeof(T).Name)).AddComponent<T>();
