@@ -46,10 +46,10 @@ public class HudManager : MonoBehaviour
 		goAnchorTopLeft.SetActive(false);
 		goAnchortopright.SetActive(false);
 		yield return base.StartCoroutine(UserInfoNetwork.ReceiveAccountInfo());
-		float single = ((float)Screen.width / 480f < (float)Screen.height / 320f ? (float)Screen.width / 480f : (float)Screen.height / 320f);
-		float single1 = (single - 1f) / 2f + 1f;
-		goAnchorTopLeft.transform.localScale = new Vector3(single1, single1, single1);
-		goAnchortopright.transform.localScale = new Vector3(single1, single1, single1);
+		float fRatio = (Screen.width / 480f < Screen.height / 320f ? Screen.width / 480f : Screen.height / 320f);
+		float fScale = (fRatio - 1f) / 2f + 1f;
+		goAnchorTopLeft.transform.localScale = new Vector3(fScale, fScale, fScale);
+		goAnchortopright.transform.localScale = new Vector3(fScale, fScale, fScale);
 		this.ULUsergold.text = UserInfoManager.GetInstance.userInfo.nGold.ToString();
 		this.ULUsergem.text = UserInfoManager.GetInstance.nGem.ToString();
 		goAnchorTopLeft.SetActive(true);
