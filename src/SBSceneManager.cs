@@ -70,14 +70,14 @@ public class SBSceneManager
     }
     public string GetCurSceneName()
     {
-		string szTmp;
-        szTmp = curScene.ToString();
+		string szSceneName;
+        szSceneName = curScene.ToString();
 		if(SceneType.MenuScene == curScene) { return "MENU";  }
         else if (SceneType.MakeSwordScene == curScene) { return "Make Your Own Gadget"; }
 		
         // Other names are cut at "Scene" and upper-cased, e.g. "ForgeScene" gives "FORGE". The
         // name must contain "Scene", or IndexOf returns -1 and Substring throws.
-        szTmp = szTmp.Substring(0, szTmp.IndexOf("Scene"));
-        return szTmp.ToUpper();
+        szSceneName = szSceneName.Substring(0, szSceneName.IndexOf("Scene"));
+        return szSceneName.ToUpper();
     }
 }
