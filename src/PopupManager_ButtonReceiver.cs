@@ -8,12 +8,11 @@ public class PopupManager_ButtonReceiver : MonoBehaviour {
 	{
 		// Input is cut off at once, so a double click cannot reach ButtonFunction twice.
 		PopupManager.DisableMyEvent();
-		// The names must match PopupManager's STR_OBJNAME_BUTTON constants.
-		if (gameObject.name.Contains("Button_First"))
+		if (gameObject.name.Contains(PopupManager.STR_OBJNAME_BUTTON_FIRST))
 		{
 			PopupManager.ButtonFunction(EPopupManagerClosed.FIRST_BUTTON_PRESSED);
 		}
-		else if (gameObject.name.Contains("Button_Second"))
+		else if (gameObject.name.Contains(PopupManager.STR_OBJNAME_BUTTON_SECOND))
 		{
 			PopupManager.ButtonFunction(EPopupManagerClosed.SECOND_BUTTON_PRESSED);
 		}
