@@ -32,7 +32,7 @@ public class PushNotification : MonoBehaviour
     }
    void OnGUI()
    {
-      // Draws the token on screen every GUI pass; the label is empty until hexToken is set.
+      // Draws the token on screen every GUI pass; hexToken is never assigned, so only "token : " shows.
       GUI.Label(new Rect(10, 10, 100, 100), "token : " + hexToken);
    }
 }
