@@ -15,8 +15,8 @@ public class TutorialManager : MonoBehaviour {
             if ( instance == null )
             {
                 GameObject prefab = Resources.Load( "contents" ) as GameObject;
-                GameObject obj = Instantiate( prefab ) as GameObject;
-                instance = obj.GetComponent<TutorialManager>();
+                GameObject goContents = Instantiate( prefab ) as GameObject;
+                instance = goContents.GetComponent<TutorialManager>();
 
                 instance.name = "TutorialContents";
                 instance.transform.position = new Vector3( 99999, 99999, 99999 );
@@ -35,7 +35,7 @@ public class TutorialManager : MonoBehaviour {
         GameObject.Find( "Spot" ).transform.Rotate( 0, 0, -200 * Time.deltaTime );
 	}
 
-    public void Show( GameObject gameobject, string szMsg )
+    public void Show( GameObject goTarget, string szMsg )
     {
         if (Application.platform != RuntimePlatform.WindowsPlayer)
         {
@@ -50,11 +50,11 @@ public class TutorialManager : MonoBehaviour {
             }
         }
 
-        transform.parent = gameobject.transform;
+        transform.parent = goTarget.transform;
         transform.localScale = Vector3.one;
         transform.localScale = new Vector3(
-            transform.localScale.x * (1 / gameobject.transform.localScale.x),
-            transform.localScale.y * (1 / gameobject.transform.localScale.y) );
+            transform.localScale.x * (1 / goTarget.transform.localScale.x),
+            transform.localScale.y * (1 / goTarget.transform.localScale.y) );
 
         transform.localPosition = Vector3.one + new Vector3( 0, 0, -200 );
         transform.localPosition = transform.localPosition +
@@ -62,10 +62,10 @@ public class TutorialManager : MonoBehaviour {
 
         GetComponentInChildren<UILabel>().text = szMsg;
 
-        gameObject.layer = gameobject.layer;
+        gameObject.layer = goTarget.layer;
         foreach ( Transform child in GetComponentInChildren<Transform>( ) )
         {
-            child.gameObject.layer = gameobject.layer;
+            child.gameObject.layer = goTarget.layer;
         }
 
         gameObject.SetActive( false );
