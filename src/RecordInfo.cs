@@ -16,11 +16,11 @@ public class RecordInfo
    /// </summary>
    public void Add(string name, double Record)
    {
-      SportsRecord s = new SportsRecord();
-      s.szName = name;
-      s.fRecord = Record;
+      SportsRecord sportsRecord = new SportsRecord();
+      sportsRecord.szName = name;
+      sportsRecord.fRecord = Record;
 
-      lRecords.Add(s);
+      lRecords.Add(sportsRecord);
    }
 
 
