@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the animation for CurrentPCStatus every frame and moves the character while it runs.
+/// Plays the animation for CurrentPCStatus every frame (the death animation once) and moves the character while it runs.
 /// </summary>
 public class PCStatus : MonoBehaviour
 {
