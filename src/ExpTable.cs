@@ -1,5 +1,6 @@
 /// <summary>
-/// Exp needed for a level; entry i is the threshold of level i, entry 0 is 0.
+/// Exp thresholds of the levels: level i lasts from entry i - 1 up to entry i, so entry 0 (0 exp)
+/// starts level 1.
 /// </summary>
 public class ExpTable {
 	public int nExp;

@@ -50,7 +50,7 @@ public class GameDataManager
 	public int nFarestClearDungeon;
 	public int nCurrentDungeonGemReward;
 
-	// First page shown in the dungeon and PvP lists.
+	// Page (from 0) the dungeon and PvP lists show.
 	public int nCurrentDungeonListPage;
 	public int nCurrentpvpListPage;
 

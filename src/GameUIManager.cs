@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Places the scene's GameUI objects for the current screen. The scene and CraftSystem start it
-/// once the scene's objects exist.
+/// Places the scene's GameUI objects for the current screen. MainMenuSystem and CraftSystem start
+/// it once the scene's objects exist.
 /// </summary>
 public class GameUIManager
 {
@@ -35,8 +35,8 @@ public class GameUIManager
 	public IEnumerator SetUIObject()
 	{
 		Vector2 vRatio = GlobalVariable.GetInstance.GetRatio();
-		float fHalfWidth = (float)Screen.width / 2f;
-		float fHalfHeight = (float)Screen.height / 2f;
+		float fHalfWidth = Screen.width / 2f;
+		float fHalfHeight = Screen.height / 2f;
 
 		UnityEngine.Object[] arrObject = UnityEngine.Object.FindObjectsOfType(typeof(GameUI));
 		for (int i = 0; i < arrObject.Length; i++)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Texts shown in more than one place, by number, in Korean or English like the rest of the game.
+/// Texts looked up by number, in Korean or English like the rest of the game.
 /// </summary>
 public class GlobalTextManager
 {

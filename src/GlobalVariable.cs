@@ -7,8 +7,7 @@ using UnityEngine;
 public class GlobalVariable
 {
 	/// <summary>
-	/// Effect prefabs under Resources/EffectPrefabs, named like the values. The value is also the
-	/// prefab's cache slot in EffectManager (15 slots), so every value stays below 15.
+	/// Effect prefabs under Resources/EffectPrefabs, named like the values.
 	/// </summary>
 	public enum ParticleType
 	{
@@ -46,6 +45,6 @@ public class GlobalVariable
 	/// </summary>
 	public Vector2 GetRatio()
 	{
-		return new Vector2((float)Screen.width / 480f, (float)Screen.height / 320f);
+		return new Vector2(Screen.width / 480f, Screen.height / 320f);
 	}
 }
