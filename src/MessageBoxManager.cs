@@ -34,8 +34,8 @@ public class MessageBoxManager : MonoBehaviour {
                 if (instance == null)
                 {
                     GameObject prefab = Resources.Load("MessageBoxManager") as GameObject;
-                    GameObject instant = Instantiate(prefab) as GameObject;
-                    instance = instant.GetComponent<MessageBoxManager>();
+                    GameObject goInstance = Instantiate(prefab) as GameObject;
+                    instance = goInstance.GetComponent<MessageBoxManager>();
 
                     // Loses the "(Clone)" suffix, so the box is found by its plain name.
                     instance.name = "MessageBoxManager";
