@@ -86,10 +86,9 @@ public static class MenuSceneBuilder
 		});
 		foreach (string szCoupon in new string[] { "Item", "GooglePlay", "MunHwaItem" })
 		{
-			string szName = szCoupon;
-			EngineHost.RegisterPrefab("Prefab/" + szName, () =>
+			EngineHost.RegisterPrefab("Prefab/" + szCoupon, () =>
 			{
-				GameObject row = Row(szName, "UILabelGold", "UILabelDollar");
+				GameObject row = Row(szCoupon, "UILabelGold", "UILabelDollar");
 				row.AddComponent<MainMenuEventReceiver>();
 				return row;
 			});
