@@ -134,11 +134,11 @@ namespace GameServer
 			}
 			else
 			{
-				double num = rand.NextDouble();
-				if (num < 0.65f) result = listAll[listAll.Count - 5];
-				else if (num < 0.95f) result = listAll[listAll.Count - 1];
-				else if (num < 0.97f) result = listAll[listAll.Count - 2];
-				else if (num < 0.99f) result = listAll[listAll.Count - 3];
+				double dDraw = rand.NextDouble();
+				if (dDraw < 0.65f) result = listAll[listAll.Count - 5];
+				else if (dDraw < 0.95f) result = listAll[listAll.Count - 1];
+				else if (dDraw < 0.97f) result = listAll[listAll.Count - 2];
+				else if (dDraw < 0.99f) result = listAll[listAll.Count - 3];
 				else result = listAll[listAll.Count - 4];
 			}
 
